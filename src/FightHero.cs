@@ -4,7 +4,6 @@ using System.Linq;
 using Components;
 using Components.Entities;
 using Components.Enumerations;
-using Components.Maps;
 using UnityEngine;
 using UnityEngine.UI;
 

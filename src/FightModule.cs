@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using Components;
-using ClientCommon;
 using Components.Entities;
 using Components.Enumerations;
 using UnityEngine;

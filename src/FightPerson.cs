@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Common;
 using Components;
 using Components.Entities;
 using Components.Enumerations;

@@ -1,7 +1,6 @@
 using Components.Entities;
 using System.Collections;
 using System.Collections.Generic;
-using Components.Logic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

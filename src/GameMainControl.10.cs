@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 
-using Photon.LoadBalancing.Auxiliary.NGUI;
 
 using ExitGames.Client.Photon.Chat;
 using Components.Entities;

@@ -1,18 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using ExitGames.UtilityScripts;
 using ExitGames.Client.Photon;
-using Components.Managers;
-using Components.Manager;
-using Components.Code.Entities;
-using Components.Code;
 using Components.Entities;
 using Components.Managers.Enums;
-using Components.Core;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
-using Components.Code.Model;
 using ExitGames.Client.Photon.Chat;
 
 public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStoreListener

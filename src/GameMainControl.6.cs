@@ -5,7 +5,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Component.Controls;
 using DG.Tweening;
 using UnityEngine.Purchasing;
 using System.Xml.XPath;

@@ -6,14 +6,10 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Photon.MmoDemo.Common;
-using Photon.MmoDemo.Server;
 using System.Linq;
 using Components;
 using Components.Entities;
 using ExitGames.Client.Photon.Chat;
-using Facebook.Unity;
-using SoP5;
 using UnityEngine.Purchasing;
 
 public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStoreListener

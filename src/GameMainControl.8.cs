@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
+using ExitGames.Client.Photon;
 using ExitGames.Client.Photon.Chat;
 using UnityEngine;
 using UnityEngine.UI;
@@ -297,7 +298,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
         // event, not here.
         rws.HumIdx = GameSettings.humData.nIdx;
 
-        Operations op = Operations.GetMoneyReward(rws);
+        OperationRequest op = Operations.GetMoneyReward(rws);
         Game.SendMessage(op);
     }
 
@@ -826,7 +827,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
             newguild.GuildMaster = GameSettings.sCharName;
             // The creator is the master and the only member.
             newguild.Num = 1;
-            Operations op = Operations.CreateNewGuild(newguild);
+            OperationRequest op = Operations.CreateNewGuild(newguild);
             Game.SendMessage(op);
         }
         else
@@ -870,7 +871,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
         }
         // The member list is requested each time, and the tower button depends on the local
         // guild-master flag at the moment the panel opens.
-        Operations op = Operations.GetGuildPersonListByPersonName(GameSettings.sCharName);
+        OperationRequest op = Operations.GetGuildPersonListByPersonName(GameSettings.sCharName);
         Game.SendMessage(op);
         if (GameSettings.humData.IsGuildMaster)
         {
@@ -930,7 +931,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
             PanelGuildList.SetActive(true);
             // The list request and loading indicator are sent only when the panel exists, so no
             // request goes out without a panel to show the reply.
-            Operations op = Operations.GetGuildList();
+            OperationRequest op = Operations.GetGuildList();
             Game.SendMessage(op);
             ShowLoading();
         }
@@ -971,7 +972,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
         if (PanelGuildApplyList != null)
         {
             PanelGuildApplyList.SetActive(true);
-            Operations op = Operations.GetGuildApplyList(GameSettings.sCharName);
+            OperationRequest op = Operations.GetGuildApplyList(GameSettings.sCharName);
             Game.SendMessage(op);
             ShowLoading();
         }
@@ -1003,7 +1004,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
         if (PanelGuildPersonList != null)
         {
             PanelGuildPersonList.SetActive(true);
-            Operations op = Operations.GetGuildPersonListByPersonName(GameSettings.sCharName);
+            OperationRequest op = Operations.GetGuildPersonListByPersonName(GameSettings.sCharName);
             Game.SendMessage(op);
             ShowLoading();
         }

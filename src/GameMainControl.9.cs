@@ -9,11 +9,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using Components.Enumerations;
 using System.Linq;
-using Photon;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
-using Photon.Utilities;
-using SUS_PC_ON;
-using AesEncrypt;
 using UnityEngine.Purchasing;
 #region
 using ExitGames.Client.Photon.Chat;

@@ -1,5 +1,4 @@
 using Components.Entities;
-using Components.Enums;
 using ExitGames.Client.Photon.Chat;
 using System.Collections;
 using System.Collections.Generic;

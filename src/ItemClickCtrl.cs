@@ -1,6 +1,10 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
+public delegate void ItemClick(object sender, GameObject senderGameObject);
+public delegate void MouseEnter(object sender);
+public delegate void MouseExit(object sender);
+
 /// <summary>
 /// 物品点击回调处理
 /// </summary>

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using Components.Entities;
 using System.Linq;
-using Components.Logic;
 using System.Security.Cryptography;
-using Components.Providers;
-using static SimpleAudioManager;
-using DuloGames.UI;
-using Components.Extentions;
 using UnityEngine;
 
 namespace Components
@@ -215,7 +210,7 @@ namespace Components
 
         public static void UseMagicSkill(HumMagicIndex humMagicIndex)
         {
-            Game.SendMessage(Components.Logic.Operations.UseMagicSkill(humMagicIndex));
+            Game.SendMessage(Operations.UseMagicSkill(humMagicIndex));
         }
 
         public static bool IsSuit(Items item)

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System;
 using Components.Enumerations;
 using UnityEngine.Purchasing;
-namespace Components
-{
     public partial class GameMainControl : MonoBehaviour, ExitGames.Client.Photon.Chat.IChatClientListener, IStoreListener
     {
         /// <summary>
@@ -976,4 +974,3 @@ namespace Components
             }
         }
     }
-}
