@@ -324,6 +324,86 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener ,IStor
 
     #endregion
 
+    #region 消息
+
+    /// <summary>
+    /// 关闭消息界面
+    /// </summary>
+    public void ClosePanelMessage()
+    {
+        PanelMessage.SetActive(false);
+    }
+
+    /// <summary>
+    /// 打开消息界面
+    /// </summary>
+    public void ShowPanelMessage()
+    {
+        PanelMessage.SetActive(true);
+    }
+
+    /// <summary>
+    /// 系统消息
+    /// </summary>
+    public void ShowPanelSystemMessage()
+    {
+        PanelSystemMessage.SetActive(true);
+        PanelFightMessage.SetActive(false);
+        PanelTalkMessage.SetActive(false);
+    }
+
+    /// <summary>
+    /// 战斗消息
+    /// </summary>
+    public void ShowPanelFightMessage()
+    {
+        PanelSystemMessage.SetActive(false);
+        PanelFightMessage.SetActive(true);
+        PanelTalkMessage.SetActive(false);
+    }
+
+    /// <summary>
+    /// 聊天消息
+    /// </summary>
+    public void ShowPanelTalkMessage()
+    {
+        PanelSystemMessage.SetActive(false);
+        PanelFightMessage.SetActive(false);
+        PanelTalkMessage.SetActive(true);
+    }
+
+    /// <summary>
+    /// 发送聊天内容
+    /// </summary>
+    public void SendSpeakContent()
+    {
+        InputField txtTalkMessage = GameObject.Find("txtTalkMessage").GetComponent<InputField>();
+
+        if (txtTalkMessage != null)
+        {
+            var text = txtTalkMessage.text;
+            if (text == string.Empty)
+            {
+                UnitySingleton<FlotingTextPanel>.Instance.Emit("<color=yellow>请输入聊天内容!</color>");
+                return;
+            }
+            Game.SendMessage(Operations.SpeakBroadCast(new Speak()
+            {
+                HumIdx = GameSettings.humData.nIdx,
+                SpeakContent = text
+            }));
+            txtTalkMessage.text = string.Empty;
+        }
+    }
+
+    private void OnGetSpeakEventCallback(EventBase eb)
+    {
+        string message = (string)(eb.eventValue);
+        lblTalkMessage.text += message + "\n";
+    }
+
+    #endregion
+
     #region 组队副本
 
     /// <summary>
@@ -967,6 +1047,173 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener ,IStor
             }));
             isInTower = true;
             isInGuildTower = false;
+        }
+    }
+
+    private void OnGetCheckQuickTowerFightResult(EventBase eb)
+    {
+        // The sweep button comes back whenever a result arrives.
+        btnQuickFight.SetActive(true);
+        isInTower = false;
+        FightMessage fightMessage = (FightMessage)(eb.eventValue);
+        if (fightMessage != null && fightMessage.Message != null)
+        {
+            lblFightMessage.text += fightMessage.Message + "\n";
+            var messages = fightMessage.Message.Split('\n');
+            foreach (string message in messages)
+            {
+                UnitySingleton<FlotingTextPanel>.Instance.Emit(message);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 进入个人副本
+    /// </summary>
+    public void EnterTower()
+    {
+        TowerId = 1;
+        lblSystemMessage.text = "进入个人副本.....\n";
+        isFightEnd = false;
+        if (panelScenes != null)
+        {
+            panelScenes.SetActive(false);
+            panelJJC.SetActive(false);
+        }
+        panelCity.SetActive(false);
+        HidePackage();
+        HideStore();
+        if (GameSettings.humData != null)
+        {
+            Game.SendMessage(Operations.EnterTower(new Tower()
+            {
+                Id = TowerId,
+                HumName = GameSettings.humData.sChrName
+            }));
+            isInTower = true;
+            isInGuildTower = false;
+        }
+    }
+
+    /// <summary>
+    /// 返回个人副本怪物信息
+    /// </summary>
+    private void ReturnGetTowerMonsterResult(EventBase eb)
+    {
+        if (panelJJC != null)
+        {
+            panelJJC.SetActive(false);
+        }
+        if (PanelGuildFight != null)
+        {
+            PanelGuildFight.SetActive(false);
+        }
+        panelFight.SetActive(true);
+        fightModule = panelFight.GetComponent<FightModule>();
+
+        GameSettings.Heros = new List<HumData>();
+        GameSettings.Heros.Add(GameSettings.humData);
+
+        Monster m = (Monster)eb.eventValue;
+        if (m != null && fightModule != null)
+        {
+            fightModule.running = false;
+            for (int i = 0; i < fightModule.HeroRects.Count; i++)
+            {
+                fightModule.HeroRects[i].GetComponent<RectTransform>().transform.localScale = new Vector3(1, 0, 1);
+                fightModule.HeroRects[i].SetActive(false);
+            }
+            fightModule.HeroRects[0].GetComponent<RectTransform>().transform.localScale = new Vector3(1, 1, 1);
+            fightModule.HeroRects[0].SetActive(true);
+            fightModule.Heros[0].Init();
+            fightModule.Heros[0].nameText.text = GameSettings.humData.sChrName;
+
+            for (int i = 0; i < fightModule.MonsterRects.Count; i++)
+            {
+                fightModule.MonsterRects[i].GetComponent<RectTransform>().transform.localScale = new Vector3(1, 0, 1);
+
+                if (i > 0)
+                {
+                    fightModule.Monsters[i].isDead = true;
+                }
+            }
+            for (int i = 0; i < 1; i++)
+            {
+                fightModule.Monsters[i].Monster = m;
+
+                fightModule.Monsters[i].Ability = new Ability()
+                {
+                    AC = m.AC,
+                    Strength = m.Strength,
+                    Blocking = m.Blocking,
+                    DC = m.DC,
+                    Energy = m.Energy,
+                    Hit = m.Hit,
+                    Speed = m.Speed,
+                    Level = m.Lvl,
+                    Vitality = m.Vitality,
+                    Dexterity = m.Dexterity,
+                    Hp = m.HP,
+                    Mp = m.MP,
+                    MaxMp = m.MP,
+                    MaxHp = m.HP
+                };
+                fightModule.Monsters[i].Init();
+                fightModule.Monsters[i].AvatarImage.overrideSprite = Resources.Load("Monster/" + m.Idx, typeof(Sprite)) as Sprite;
+                fightModule.Monsters[i].nameText.text = m.Name;
+
+                fightModule.MonsterRects[i].GetComponent<RectTransform>().transform.localScale = new Vector3(1, 1, 1);
+                fightModule.MonsterRects[i].SetActive(true);
+
+                fightModule.MonsterRects[i].name = m.Name;
+            }
+
+            // StartTowerFight sets FightType 3 and shows "进入【个人副本】！".
+            fightModule.StartTowerFight();
+        }
+    }
+
+    /// <summary>
+    /// 检查个人副本战斗是否继续
+    /// </summary>
+    private void OnGetCheckTowerFightResult(EventBase eb)
+    {
+        FightMessage fightMessage = (FightMessage)(eb.eventValue);
+
+        if (fightMessage != null && fightMessage.Message != null)
+        {
+            lblFightMessage.text += fightMessage.Message + "\n";
+            var messages = fightMessage.Message.Split('\n');
+            foreach (string message in messages)
+            {
+                UnitySingleton<FlotingTextPanel>.Instance.Emit(message);
+            }
+            //发送下一关消息
+            Invoke("ContinueTower", 3);
+        }
+    }
+
+    public void ContinueTower()
+    {
+        // A negative TowerFightCount ends the tower run and returns to scene auto-fight.
+        if (GameSettings.humData.TowerFightCount < 0)
+        {
+            lblSystemMessage.text = "个人副本战斗已经失败！";
+            isInGuildTower = false;
+            isInTower = false;
+            EndFight();
+            ScenesAutoFight();
+            return;
+        }
+        if (GameSettings.humData != null)
+        {
+            TowerId = TowerId + 1;
+            Game.SendMessage(Operations.EnterTower(new Tower()
+            {
+                Id = TowerId,
+                HumName = GameSettings.humData.sChrName
+            }));
+            isInTower = true;
         }
     }
 

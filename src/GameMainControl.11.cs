@@ -266,6 +266,37 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
 	{
 		Game.SendMessage(Operations.GetUserHumData(new HumInfo() { sChrName = GameSettings.sCharName }));
 	}
+
+	//创建loading动画
+	private void CreateLoadingTween()
+	{
+		if (loadingImg != null)
+		{
+			loadingImg.DOFillAmount(0f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo).OnStepComplete(delegate()
+			{
+				loadingImg.fillClockwise = !loadingImg.fillClockwise;
+			}).Pause();
+			loadingImg.enabled = false;
+		}
+	}
+
+	private void ShowLoading()
+	{
+		if (loadingImg != null)
+		{
+			loadingImg.enabled = true;
+			DOTween.PlayAll();
+		}
+	}
+
+	private void HideLoading()
+	{
+		if (loadingImg != null)
+		{
+			loadingImg.enabled = false;
+			DOTween.PauseAll();
+		}
+	}
 	/// <summary>
 	/// 收到战斗消息(战斗开始)
 	/// </summary>

@@ -1259,6 +1259,76 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
 
     #endregion
 
+    #region 强化装备
+    /// <summary>
+    /// 强化面板
+    /// </summary>
+    public void ShowPowerEquipPanel()
+    {
+        if (panelPowerEquipItem != null)
+        {
+            panelItemDesc.SetActive(false);
+            panelPowerEquipItem.SetActive(true);
+        }
+    }
+
+    /// <summary>
+    /// 强化面板关闭
+    /// </summary>
+    public void ClosePowerEquipPanel()
+    {
+        panelPowerEquipItem.SetActive(false);
+    }
+
+    /// <summary>
+    /// 强化光标
+    /// </summary>
+    public void ShowPowerEquipCursor()
+    {
+        isInPowerEquip = isInPowerEquip ? false : true;
+        isInSell = false;
+        isInSale = false;
+        isInChangeLuck = false;
+        //windows player, os x player or windows editor
+        if( Application.platform == RuntimePlatform.WindowsPlayer
+            || Application.platform == RuntimePlatform.OSXPlayer
+            || Application.platform == RuntimePlatform.WindowsEditor )
+        {
+            if( !isInPowerEquip )
+            {
+                Cursor.SetCursor( cursorTexture , new Vector2( 0 , 0 ) , CursorMode.Auto );
+            }
+            else
+            {
+                Cursor.SetCursor( powerEquipCursorTexture , new Vector2( 0 , 0 ) , CursorMode.Auto );
+            }
+        }
+    }
+
+    /// <summary>
+    /// 强化装备
+    /// </summary>
+    public void PowerEquipSubmit()
+    {
+        Game.SendMessage(Operations.PowerEquipItem(temHumItems));
+    }
+
+    private void OnPowerEquipItemResult(EventBase eb)
+    {
+        HumItems result = (HumItems)eb.eventValue;
+        if (result != null)
+        {
+            temHumItems = result;
+            UnitySingleton<FlotingTextPanel>.Instance.Emit("<color=yellow>强化装备成功！</color>");
+            ShowPackage(false);
+        }
+        else
+        {
+            UnitySingleton<FlotingTextPanel>.Instance.Emit("<color=red>强化装备失败！</color>");
+        }
+    }
+    #endregion
+
     #endregion
 
     #region 矿场
@@ -1282,6 +1352,60 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public void HideMineral()
     {
         panelMineral.SetActive(false);
+    }
+
+    /// <summary>
+    /// 合成页签: shows one crafting panel, hides the others and marks its tab button
+    /// </summary>
+    private void ShowPanelMake(GameObject panel, GameObject btn)
+    {
+        GameObject[] panels = { PanelMakeFly, PanelMakeFlyUP, PanelMakeBook, PanelMakeEquip, PanelMakeWeapone, PanelMakeSpecial, PanelMakeSpecialUp, PanelMakeXunzhang };
+        GameObject[] btns = { btnShowMakeFly, btnShowMakeFlyUp, btnShowMakeBook, btnShowMakeEquip, btnShowMakeWeapone, btnShowMakeSpecial, btnShowMakeSpecialUp, btnShowMakeXunzhang };
+        for (int i = 0; i < panels.Length; i++)
+        {
+            panels[i].SetActive(panels[i] == panel);
+            btns[i].GetComponent<Image>().overrideSprite = btns[i] == btn ? selectTexture : noSelectTexture;
+        }
+    }
+
+    public void ShowPanelMakeFly()
+    {
+        ShowPanelMake(PanelMakeFly, btnShowMakeFly);
+    }
+
+    public void ShowPanelMakeFlyUp()
+    {
+        ShowPanelMake(PanelMakeFlyUP, btnShowMakeFlyUp);
+    }
+
+    public void ShowPanelMakeBook()
+    {
+        ShowPanelMake(PanelMakeBook, btnShowMakeBook);
+    }
+
+    public void ShowPanelMakeEquip()
+    {
+        ShowPanelMake(PanelMakeEquip, btnShowMakeEquip);
+    }
+
+    public void ShowPanelMakeWeapone()
+    {
+        ShowPanelMake(PanelMakeWeapone, btnShowMakeWeapone);
+    }
+
+    public void ShowPanelMakeSpecial()
+    {
+        ShowPanelMake(PanelMakeSpecial, btnShowMakeSpecial);
+    }
+
+    public void ShowPanelMakeSpecialUp()
+    {
+        ShowPanelMake(PanelMakeSpecialUp, btnShowMakeSpecialUp);
+    }
+
+    public void ShowPanelMakeXunzhang()
+    {
+        ShowPanelMake(PanelMakeXunzhang, btnShowMakeXunzhang);
     }
     #endregion
 }

@@ -376,6 +376,21 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
         LoadProductItemList();
     }
 
+    public void CloseIap()
+    {
+        panelIap.SetActive(false);
+    }
+
+    private void ShowIapMask()
+    {
+        panelIapMask.SetActive(true);
+    }
+
+    private void HideIapMask()
+    {
+        panelIapMask.SetActive(false);
+    }
+
     public void weixinpayResult(string s)
     {
         if (s == "0")

@@ -8,6 +8,417 @@ using UnityEngine.UI;
 
 public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStoreListener
 {
+    //面板 / panels and UI roots
+    public GameObject ConfirmFrm;
+    public GameObject panelConfirmPwd;
+    public GameObject packageUI;
+    public GameObject PackagePanel;
+    public GameObject storeUI;
+    public GameObject shopUI;
+    public GameObject panelSkill;
+    public GameObject panelTopLevel;
+    public GameObject panelJJCList;
+    public GameObject panelMineral;
+    public GameObject panelSign;
+    public GameObject panelHelp;
+    public GameObject panelOtherHumdata;
+    public GameObject panelVip;
+    public GameObject panelTuijian;
+    public GameObject panelCDK;
+    public GameObject panelSale;
+    public GameObject panelCity;
+    public GameObject panelPutItemInSale;
+    public GameObject panelChangeLuckItem;
+    public GameObject panelPowerEquipItem;
+    public GameObject panelIap;
+    public GameObject panelIapMask;
+    public GameObject PanelChangeJob;
+    public GameObject panelDraw;
+    public GameObject panelGM;
+    public GameObject panelClearItem;
+    public GameObject PanelGameSettings;
+    public GameObject PanelMessage;
+    public GameObject PanelSystemMessage;
+    public GameObject PanelFightMessage;
+    public GameObject PanelTalkMessage;
+    public GameObject PanelTeamList;
+    public GameObject PanelTeamMemberItemList;
+    public GameObject panelJJC;
+    public GameObject panelFight;
+    public GameObject PanelGuildFight;
+    public GameObject PanelMakeEquip;
+    public GameObject PanelMakeBook;
+    public GameObject PanelMakeFlyUP;
+    public GameObject PanelMakeFly;
+    public GameObject PanelMakeWeapone;
+    public GameObject PanelMakeSpecial;
+    public GameObject PanelMakeSpecialUp;
+    public GameObject PanelMakeXunzhang;
+    public GameObject PanelGuild;
+    public GameObject PanelGuildTower;
+    public GameObject PanelShabake;
+    public GameObject PanelShabakeSignList;
+    public GameObject PanelShabakeFight;
+    public GameObject PanelGuildHelp;
+    public GameObject PanelGuildList;
+    public GameObject PanelGuildApplyList;
+    public GameObject PanelGuildPersonList;
+    public GameObject PanelHumFullDesc;
+    public GameObject ImageNowbg;
+    public GameObject panelHumData;
+    public GameObject panelScenes;
+    public GameObject panelItemDesc;
+    public GameObject panelBroadCast;
+    public GameObject PanelConfirmPoint;
+
+    //按钮 / buttons
+    public GameObject btnStartFight;
+    public GameObject btnEndFight;
+    public GameObject btnPlaceHolderText;
+    public GameObject btnStartDig;
+    public GameObject btnEndDig;
+    public GameObject btnLast;
+    public GameObject btnNext;
+    public GameObject btnStoreLast;
+    public GameObject btnStoreNext;
+    public GameObject btnStartDraw;
+    public GameObject btnGuildTower;
+    public GameObject btnxitong;
+    public GameObject btnSendGM;
+    public GameObject btnSendChangeJob;
+    public GameObject btnCreateTeam;
+    public GameObject btnTeamFight;
+    public GameObject btnShowMakeWeapone;
+    public GameObject btnShowMakeFly;
+    public GameObject btnShowMakeBook;
+    public GameObject btnShowMakeEquip;
+    public GameObject btnShowMakeFlyUp;
+    public GameObject btnShowMakeSpecial;
+    public GameObject btnShowMakeSpecialUp;
+    public GameObject btnShowMakeXunzhang;
+    public GameObject btnGetTuijian;
+    public GameObject btnDayTuijian;
+    public GameObject btnCloseTuijian;
+    public GameObject btnWorldBoss;
+    public GameObject btnCDk;
+    public GameObject btnShareGame;
+    public GameObject btnQuickFight;
+    public GameObject btnBuyVip1;
+    public GameObject btnChangeJob;
+    public GameObject btnCloseItemDesc;
+    public GameObject btnEnterSecen;
+    public GameObject btnCloseScene;
+    public GameObject btnFighHuanggong;
+    public GameObject btnFighChengmen;
+    public GameObject btnFighDixiadao;
+    public GameObject btnRefreshShabakeCity;
+    public GameObject btnFirstBuyVip;
+
+    //其它界面对象 / other UI objects: tips, figure, dress effects, level digits
+    public GameObject placeHolderText;
+    public GameObject humBg;
+    public GameObject otherhumBg;
+    public GameObject zhuoyueDress1;
+    public GameObject zhuoyueDress2;
+    public GameObject zhuoyueDress3;
+    public GameObject zhuoyueDress4;
+    public GameObject zhuoyueDress5;
+    public GameObject zhuoyueDress6;
+    public GameObject zhuoyueDress7;
+    public GameObject zhuoyueDress8;
+    public GameObject zhuoyueDress9;
+    public GameObject zhuoyueDress10;
+    public GameObject zhuoyueDress11;
+    public GameObject zhuoyueDress12;
+    public GameObject zhuoyueDress13;
+    public GameObject zhuoyueFlowLight;
+    public GameObject imgLvNum0;
+    public GameObject imgLvNum1;
+    public GameObject imgLvNum2;
+    public GameObject imgLvNum3;
+    public GameObject imgVip;
+    public GameObject vipNum;
+
+    //文本 / labels
+    public Text lblCharName;
+    public Text lblHumCharName;
+    public Text lblHumDatafightNum;
+    public Text lblLevel;
+    public Text lblAC;
+    public Text lblDC;
+    public Text lblHumLife;
+    public Text lblHumMp;
+    public Text lblMonsterLife;
+    public Text lblMonsterMp;
+    public Text lblMonsterName;
+    public Text lblMC;
+    public Text lblMAC;
+    public Text lblMaxHP;
+    public Text lblMaxMP;
+    public Text lblHit;
+    public Text lblBlocking;
+    public Text lblSpeed;
+    public Text lblSC;
+    public Text lblLuck;
+    public Text lblJob;
+    public Text lblVip;
+    public Text lblCDKResult;
+    public Text lblIAPResult;
+    public Text txtTotalBuyDiamondNum;
+    public Text lblTotalFightSeconds;
+    public Text lblBuyItemsMessage;
+    public Text lblDiamondNum;
+    public Text lblBindDiamondNum;
+    public Text lblrongyu;
+    public Text lblVipNow;
+    public Text lblOtherCharName;
+    public Text lblOtherLevel;
+    public Text lblOtherAC;
+    public Text lblOtherDC;
+    public Text lblOtherMC;
+    public Text lblOtherSC;
+    public Text lblOtherMAC;
+    public Text lblOtherHit;
+    public Text lblOtherSpeed;
+    public Text lblOtherBlocking;
+    public Text lblOtherJob;
+    public Text lblMineralMessage;
+    public Text lblFightMessage;
+    public Text lblSystemMessage;
+    public Text lblGoldNum;
+    public Text lblExp;
+    public Text lblDigMineral;
+    public Text lblSettingsMessage;
+    public Text lblItemPrice;
+    public Text lblItemFightNum;
+    public Text lblItemNowPrice;
+    public Text lblItemNowFightNum;
+    public Text lblTalkMessage;
+    public Text lblTeamName;
+    public Text txtTuijianNum;
+    public Text lblLeftPoint;
+    public Text lblAddStrengthPoint;
+    public Text lblAddDexterityPoint;
+    public Text lblAddEnergyPoint;
+    public Text lblAddVitalityPoint;
+    public Text lblBroadMessage;
+    public Text lblCanClearPoint;
+    public Text lblClearNeedDiamond;
+
+    //输入框 / inputs
+    public InputField txtCDK;
+    public InputField txtPWD;
+    public InputField txtItemInSaleNum;
+    public InputField txtItemInSalePrice;
+    public InputField txtTeamName;
+    public InputField txtTeamPsd;
+    public InputField txtTeamConfirmPwd;
+    public InputField txtTuijianDesc;
+    public InputField txtSaleItemLevel;
+    public InputField txtSaleItemName;
+    public InputField txtGMMessage;
+
+    //按钮组件 / button components
+    public Button btnShowHumFullDesc;
+    public Button btnSAdd;
+    public Button btnDAdd;
+    public Button btnEAdd;
+    public Button btnVAdd;
+    public Button btnShowLastVIP;
+    public Button btnShowNextVIP;
+    public Button btnAddVip;
+    public Button btnGetReward1;
+    public Button btnGetReward2;
+    public Button btnGetReward3;
+    public Button btnGetReward4;
+    public Button btnGetReward5;
+    public Button btnGetReward6;
+    public Button btnGetReward7;
+    public Button btnSaleSearch;
+
+    //图片 / images
+    public Image imgGoldIcon;
+    public Image imgDiamondIcon;
+    public Image imgBindDiamondIcon;
+    public Image imgRongYuIcon;
+    public Image imgNowGoldIcon;
+    public Image imgNowDiamondIcon;
+    public Image imgNowBindDiamondIcon;
+    public Image imgNowRongYuIcon;
+    public Image imgDC;
+    public Image imgMC;
+    public Image imgSC;
+    public Image imgHP;
+    public Image imgMP;
+    public Image imgDouble;
+    public Image ImageItemIconMask;
+    public Image loadingImg;
+
+    //进度条 / sliders and scrollbar
+    public Slider SliderhumHp;
+    public Slider SlidermonsterHp;
+    public Slider SliderhumExp;
+    public Slider SliderVip;
+    public Slider SliderHumMp;
+    public Slider SliderMonsterMp;
+    public Slider SliderTotalDiamond;
+    public Scrollbar fightMessageSB;
+
+    //选项 / toggles and dropdown
+    public Toggle checkWhite;
+    public Toggle checkBlue;
+    public Toggle checkYellow;
+    public Toggle checkBook;
+    public Toggle checkcWhite;
+    public Toggle checkcBlue;
+    public Toggle checkcYellow;
+    public Toggle checkcBook;
+    public Toggle checkButtom;
+    public Toggle checkSound;
+    public Toggle checkMusic;
+    public Toggle checkcButtom;
+    public Dropdown ddlSelectJob;
+
+    //图片资源 / sprites loaded in FindGameObject
+    public Sprite selectTexture;
+    public Sprite noSelectTexture;
+    public Sprite itemGridTexture;
+    public Sprite defaultItemTexture;
+    public Sprite whiteDressTexture;
+    public Sprite dressGridTexture;
+    public Sprite itemMaskTexture;
+    public Sprite yellowDressTexture;
+    public Sprite greenDressTexture;
+    public Sprite redDressTexture;
+    public Sprite pinkDressTexture;
+    public Sprite whiteTexture;
+    public Sprite yellowTexture;
+    public Sprite greenTexture;
+    public Sprite redTexture;
+    public Sprite pinkTexture;
+    public Sprite humBgTexture1;
+    public Sprite humBgTexture2;
+    public Sprite humBgTexture3;
+    public Sprite humBgTexture4;
+    public Sprite humBgTexture5;
+    public Sprite humBgTexture6;
+    public Sprite humBgTexture7;
+    public Sprite humBgTexture8;
+    public Sprite humBgTexture9;
+    public Sprite headTexture1;
+    public Sprite headTexture2;
+    public Sprite headTexture3;
+    public Sprite headTexture4;
+    public Sprite headTexture5;
+    public Sprite headTexture6;
+    public Sprite headTexture7;
+    public Sprite headTexture8;
+    public Sprite headTexture9;
+
+    //鼠标指针 / cursor textures
+    public Texture2D cursorTexture;
+    public Texture2D storeCursorTexture;
+    public Texture2D saleCursorTexture;
+    public Texture2D changeLuckCursorTexture;
+    public Texture2D powerEquipCursorTexture;
+
+    //列表模板 / row prefabs loaded in Start
+    public GameObject skillItemSources;
+    public GameObject JJCItemSources;
+    public GameObject saleItemSources;
+    public GameObject gridItemSources;
+    public GameObject shopgridItemSources;
+    public GameObject productItemSources;
+    public GameObject guildItemSources;
+    public GameObject guildApplyItemSources;
+    public GameObject guildPersonItemSources;
+    public GameObject teamItemSources;
+    public GameObject teamMemberItemSources;
+    public GameObject shabakeSignItemSources;
+
+    //状态 / mode flags
+    private bool isInhumData;
+    private bool isInPackage;
+    private bool isInshop;
+    private bool isInstore;
+    private bool isInSell;
+    private bool isInSale;
+    private bool isSaveInStore;
+    private bool isInChangeLuck;
+    private bool isInPowerEquip;
+    private bool isInClearItem;
+    private bool isInPowerUpItem;
+    private bool isShowOtherDress;
+    private bool isShowTip;
+    private bool isFightEnd;
+    private bool isinJJC;
+    private bool isInTower;
+    private bool isInGuildTower;
+    private bool ServerStopFight;
+    private bool firstSystemMessage;
+    private bool canEnterShabakeFight;
+    private bool beginEnterShabekeCity;
+
+    //计数 / counters
+    private int MapIndex;
+    private int TowerId;
+    private int GuildTowerId;
+    private int GridNumCount;
+    private int iStorePageIndex;
+    private int SaleTotalCount;
+    private int operationType;
+    private int tempCurrentVipNum;
+    private int totalPoints;
+    private int tempStrengthpoint;
+    private int tempDexteritypoint;
+    private int tempEnergypoint;
+    private int tempVitalitypoint;
+    private int totaltuijianNum;
+    private int xitongbtnCount;
+
+    //时间 / times
+    private System.DateTime lastEnterScenesTime;
+    private System.DateTime lastFightTime;
+    private System.DateTime lastUseItemTime;
+
+    //战斗数据 / fight numbers
+    private int humLife;
+    private int HumMp;
+    private ulong humExpValue;
+    private ulong maxExp;
+    private int MonsterHp;
+    private int MonsterLife;
+    private int MonsterMaxMp;
+    private int PetHp;
+    private int PetLife;
+    private int PetMp;
+    private FightModule fightModule;
+    private Queue<List<FightMessage>> fightListQueque;
+
+    //发送节拍 / send throttle, as in Game
+    public int SendIntervalMs = 100;
+    private int NextSendTickCount = System.Environment.TickCount;
+
+    //充值 / IAP
+    public Dictionary<string, string> ProductList;
+    public AndroidJavaObject Activity;
+    private IStoreController m_Controller;
+    private bool m_PurchaseInProgress;
+    private int m_SelectedItemIndex;
+    private int iapMoney;
+    private int productMoney;
+    private int iapLogID;
+    private string payloadStr;
+    private string prepayidStr;
+
+    //选中对象 / selection holders
+    private HumItems temHumItems;
+    private Sale temSale;
+    private Team teampTeam;
+    private List<HumItems> tempStoreList;
+    private System.Type itemClickCtrl;
+    private ChatClient chatClient;
+
     /// <summary>
     /// Order matters: FindGameObject must run first because the panels and btnEndFight hidden below
     /// are fields it is expected to fill; calling SetActive on them earlier would throw on null
