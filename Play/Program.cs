@@ -13,11 +13,17 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    public static void Main()
+    // The root behaviour of each scene: the scene files themselves are not written.
+    public static void DefineScenes()
     {
         EngineHost.DefineScene(0, "GameLoginPhone", () => new GameObject("GameLogin").AddComponent<Mir2dClient.Logic.GameLoginControl>());
         EngineHost.DefineScene(1, "GameSelCharactorPhone", () => new GameObject("GameSelCharactor").AddComponent<GameSelCharactorControl>());
         EngineHost.DefineScene(2, "GameMainPhone", () => new GameObject("GameLogic").AddComponent<GameMainControl>());
+    }
+
+    public static void Main()
+    {
+        DefineScenes();
         EngineHost.LoadScene(0);
 
         var input = new BlockingCollection<string>();

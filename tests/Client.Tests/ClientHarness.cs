@@ -9,11 +9,15 @@ using UnityEngine.UI;
 // Runs the client as Play joins it, against one game server stand-in started in this process.
 public abstract class ClientHarness : IDisposable
 {
-    static readonly GameServerStandIn.Server server = new GameServerStandIn.Server();
-    protected static readonly int Port = server.Start(0);
+    protected static readonly GameServerStandIn.Server Server = new GameServerStandIn.Server();
+    protected static readonly int Port = Server.Start(0);
+    // The screen: every Text change is printed to standard output.
+    readonly StringWriter screen = new StringWriter();
+    readonly TextWriter console = Console.Out;
 
     protected ClientHarness()
     {
+        Console.SetOut(screen);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "client-tests-" + Path.GetRandomFileName()));
         AppConst.ServerAddress = "127.0.0.1:" + Port;
         EngineHost.Reset();
@@ -21,6 +25,8 @@ public abstract class ClientHarness : IDisposable
         Game.peer = null;
         typeof(EventDispatcher).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Program.DefineScenes();
+        // A new device: nothing saved yet, so the register and guest buttons show.
+        GameSettings.firstLoad = false;
     }
 
     public void Dispose()
@@ -28,6 +34,13 @@ public abstract class ClientHarness : IDisposable
         if (Game.peer != null) Game.peer.Disconnect();
         Game.peer = null;
         EngineHost.Reset();
+        Console.SetOut(console);
+    }
+
+    // True once the text has been shown on the screen.
+    protected bool Shown(string text)
+    {
+        return screen.ToString().Contains(text);
     }
 
     // Runs frames in real time (the client paces its network on the clock) until the condition holds.
@@ -41,6 +54,52 @@ public abstract class ClientHarness : IDisposable
             Thread.Sleep(10);
         }
         return false;
+    }
+
+    // The boot scene, up to the login button that the server's version and server-list answers show.
+    protected static void OpenLoginScreen()
+    {
+        EngineHost.LoadScene(0);
+        Xunit.Assert.True(StepUntil(() => Obj("loginSubmit").activeSelf), "login button never shown");
+    }
+
+    protected static void Register(string user, string pwd)
+    {
+        Click("createUser");
+        Type("txtUserName", user);
+        Type("txtUserPwd", pwd);
+        Type("txtUserConfirmPwd", pwd);
+        Obj("tgXieyi").GetComponent<Toggle>().isOn = true;
+        Click("btnUserSubmit");
+    }
+
+    protected static void LogIn(string user, string pwd)
+    {
+        Type("userName", user);
+        Type("userPwd", pwd);
+        Click("loginSubmit");
+    }
+
+    protected static void CreateCharacter(string name, string jobButton)
+    {
+        Click("btnCharCreate");
+        Click(jobButton);
+        Type("txtCharName", name);
+        Click("btnCreateChar");
+    }
+
+    // Registers an account, logs in, creates a character and enters the main screen with it.
+    protected static void EnterMainScreen(string name, string jobButton = "btnWarr")
+    {
+        OpenLoginScreen();
+        Register(name + "_acc", "pw");
+        Xunit.Assert.True(StepUntil(() => TextOf("lblMessage") == "注册新用户成功！"));
+        LogIn(name + "_acc", "pw");
+        Xunit.Assert.True(StepUntil(() => EngineHost.CurrentSceneName == "GameSelCharactorPhone" && Obj("btnCharCreate").activeSelf));
+        CreateCharacter(name, jobButton);
+        Xunit.Assert.True(StepUntil(() => TextOf("lblCharName1") == name));
+        Click("btnCharSelect");
+        Xunit.Assert.True(StepUntil(() => EngineHost.CurrentSceneName == "GameMainPhone" && Obj("lblCharName") != null && TextOf("lblCharName") == name));
     }
 
     protected static GameObject Obj(string name)

@@ -1,0 +1,72 @@
+// Stand-in for the Unity engine's host side (the native player that owns the frame loop): the
+// start (Play) or a test defines the scenes, loads the first one and drives frames one at a time.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        /// <summary>Destroys everything (objects, scenes, kept objects, pending invokes, coroutines, clock) without messages.</summary>
+        public static void Reset()
+        {
+            World.Clear();
+        }
+
+        /// <summary>Names a scene; build creates its root objects (new GameObject(name) + AddComponent).</summary>
+        public static void DefineScene(int buildIndex, string name, Action build)
+        {
+            World.DefineScene(buildIndex, name, build);
+        }
+
+        /// <summary>Loads a scene now (the host's first scene).</summary>
+        public static void LoadScene(int buildIndex)
+        {
+            World.LoadScene(buildIndex);
+        }
+
+        public static void LoadScene(string name)
+        {
+            World.LoadScene(name);
+        }
+
+        /// <summary>Runs one frame: Start, Update, FixedUpdate, invokes, coroutines, then end-of-frame destroys and scene load.</summary>
+        public static void Step(float deltaSeconds)
+        {
+            World.Step(deltaSeconds);
+        }
+
+        /// <summary>Sends OnApplicationFocus (with or without the bool) to every active behaviour.</summary>
+        public static void Focus(bool hasFocus)
+        {
+            World.Broadcast("OnApplicationFocus", hasFocus);
+        }
+
+        /// <summary>Sends OnApplicationQuit to every active behaviour.</summary>
+        public static void Quit()
+        {
+            World.Broadcast("OnApplicationQuit", null);
+        }
+
+        public static bool QuitRequested
+        {
+            get { return World.quitRequested; }
+        }
+
+        public static int FrameCount
+        {
+            get { return World.frameCount; }
+        }
+
+        /// <summary>Every live object of the loaded scenes (kept ones included), children too.</summary>
+        public static IEnumerable<GameObject> AllObjects()
+        {
+            return new List<GameObject>(World.LoadedObjects());
+        }
+
+        public static string CurrentSceneName
+        {
+            get { return World.currentSceneName; }
+        }
+    }
+}
