@@ -23,6 +23,7 @@ public abstract class ClientHarness : IDisposable
         EngineHost.Reset();
         // A new process would start with no peer and no listeners left from an earlier run.
         Game.peer = null;
+        Mir2dClient.Logic.GameLoginControl.IsCreateGame = false;
         typeof(EventDispatcher).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Program.DefineScenes();
         // A new device: nothing saved yet, so the register and guest buttons show.
