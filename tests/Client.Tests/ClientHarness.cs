@@ -24,6 +24,9 @@ public abstract class ClientHarness : IDisposable
         // A new process would start with no peer and no listeners left from an earlier run.
         Game.peer = null;
         Mir2dClient.Logic.GameLoginControl.IsCreateGame = false;
+        GameSettings.User = null;
+        GameSettings.humInfoList = null;
+        GameSettings.humData = null;
         typeof(EventDispatcher).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Program.DefineScenes();
         // A new device: nothing saved yet, so the register and guest buttons show.
@@ -89,14 +92,20 @@ public abstract class ClientHarness : IDisposable
         Click("btnCreateChar");
     }
 
+    // Registers an account and logs in: the character-select screen with its (empty) list.
+    protected static void OpenCharacterSelect(string account)
+    {
+        OpenLoginScreen();
+        Register(account, "pw");
+        Xunit.Assert.True(StepUntil(() => TextOf("lblMessage") == "注册新用户成功！"));
+        LogIn(account, "pw");
+        Xunit.Assert.True(StepUntil(() => EngineHost.CurrentSceneName == "GameSelCharactorPhone" && Obj("btnCharCreate").activeSelf));
+    }
+
     // Registers an account, logs in, creates a character and enters the main screen with it.
     protected static void EnterMainScreen(string name, string jobButton = "btnWarr")
     {
-        OpenLoginScreen();
-        Register(name + "_acc", "pw");
-        Xunit.Assert.True(StepUntil(() => TextOf("lblMessage") == "注册新用户成功！"));
-        LogIn(name + "_acc", "pw");
-        Xunit.Assert.True(StepUntil(() => EngineHost.CurrentSceneName == "GameSelCharactorPhone" && Obj("btnCharCreate").activeSelf));
+        OpenCharacterSelect(name + "_acc");
         CreateCharacter(name, jobButton);
         Xunit.Assert.True(StepUntil(() => TextOf("lblCharName1") == name));
         Click("btnCharSelect");
