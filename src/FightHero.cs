@@ -106,7 +106,7 @@ public class FightHero : FightPerson
         if (ItemList == null)
             ItemList = new List<HumItems>();
 
-        ActorType = ActorTypeEnums.Player;
+        ActorType = ActorTypeEnums.Hero;
         JobType = (JobTypeEnums)HumData.btJob;
 
         dBodyLuck = (int)HumData.dBodyLuck;
@@ -163,11 +163,11 @@ public class FightHero : FightPerson
 
 
             // Once set, these flags stay true for the life of this component.
-            if (HumData.DCTime > DateTime.Now && buff.Id == 2)
+            if (HumData.DCTime > DateTime.Now && buff.Id == 3)
             {
                 hasDC = true;
             }
-            if (HumData.ACTime > DateTime.Now && buff.Id == 3)
+            if (HumData.ACTime > DateTime.Now && buff.Id == 2)
             {
                 hasAC = true;
             }

@@ -435,7 +435,7 @@ public class FightModule : MonoBehaviour
 
     /// <summary>
     /// MonsterName packs fields joined by '+'. For example, a name A with count 3 and monster
-    /// number 2 gives "A+3+2". Type 0 also needs monsterList to have at least one entry.
+    /// number 2 gives "A+3+2". Type 0 reports the fought monster's level.
     /// </summary>
     public void OnWin()
     {
@@ -444,7 +444,7 @@ public class FightModule : MonoBehaviour
             //打怪胜利发包到服务器检查
             hfm.HumName = GameSettings.sCharName;
             hfm.MonsterName = this.Monsters[0].Monster.Name + "+" + GameSettings.TotalFightCount + "+" + GameSettings.fightMonsterNum;
-            hfm.MonsterLvl = GameSettings.monsterList[0].MonsterLevel;
+            hfm.MonsterLvl = this.Monsters[0].Monster.Lvl;
             Debug.Log("发送战斗结果到服务器检查" + hfm.HumName + "vs" + hfm.MonsterName + " Lv:" + hfm.MonsterLvl);
             Game.SendMessage(Operations.CheckFightResult(hfm));
             GameSettings.TotalFightCount = 0;
@@ -537,12 +537,13 @@ public class FightModule : MonoBehaviour
     }
 
     /// <summary>
-    /// A loss in types 2 to 4 asks the server for the monsters of the last normal map. Type 0 only
-    /// shows the message.
+    /// A loss in types 2 to 4 asks the server for the monsters of the job's last normal map.
+    /// Type 0 only shows the message.
     /// </summary>
     public void OnLose()
     {
         UnitySingleton<FlotingTextPanel>.Instance.Emit("战斗失败！");
+        int[] lastMaps = { GameSettings.lastMapIndex, GameSettings.lastMapIndex1, GameSettings.lastMapIndex2, GameSettings.lastMapIndex3, GameSettings.lastMapIndex4, GameSettings.lastMapIndex5, GameSettings.lastMapIndex6, GameSettings.lastMapIndex7, GameSettings.lastMapIndex8 };
         if (this.FightType == 1)
         {
             HumFightHum jjc = new HumFightHum();
@@ -555,7 +556,7 @@ public class FightModule : MonoBehaviour
             UnitySingleton<FlotingTextPanel>.Instance.Emit("离开【组队副本】，继续普通副本的战斗！");
             MonsterInMap clientRequest = new MonsterInMap();
             clientRequest.MIMID = 0;
-            clientRequest.MapCode = GameSettings.lastMapIndex.ToString();
+            clientRequest.MapCode = lastMaps[Math.Min(GameSettings.humData.btJob, 8)].ToString();
             clientRequest.MonsterName = string.Empty;
             Game.SendMessage(Operations.GetMonsterInMap(clientRequest));
         }
@@ -564,7 +565,7 @@ public class FightModule : MonoBehaviour
             UnitySingleton<FlotingTextPanel>.Instance.Emit("离开【个人副本】，继续普通副本的战斗！");
             MonsterInMap clientRequest = new MonsterInMap();
             clientRequest.MIMID = 0;
-            clientRequest.MapCode = GameSettings.lastMapIndex.ToString();
+            clientRequest.MapCode = lastMaps[Math.Min(GameSettings.humData.btJob, 8)].ToString();
             clientRequest.MonsterName = string.Empty;
             Game.SendMessage(Operations.GetMonsterInMap(clientRequest));
         }
@@ -573,7 +574,7 @@ public class FightModule : MonoBehaviour
             UnitySingleton<FlotingTextPanel>.Instance.Emit("离开【军团副本】，继续普通副本的战斗！");
             MonsterInMap clientRequest = new MonsterInMap();
             clientRequest.MIMID = 0;
-            clientRequest.MapCode = GameSettings.lastMapIndex.ToString();
+            clientRequest.MapCode = lastMaps[Math.Min(GameSettings.humData.btJob, 8)].ToString();
             clientRequest.MonsterName = string.Empty;
             Game.SendMessage(Operations.GetMonsterInMap(clientRequest));
         }

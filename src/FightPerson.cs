@@ -2166,6 +2166,7 @@ public abstract class FightPerson : MonoBehaviour
 	            BuffIcons [i].overrideSprite = sprite;
                 BuffIcons[i].enabled = temp.Life > 0 ? true : false;                
 			}
+            i++;
         }
     }
 

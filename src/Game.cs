@@ -70,6 +70,7 @@ public class Game : MonoBehaviour, IPhotonPeerListener
 
     private void Start()
     {
+        instance = this;
         StartConnect();
         lblMessage = GameObject.Find("lblMessage").GetComponent<Text>();
     }

@@ -548,7 +548,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
 
     public void ExistGame()
     {
-        ShowConfirmFrm(temHumItems, "你确认离开游戏吗？\n平均战斗经验为"+GameSettings.humData.AveExp, 9);
+        ShowConfirmFrm(new HumItems(), "你确认离开游戏吗？\n平均战斗经验为"+GameSettings.humData.AveExp, 9);
     }
 
     public void ShareGame()

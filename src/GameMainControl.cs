@@ -400,8 +400,13 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     private int NextSendTickCount = System.Environment.TickCount;
 
     //充值 / IAP
-    public Dictionary<string, string> ProductList;
-    public AndroidJavaObject Activity;
+    //商品："<n>钻石" -> 钻石数（价格为其十分之一元）
+    public Dictionary<string, string> ProductList = new Dictionary<string, string>
+    {
+        { "60钻石", "60" }, { "500钻石", "500" }, { "1180钻石", "1180" }, { "1980钻石", "1980" }, { "5180钻石", "5180" }, { "6480钻石", "6480" }
+    };
+    //微信支付SDK所在的Android activity
+    public AndroidJavaObject Activity = new AndroidJavaObject();
     private IStoreController m_Controller;
     private bool m_PurchaseInProgress;
     private int m_SelectedItemIndex;
@@ -415,7 +420,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     private HumItems temHumItems;
     private Sale temSale;
     private Team teampTeam;
-    private List<HumItems> tempStoreList;
+    private List<HumItems> tempStoreList = new List<HumItems>();
     private System.Type itemClickCtrl;
     private ChatClient chatClient;
 

@@ -29,6 +29,8 @@ public class GameSettings
 
 	public bool SellBook { get; set; }
 
+	public bool SellButtom { get; set; }
+
 	public DateTime SignTime { get; set; }
 	
 	public int ServerIndex { get; set; }
@@ -234,6 +236,7 @@ public class GameSettings
                 sellWhite = gameSettings.SellWhite;
                 sellYellow = gameSettings.SellYellow;
                 sellBook = gameSettings.SellBook;
+                sellButtom = gameSettings.SellButtom;
                 sellLevel = gameSettings.SellLevel;
                 pwd = gameSettings.Pwd;
                 serverIndex = gameSettings.ServerIndex;
@@ -292,6 +295,7 @@ public class GameSettings
                 gameSettings.SellWhite = sellWhite;
                 gameSettings.SellYellow = sellYellow;
                 gameSettings.SellBook = sellBook;
+                gameSettings.SellButtom = sellButtom;
                 gameSettings.SellLevel = sellLevel;
                 gameSettings.Pwd = pwd;
                 gameSettings.ServerIndex = serverIndex;

@@ -196,6 +196,8 @@ namespace ExitGames.Client.Photon
         // Closes the link (or stops a connect under way) and reports Disconnect in the next Service().
         public void Disconnect()
         {
+            // What is already queued leaves before the link closes.
+            SendOutgoingCommands();
             lock (sync)
             {
                 if (state == PeerStateValue.Disconnected)
