@@ -11,6 +11,8 @@ public abstract class ClientHarness : IDisposable
 {
     protected static readonly GameServerStandIn.Server Server = new GameServerStandIn.Server();
     protected static readonly int Port = Server.Start(0);
+    protected static readonly GameServerStandIn.World W = Server.World;
+    protected static int names;
     // The screen: every Text change is printed to standard output.
     readonly StringWriter screen = new StringWriter();
     readonly TextWriter console = Console.Out;
@@ -110,6 +112,17 @@ public abstract class ClientHarness : IDisposable
         Xunit.Assert.True(StepUntil(() => TextOf("lblCharName1") == name));
         Click("btnCharSelect");
         Xunit.Assert.True(StepUntil(() => EngineHost.CurrentSceneName == "GameMainPhone" && Obj("lblCharName") != null && TextOf("lblCharName") == name));
+    }
+
+    // A name no other test of the run uses (the server's state lasts for the whole run).
+    protected static string NewName(string prefix)
+    {
+        return prefix + (++names);
+    }
+
+    protected static GameServerStandIn.Hum HumOf(string name)
+    {
+        lock (W) return W.FindHumByName(name);
     }
 
     protected static GameObject Obj(string name)

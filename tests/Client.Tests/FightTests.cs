@@ -17,8 +17,6 @@ using ServerWorld = GameServerStandIn.World;
 // the Rects lists and their fighter slots (the labels and sliders come as the scene's references).
 public class FightTests : ClientHarness
 {
-    static readonly ServerWorld W = Server.World;
-    static int names;
 
     public FightTests()
     {
@@ -34,14 +32,9 @@ public class FightTests : ClientHarness
 
     static string Enter(string job = "btnWarr")
     {
-        string name = "ft" + (++names);
+        string name = NewName("ft");
         EnterMainScreen(name, job);
         return name;
-    }
-
-    static Hum HumOf(string name)
-    {
-        lock (W) return W.FindHumByName(name);
     }
 
     static GameMainControl Main
@@ -54,7 +47,7 @@ public class FightTests : ClientHarness
     {
         lock (W)
         {
-            string name = "fo" + (++names);
+            string name = NewName("fo");
             int idx = W.NewHumId();
             Hum hum = new Hum { Info = new HumInfo { nIndx = idx, sChrName = name, nAccount = name }, Data = Catalogue.NewHumData(W, idx, name, 0) };
             W.Hums[idx] = hum;

@@ -15,13 +15,11 @@ using ServerWorld = GameServerStandIn.World;
 // part (a second character founding a guild, applying, leading a team) is done on the server's world.
 public class GuildTeamTests : ClientHarness
 {
-    static readonly ServerWorld W = Server.World;
-    static int names;
 
     // A new character in the main screen; its name is returned.
     static string Enter()
     {
-        string name = "gt" + (++names);
+        string name = NewName("gt");
         EnterMainScreen(name);
         return name;
     }
@@ -31,17 +29,12 @@ public class GuildTeamTests : ClientHarness
     {
         lock (W)
         {
-            string name = "go" + (++names);
+            string name = NewName("go");
             int idx = W.NewHumId();
             Hum hum = new Hum { Info = new HumInfo { nIndx = idx, sChrName = name, nAccount = name }, Data = Catalogue.NewHumData(W, idx, name, 0) };
             W.Hums[idx] = hum;
             return hum;
         }
-    }
-
-    static Hum HumOf(string name)
-    {
-        lock (W) return W.FindHumByName(name);
     }
 
     static Guild GuildOf(string name)

@@ -17,12 +17,10 @@ using ServerWorld = GameServerStandIn.World;
 // A new warrior carries 木剑 (DC 2), 布衣 (AC 2) and 10 金创药(小量) (price 10), and 1000 gold.
 public class MainScreenTests : ClientHarness
 {
-    static readonly ServerWorld W = Server.World;
-    static int names;
 
     static string Enter()
     {
-        string name = "ms" + (++names);
+        string name = NewName("ms");
         // The lists a new process would start without.
         GameSettings.humPackageList = GameSettings.humDressList = GameSettings.humStoreList = GameSettings.shopItemsList = null;
         GameSettings.humSkillList = null;
@@ -30,11 +28,6 @@ public class MainScreenTests : ClientHarness
         EnterMainScreen(name);
         Assert.True(StepUntil(() => GameSettings.humPackageList != null && GameSettings.humSkillList != null));
         return name;
-    }
-
-    static Hum HumOf(string name)
-    {
-        lock (W) return W.FindHumByName(name);
     }
 
     static HumItems ItemOf(string name, int itemId)
@@ -120,7 +113,7 @@ public class MainScreenTests : ClientHarness
     public void LoginIsBroadcastToThePlayersAlreadyInTheGame()
     {
         string first = Enter();
-        string second = "ms" + (++names);
+        string second = NewName("ms");
         // The second player's own client, as a raw connection: its login broadcast reaches the first.
         Hum hum;
         lock (W)
@@ -370,7 +363,7 @@ public class MainScreenTests : ClientHarness
     public void LeaderboardListsTheTopLevelsAndShowsAnotherPlayer()
     {
         string me = Enter();
-        string other = "ms" + (++names);
+        string other = NewName("ms");
         lock (W)
         {
             int idx = W.NewHumId();

@@ -18,19 +18,12 @@ using ServerWorld = GameServerStandIn.World;
 // second player, where a job needs one, is a raw PhotonPeer driven with the client's Operations.
 public class MoreJobsTests : ClientHarness
 {
-    static readonly ServerWorld W = Server.World;
-    static int names;
 
     static string Enter()
     {
-        string name = "mj" + (++names);
+        string name = NewName("mj");
         EnterMainScreen(name);
         return name;
-    }
-
-    static Hum HumOf(string name)
-    {
-        lock (W) return W.FindHumByName(name);
     }
 
     static GameMainControl Main
