@@ -132,7 +132,7 @@ namespace ExitGames.Client.Photon
                     {
                         if (myLink != link)
                         {
-                            return;
+                            break;
                         }
                         switch (f.Kind)
                         {
@@ -163,6 +163,7 @@ namespace ExitGames.Client.Photon
                 // A broken link ends like a closed one.
             }
             Dropped(myLink);
+            tcp.Dispose();
         }
 
         // The link ended without Disconnect(): report it and go back to Disconnected.
@@ -185,7 +186,16 @@ namespace ExitGames.Client.Photon
             link++;
             if (client != null)
             {
-                client.Dispose();
+                // A graceful close: what was sent still reaches the server, and the reader disposes
+                // the socket once the server has closed its side.
+                try
+                {
+                    client.Client.Shutdown(SocketShutdown.Send);
+                }
+                catch (SocketException)
+                {
+                    client.Dispose();
+                }
             }
             client = null;
             stream = null;
