@@ -3,7 +3,7 @@
 // (an object "[DOTween]" kept across scene loads, made with the first tween). A tween starts on
 // the next update from the value its target has then, runs its duration for each loop (Yoyo runs
 // every other loop backwards), calls OnStepComplete at the end of each loop, and is removed when it
-// completes (unless SetAutoKill(false)) or its target is destroyed. Easing is linear.
+// completes or its target is destroyed. Easing is linear.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,17 +27,17 @@ namespace DG.Tweening
 
     public enum AxisConstraint
     {
-        None = 0
+        None
     }
 
     public enum PathType
     {
-        CatmullRom = 1
+        CatmullRom
     }
 
     public enum PathMode
     {
-        Full3D = 1
+        Full3D
     }
 
     public abstract class Tween
@@ -45,9 +45,6 @@ namespace DG.Tweening
         internal float duration;
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
-        internal Ease ease = Ease.Linear;
-        internal bool relative;
-        internal bool autoKill = true;
         internal bool isPlaying = true;
         internal bool killed;
         internal bool started;
@@ -86,11 +83,6 @@ namespace DG.Tweening
                 started = true;
                 Startup();
             }
-            if (duration <= 0f)
-            {
-                ApplyLoop(LoopsForLength - 1, 1f);
-                return;
-            }
             int loop = (int)(time / duration);
             if (loop >= LoopsForLength)
             {
@@ -109,34 +101,18 @@ namespace DG.Tweening
                 Startup();
             }
             elapsed += deltaTime;
-            while (duration <= 0f || elapsed >= duration)
+            while (elapsed >= duration)
             {
-                elapsed = duration <= 0f ? 0f : elapsed - duration;
+                elapsed -= duration;
                 ApplyLoop(completedLoops, 1f);
                 completedLoops++;
-                bool finished = loops >= 0 && completedLoops >= LoopsForLength;
                 if (onStepComplete != null)
                 {
-                    try
-                    {
-                        onStepComplete();
-                    }
-                    catch (Exception e)
-                    {
-                        UnityEngine.Debug.LogError(e);
-                    }
+                    onStepComplete();
                 }
-                if (finished)
+                if (loops >= 0 && completedLoops >= LoopsForLength)
                 {
-                    isPlaying = false;
-                    if (autoKill)
-                    {
-                        killed = true;
-                    }
-                    return;
-                }
-                if (duration <= 0f)
-                {
+                    killed = true;
                     return;
                 }
             }
@@ -146,12 +122,9 @@ namespace DG.Tweening
 
     public abstract class Tweener : Tween
     {
-        internal abstract void SetEndValue(object newEndValue, bool snapStartValue);
-
-        /// <summary>Gives the tween a new end value, and with snapStartValue a new start value read from the target now.</summary>
+        /// <summary>Demo only (Follow).</summary>
         public Tweener ChangeEndValue(object newEndValue, bool snapStartValue)
         {
-            SetEndValue(newEndValue, snapStartValue);
             return this;
         }
     }
@@ -162,46 +135,28 @@ namespace DG.Tweening
         private readonly Func<TValue> getter;
         private readonly Action<TValue> setter;
         private readonly Func<TValue, TValue, float, TValue> lerp;
-        private readonly Func<TValue, TValue, TValue> add;
-        private TValue endSetting;
+        private readonly TValue endValue;
         private TValue startValue;
-        private TValue endValue;
 
         internal ValueTweener(UnityEngine.Object target, Func<TValue> getter, Action<TValue> setter, TValue end, float duration,
-            Func<TValue, TValue, float, TValue> lerp, Func<TValue, TValue, TValue> add)
+            Func<TValue, TValue, float, TValue> lerp)
         {
             this.target = target;
             this.getter = getter;
             this.setter = setter;
             this.lerp = lerp;
-            this.add = add;
             this.duration = duration;
-            endSetting = end;
+            endValue = end;
         }
 
         internal override void Startup()
         {
             startValue = getter();
-            endValue = relative && add != null ? add(startValue, endSetting) : endSetting;
         }
 
         internal override void Apply(float progress)
         {
             setter(lerp(startValue, endValue, progress));
-        }
-
-        internal override void SetEndValue(object newEndValue, bool snapStartValue)
-        {
-            endSetting = (TValue)newEndValue;
-            if (snapStartValue || !started)
-            {
-                started = true;
-                Startup();
-            }
-            else
-            {
-                endValue = relative && add != null ? add(startValue, endSetting) : endSetting;
-            }
         }
     }
 
@@ -209,12 +164,13 @@ namespace DG.Tweening
     {
         internal readonly List<KeyValuePair<float, Tween>> items = new List<KeyValuePair<float, Tween>>();
 
-        internal void Add(float at, Tween t)
+        /// <summary>Adds the tween after everything already in the sequence.</summary>
+        internal void Add(Tween t)
         {
             DOTween.active.Remove(t);
             t.owner = this;
-            items.Add(new KeyValuePair<float, Tween>(at, t));
-            duration = Math.Max(duration, at + t.duration * t.LoopsForLength);
+            items.Add(new KeyValuePair<float, Tween>(End, t));
+            duration = End;
         }
 
         internal float End
@@ -302,15 +258,12 @@ namespace DG.Tweening
             }
         }
 
-        /// <summary>Plays every paused tween that has not completed.</summary>
+        /// <summary>Plays every paused tween (a completed one is already gone).</summary>
         public static void PlayAll()
         {
             foreach (Tween t in active)
             {
-                if (t.loops < 0 || t.completedLoops < t.LoopsForLength)
-                {
-                    t.isPlaying = true;
-                }
+                t.isPlaying = true;
             }
         }
     }

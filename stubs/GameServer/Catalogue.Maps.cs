@@ -1,5 +1,5 @@
-// Part of the game server stand-in (stubs/GameServer): the fight catalogue, owned by the fight
-// area (issue 7): the maps and the monsters on each (GetMapList and GetMonsterInMap answer from
+// Part of the game server stand-in (stubs/GameServer): the fight catalogue:
+// the maps and the monsters on each (GetMapList and GetMonsterInMap answer from
 // here, see Handlers/FightHandlers.cs), and the floors of the personal, team and guild towers.
 // A monster's stats follow its level (Beast), so a harder map or floor is a higher level.
 using System.Collections.Generic;

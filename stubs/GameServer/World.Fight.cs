@@ -1,4 +1,4 @@
-// Part of the game server stand-in (stubs/GameServer): the fights' state (issue 7). Fights run on
+// Part of the game server stand-in (stubs/GameServer): the fights' state. Fights run on
 // the client; the server hands out the opponent and remembers it per connection (Session), so
 // that the result the client reports is judged against what the server gave. The World keeps how
 // far each character, team and guild climbed its tower, the siege city's owners, and each

@@ -2,7 +2,7 @@
 // game server stand-in (stubs/GameServer) share over TCP. Not part of Photon's API.
 //
 // A frame is: int32 body length, then the body:
-//   kind byte, code byte, int16 return code, parameter count byte,
+//   kind byte, code byte, parameter count byte,
 //   and per parameter: key byte, type tag byte, value.
 // Values: byte[] (int32 length + bytes), int (int32), string (UTF-8, int32 length + bytes), bool (byte).
 // Integers are little-endian.
@@ -18,7 +18,6 @@ namespace ExitGames.Client.Photon
     {
         public byte Kind;
         public byte Code;
-        public short ReturnCode;
         public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
     }
 
@@ -27,9 +26,8 @@ namespace ExitGames.Client.Photon
         // Frame kinds.
         public const byte Request = 1;
         public const byte Response = 2;
-        public const byte Event = 3;
-        public const byte EncryptionRequest = 4;
-        public const byte EncryptionAnswer = 5;
+        public const byte EncryptionRequest = 3;
+        public const byte EncryptionAnswer = 4;
 
         // Parameter type tags.
         const byte TagBytes = 1;
@@ -43,7 +41,6 @@ namespace ExitGames.Client.Photon
             BinaryWriter w = new BinaryWriter(body);
             w.Write(frame.Kind);
             w.Write(frame.Code);
-            w.Write(frame.ReturnCode);
             Dictionary<byte, object> parameters = frame.Parameters ?? new Dictionary<byte, object>();
             w.Write((byte)parameters.Count);
             foreach (KeyValuePair<byte, object> p in parameters)
@@ -114,7 +111,6 @@ namespace ExitGames.Client.Photon
             Frame frame = new Frame();
             frame.Kind = r.ReadByte();
             frame.Code = r.ReadByte();
-            frame.ReturnCode = r.ReadInt16();
             int count = r.ReadByte();
             for (int n = 0; n < count; n++)
             {

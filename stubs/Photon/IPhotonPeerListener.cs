@@ -1,5 +1,6 @@
 // Stand-in for the Photon client library (ExitGames.Client.Photon): the callbacks PhotonPeer.Service()
-// hands status changes, replies and events to.
+// hands status changes and replies to. The game server stand-in sends no events, so OnEvent is
+// never called.
 namespace ExitGames.Client.Photon
 {
     public interface IPhotonPeerListener

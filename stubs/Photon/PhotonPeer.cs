@@ -1,7 +1,7 @@
 // Stand-in for the Photon client library's PhotonPeer (ExitGames.Client.Photon): a client link to the
 // game server stand-in over TCP on loopback, using the frame format in FrameCodec.
-// Connecting and reading run on background threads; every status change, reply and event is queued
-// and handed to the listener on the caller's thread inside Service(), as Photon does.
+// Connecting and reading run on background threads; every status change and reply is queued and
+// handed to the listener on the caller's thread inside Service(), as Photon does.
 // EstablishEncryption is a request the server answers; there is no cipher, frames travel as they are.
 using System;
 using System.Collections.Concurrent;
@@ -140,14 +140,6 @@ namespace ExitGames.Client.Photon
                                 incoming.Enqueue(l => l.OnOperationResponse(new OperationResponse
                                 {
                                     OperationCode = f.Code,
-                                    ReturnCode = f.ReturnCode,
-                                    Parameters = f.Parameters
-                                }));
-                                break;
-                            case FrameCodec.Event:
-                                incoming.Enqueue(l => l.OnEvent(new EventData
-                                {
-                                    Code = f.Code,
                                     Parameters = f.Parameters
                                 }));
                                 break;
@@ -282,8 +274,8 @@ namespace ExitGames.Client.Photon
             return true;
         }
 
-        // Sends what is queued, then hands every queued status change, reply and event to the
-        // listener on this thread.
+        // Sends what is queued, then hands every queued status change and reply to the listener on
+        // this thread.
         public void Service()
         {
             SendOutgoingCommands();

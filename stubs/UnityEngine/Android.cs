@@ -2,7 +2,6 @@
 // The only Java call the code makes is "WeiChatPayReq" to the WeChat pay SDK, a billing service
 // that is not here: the stand-in answers that the order was not paid, as the SDK's callback would,
 // by calling the named method on the named object with the SDK's failure code, on the next frame.
-using System;
 using System.Reflection;
 
 namespace UnityEngine
@@ -21,12 +20,12 @@ namespace UnityEngine
         /// </summary>
         public void Call(string methodName, params object[] args)
         {
-            if (methodName != "WeiChatPayReq" || args == null || args.Length < 6)
+            if (methodName != "WeiChatPayReq")
             {
                 return;
             }
-            string objectName = Convert.ToString(args[4]);
-            string callback = Convert.ToString(args[5]);
+            string objectName = (string)args[4];
+            string callback = (string)args[5];
             string answer = WeChatPayAnswerForTests;
             World.nextFrame.Add(() => SendToObject(objectName, callback, answer));
         }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's UnityEngine.Application, RuntimePlatform, Screen, Cursor and
 // CursorMode: the data folder, quitting, the URL opener, the platform, the frame-rate setting and
-// the screen size. The stand-in draws no pixels, so the cursor shows nothing.
+// the screen size. The stand-in draws no pixels: the screen is 0 by 0 and the cursor shows nothing.
 using System;
 using System.IO;
 
@@ -8,11 +8,11 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        LinuxPlayer = 13
+        OSXPlayer,
+        WindowsPlayer,
+        WindowsEditor,
+        IPhonePlayer,
+        LinuxPlayer
     }
 
     public static class Application
@@ -75,16 +75,17 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>There is no screen: its size is 0 by 0.</summary>
     public static class Screen
     {
         public static int width
         {
-            get { return 1280; }
+            get { return 0; }
         }
 
         public static int height
         {
-            get { return 720; }
+            get { return 0; }
         }
     }
 

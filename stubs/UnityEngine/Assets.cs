@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's asset types UnityEngine.Sprite, Texture, Texture2D, AudioClip and
+// Stand-in for the Unity engine's asset types UnityEngine.Sprite, Texture2D, AudioClip and
 // Material, and for UnityEngine.Resources. The art and sound are not here: Resources.Load gives a
 // blank placeholder of the asked type named after the path (a prefab is a GameObject with no
 // children, outside every scene; a sprite's texture is 0 by 0), and the same path gives the same
@@ -8,9 +8,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Texture : Object
+    public sealed class Texture2D : Object
     {
-        internal Texture()
+        internal Texture2D()
         {
         }
 
@@ -22,13 +22,6 @@ namespace UnityEngine
         public int height
         {
             get { return 0; }
-        }
-    }
-
-    public sealed class Texture2D : Texture
-    {
-        internal Texture2D()
-        {
         }
     }
 
@@ -58,8 +51,6 @@ namespace UnityEngine
         internal Material()
         {
         }
-
-        public Color color { get; set; }
     }
 
     public static class Resources

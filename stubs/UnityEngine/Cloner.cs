@@ -13,17 +13,8 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        internal static GameObject Clone(GameObject sourceObject, Vector3? position)
         {
-            GameObject sourceObject = original as GameObject;
-            if (sourceObject == null && original is Component)
-            {
-                sourceObject = ((Component)original).gameObject;
-            }
-            if (sourceObject == null)
-            {
-                return original;
-            }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             GameObject clone = CloneTree(sourceObject, map, pairs);
@@ -35,10 +26,6 @@ namespace UnityEngine
             if (position.HasValue)
             {
                 clone.transform.position = position.Value;
-            }
-            if (rotation.HasValue)
-            {
-                clone.transform.rotation = rotation.Value;
             }
             List<GameObject> all = new List<GameObject>();
             Collect(clone, all);
@@ -57,7 +44,7 @@ namespace UnityEngine
                     }
                 }
             }
-            return map[original];
+            return clone;
         }
 
         private static void Collect(GameObject go, List<GameObject> all)

@@ -57,22 +57,9 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        private Material rendererMaterial;
-
         public bool enabled { get; set; } = true;
 
-        public Material material
-        {
-            get
-            {
-                if (rendererMaterial == null)
-                {
-                    rendererMaterial = new Material();
-                }
-                return rendererMaterial;
-            }
-            set { rendererMaterial = value; }
-        }
+        public Material material { get; } = new Material();
     }
 
     public sealed class SpriteRenderer : Renderer

@@ -53,11 +53,6 @@ namespace UnityEngine
             get { return World.quitRequested; }
         }
 
-        public static int FrameCount
-        {
-            get { return World.frameCount; }
-        }
-
         /// <summary>Every live object of the loaded scenes (kept ones included), children too.</summary>
         public static IEnumerable<GameObject> AllObjects()
         {

@@ -1,22 +1,18 @@
-// Stand-in for the Unity engine's UnityEngine.EventSystems pointer interfaces: the host calls
-// them on an object's components when the player clicks it (ItemClickCtrl implements them).
+// Stand-in for the Unity engine's UnityEngine.EventSystems pointer interfaces and PointerEventData:
+// ItemClickCtrl implements the three; the host calls OnPointerClick when the player clicks an object.
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public interface IPointerEnterHandler : IEventSystemHandler
+    public interface IPointerEnterHandler
     {
         void OnPointerEnter(PointerEventData eventData);
     }
 
-    public interface IPointerExitHandler : IEventSystemHandler
+    public interface IPointerExitHandler
     {
         void OnPointerExit(PointerEventData eventData);
     }

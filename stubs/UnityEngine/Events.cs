@@ -1,33 +1,20 @@
-// Stand-in for the Unity engine's UnityEngine.Events: UnityAction, UnityEvent and UnityEvent<T0>
-// with runtime listeners (AddListener, RemoveAllListeners, Invoke).
+// Stand-in for the Unity engine's UnityEngine.Events: UnityEvent and UnityEvent<T0> with runtime
+// listeners (AddListener, RemoveAllListeners, Invoke); the listeners are plain Action delegates.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
-    public delegate void UnityAction<T0>(T0 arg0);
-
-    public abstract class UnityEventBase
+    public class UnityEvent
     {
-        internal abstract void ClearListeners();
+        private readonly List<Action> listeners = new List<Action>();
 
-        public void RemoveAllListeners()
-        {
-            ClearListeners();
-        }
-    }
-
-    public class UnityEvent : UnityEventBase
-    {
-        private readonly List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call)
+        public void AddListener(Action call)
         {
             listeners.Add(call);
         }
 
-        internal override void ClearListeners()
+        public void RemoveAllListeners()
         {
             listeners.Clear();
         }
@@ -35,30 +22,25 @@ namespace UnityEngine.Events
         /// <summary>Calls every listener in the order added.</summary>
         public void Invoke()
         {
-            foreach (UnityAction call in listeners.ToArray())
+            foreach (Action call in listeners.ToArray())
             {
                 call();
             }
         }
     }
 
-    public class UnityEvent<T0> : UnityEventBase
+    public class UnityEvent<T0>
     {
-        private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        private readonly List<Action<T0>> listeners = new List<Action<T0>>();
 
-        public void AddListener(UnityAction<T0> call)
+        public void AddListener(Action<T0> call)
         {
             listeners.Add(call);
         }
 
-        internal override void ClearListeners()
-        {
-            listeners.Clear();
-        }
-
         public void Invoke(T0 arg0)
         {
-            foreach (UnityAction<T0> call in listeners.ToArray())
+            foreach (Action<T0> call in listeners.ToArray())
             {
                 call(arg0);
             }

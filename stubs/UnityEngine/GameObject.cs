@@ -115,10 +115,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            if (componentType == typeof(Transform) || componentType == typeof(RectTransform))
-            {
-                return rectTransform;
-            }
             Component c = World.CreateComponent(this, componentType);
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)

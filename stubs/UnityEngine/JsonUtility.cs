@@ -38,10 +38,6 @@ namespace UnityEngine
 
         public static string ToJson(object obj)
         {
-            if (obj == null)
-            {
-                return string.Empty;
-            }
             return JsonSerializer.Serialize(obj, obj.GetType(), Options);
         }
 

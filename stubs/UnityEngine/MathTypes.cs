@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's value types UnityEngine.Vector2, Vector3, Quaternion and Color:
 // plain fields, the constants the code names, and the arithmetic the stand-in itself needs.
+// Nothing reads a rotation or a colour (nothing is drawn), so Quaternion and Color hold nothing.
 namespace UnityEngine
 {
     public struct Vector2
@@ -16,11 +17,6 @@ namespace UnityEngine
         public static Vector2 zero
         {
             get { return new Vector2(0f, 0f); }
-        }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
         }
     }
 
@@ -75,47 +71,17 @@ namespace UnityEngine
         {
             return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     public struct Quaternion
     {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
-
-        public Quaternion(float x, float y, float z, float w)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
-        }
     }
 
     public struct Color
     {
-        public float r;
-        public float g;
-        public float b;
-        public float a;
-
-        public Color(float r, float g, float b, float a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
-
         public static Color yellow
         {
-            get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); }
+            get { return new Color(); }
         }
     }
 }

@@ -1,9 +1,8 @@
 // Stand-in for the Unity engine's UnityEngine.Behaviour and UnityEngine.MonoBehaviour (enabled,
-// Invoke by name, coroutines) and the coroutine types Coroutine, YieldInstruction and
-// WaitForSeconds. The player loop that calls the messages is in World.cs.
+// Invoke by name, coroutines) and UnityEngine.WaitForSeconds; Coroutine here is the stand-in's own
+// record of a running coroutine. The player loop that calls the messages is in World.cs.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -52,12 +51,12 @@ namespace UnityEngine
             World.invokes.Add(new World.Invocation { target = this, method = methodName, due = Time.time + time });
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine)
+        /// <summary>Runs the routine to its first yield now (the code never keeps the Unity Coroutine handle).</summary>
+        public void StartCoroutine(IEnumerator routine)
         {
             Coroutine c = new Coroutine(this, routine);
             World.coroutines.Add(c);
             c.Advance();
-            return c;
         }
 
         public void StopAllCoroutines()
@@ -66,11 +65,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -80,73 +75,48 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A running coroutine: a stack of iterators (a yielded IEnumerator runs nested).</summary>
-    public sealed class Coroutine : YieldInstruction
+    /// <summary>A running coroutine. The code's coroutines yield only WaitForSeconds.</summary>
+    internal sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
-        private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        private readonly IEnumerator routine;
         internal bool done;
         private int resumeFrame;
         private float resumeTime;
-        private Coroutine waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
 
         internal bool Ready
         {
-            get
-            {
-                return World.frameCount >= resumeFrame && Time.time >= resumeTime && (waitFor == null || waitFor.done);
-            }
+            get { return World.frameCount >= resumeFrame && Time.time >= resumeTime; }
         }
 
+        /// <summary>Runs the routine to its next yield; it resumes on a later frame, once a WaitForSeconds has passed.</summary>
         internal void Advance()
         {
-            waitFor = null;
-            while (!done)
+            bool moved;
+            try
             {
-                IEnumerator top = stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogError(e);
-                    done = true;
-                    return;
-                }
-                if (!moved)
-                {
-                    stack.Pop();
-                    if (stack.Count == 0)
-                    {
-                        done = true;
-                    }
-                    continue;
-                }
-                object y = top.Current;
-                IEnumerator nested = y as IEnumerator;
-                if (nested != null)
-                {
-                    stack.Push(nested);
-                    continue;
-                }
-                resumeFrame = World.frameCount + 1;
-                resumeTime = 0f;
-                WaitForSeconds wait = y as WaitForSeconds;
-                if (wait != null)
-                {
-                    resumeTime = Time.time + wait.seconds;
-                }
-                waitFor = y as Coroutine;
+                moved = routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+                done = true;
                 return;
             }
+            if (!moved)
+            {
+                done = true;
+                return;
+            }
+            resumeFrame = World.frameCount + 1;
+            WaitForSeconds wait = routine.Current as WaitForSeconds;
+            resumeTime = wait != null ? Time.time + wait.seconds : 0f;
         }
     }
 }

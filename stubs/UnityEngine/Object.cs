@@ -2,13 +2,12 @@
 // hideFlags, Unity's "destroyed equals null" comparison, Destroy at the end of the frame,
 // DontDestroyOnLoad, FindObjectOfType and Instantiate).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum HideFlags
     {
-        HideAndDontSave = 61
+        HideAndDontSave
     }
 
     public class Object
@@ -72,39 +71,20 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
-        /// <summary>Destroys the object (a GameObject with its children, or one component) at the end of the frame.</summary>
+        /// <summary>Destroys the object (a GameObject with its children, or one behaviour) at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
-            if (IsGone(obj) || obj is Transform)
+            if (IsGone(obj))
             {
                 return;
             }
             World.destroyQueue.Add(obj);
         }
 
-        /// <summary>Keeps the object's root (with its children) across scene loads.</summary>
-        public static void DontDestroyOnLoad(Object target)
+        /// <summary>Keeps the root object (with its children) across scene loads.</summary>
+        public static void DontDestroyOnLoad(GameObject target)
         {
-            GameObject go = target as GameObject;
-            if (go == null && target is Component)
-            {
-                go = ((Component)target).gameObject;
-            }
-            if (go == null)
-            {
-                return;
-            }
-            GameObject root = go;
-            while (root.transform.parentTransform != null)
-            {
-                root = root.transform.parentTransform.gameObject;
-            }
-            World.SetScene(root, World.KeptScene);
+            World.SetScene(target, World.KeptScene);
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -121,10 +101,6 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (type.IsInstanceOfType(go))
-                {
-                    return go;
-                }
                 foreach (Component c in go.components)
                 {
                     if (type.IsInstanceOfType(c))
@@ -136,14 +112,16 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
+        /// <summary>The code instantiates only GameObjects.</summary>
+        public static GameObject Instantiate(GameObject original)
         {
-            return (T)Cloner.Clone(original, null, null);
+            return Cloner.Clone(original, null);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        /// <summary>The rotation holds nothing here (see Quaternion), so only the position is set.</summary>
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            return (T)Cloner.Clone(original, position, rotation);
+            return Cloner.Clone(original, position);
         }
     }
 }

@@ -8,20 +8,16 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
 
         /// <summary>Seconds since the start, as the frames advanced it.</summary>
-        public static float time { get; internal set; }
+        internal static float time { get; set; }
     }
 
     public static class Random
     {
         private static readonly System.Random generator = new System.Random();
 
-        /// <summary>A random integer from minInclusive up to maxExclusive - 1 (minInclusive when the range is empty).</summary>
+        /// <summary>A random integer from minInclusive up to maxExclusive - 1 (minInclusive when the two are equal).</summary>
         public static int Range(int minInclusive, int maxExclusive)
         {
-            if (maxExclusive <= minInclusive)
-            {
-                return minInclusive;
-            }
             return generator.Next(minInclusive, maxExclusive);
         }
     }

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's UnityEngine.Transform and UnityEngine.RectTransform: the
 // hierarchy (parent, children in order, GetChild, childCount, foreach over the children) and plain
-// storage of position, rotation, scale and sizeDelta. Every object carries a RectTransform here,
-// so GetComponent<Transform>() and GetComponent<RectTransform>() give the same component. World
-// position follows the parent's position (translation only); rotation and scale are not composed.
+// storage of position, scale and sizeDelta; a rotation holds nothing (see Quaternion). Every object
+// carries a RectTransform here, so GetComponent<Transform>() and GetComponent<RectTransform>() give
+// the same component. World position follows the parent's position; scale is not composed.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -13,7 +13,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         internal Transform parentTransform;
         private Vector3 local;
-        private Quaternion localRot = new Quaternion(0f, 0f, 0f, 1f);
         private Vector3 scale = new Vector3(1f, 1f, 1f);
 
         internal Transform()
@@ -84,14 +83,12 @@ namespace UnityEngine
 
         public Quaternion localRotation
         {
-            get { return localRot; }
-            set { localRot = value; }
+            get { return new Quaternion(); }
         }
 
         public Quaternion rotation
         {
-            get { return localRot; }
-            set { localRot = value; }
+            get { return new Quaternion(); }
         }
 
         public Vector3 localScale
@@ -103,7 +100,6 @@ namespace UnityEngine
         internal void CopyValuesFrom(Transform other)
         {
             local = other.local;
-            localRot = other.localRot;
             scale = other.scale;
             ((RectTransform)this).sizeDelta = ((RectTransform)other).sizeDelta;
         }

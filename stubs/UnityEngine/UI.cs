@@ -1,19 +1,14 @@
 // Stand-in for the Unity engine's uGUI components (UnityEngine.UI): Text, Image, Button,
-// InputField, Toggle, Dropdown, Slider, Scrollbar and their Selectable base. The stand-in draws
-// no pixels: each change of a Text's text is written to standard output as "[object name] text";
-// the rest keep what the code sets, and the host reaches Button.onClick and Dropdown.value as the
-// player's clicks and choices.
+// InputField, Toggle, Dropdown, Slider and Scrollbar. The stand-in draws no pixels: each change of
+// a Text's text is written to standard output as "[object name] text"; the rest keep what the code
+// sets, and the host reaches Button.onClick and Dropdown.value as the player's clicks and choices.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    public class UIBehaviour : Behaviour
-    {
-    }
-
-    public class Text : UIBehaviour
+    public class Text : Behaviour
     {
         private string content = string.Empty;
 
@@ -33,7 +28,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Image : UIBehaviour
+    public class Image : Behaviour
     {
         private Sprite overriding;
 
@@ -51,60 +46,41 @@ namespace UnityEngine.UI
         public bool fillClockwise { get; set; } = true;
     }
 
-    public class Selectable : UIBehaviour
+    public class Button : Behaviour
     {
         public bool interactable { get; set; } = true;
+
+        public UnityEvent onClick { get; } = new UnityEvent();
     }
 
-    public class Button : Selectable
-    {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        [NonSerialized]
-        private readonly ButtonClickedEvent clicked = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return clicked; }
-        }
-    }
-
-    public class InputField : Selectable
+    public class InputField : Behaviour
     {
         public string text { get; set; } = string.Empty;
     }
 
-    public class Toggle : Selectable
+    public class Toggle : Behaviour
     {
         public bool isOn { get; set; }
     }
 
-    public class Slider : Selectable
+    public class Slider : Behaviour
     {
         public float value { get; set; }
     }
 
-    public class Scrollbar : Selectable
+    public class Scrollbar : Behaviour
     {
         public float value { get; set; }
     }
 
-    public class Dropdown : Selectable
+    public class Dropdown : Behaviour
     {
         public class OptionData
         {
             public string text { get; set; }
         }
 
-        public class DropdownEvent : UnityEvent<int>
-        {
-        }
-
         private int selected;
-        [NonSerialized]
-        private readonly DropdownEvent changed = new DropdownEvent();
 
         public List<OptionData> options { get; set; } = new List<OptionData>();
 
@@ -119,13 +95,10 @@ namespace UnityEngine.UI
                     return;
                 }
                 selected = value;
-                changed.Invoke(value);
+                onValueChanged.Invoke(value);
             }
         }
 
-        public DropdownEvent onValueChanged
-        {
-            get { return changed; }
-        }
+        public UnityEvent<int> onValueChanged { get; } = new UnityEvent<int>();
     }
 }

@@ -41,9 +41,7 @@ namespace UnityEngine
         private static int sceneCounter = 1;
         internal static int frameCount;
         internal static bool quitRequested;
-        private static bool loadPending;
-        private static int pendingIndex;
-        private static string pendingName;
+        private static Action pendingLoad;
 
         private static readonly Dictionary<(Type, string), MethodInfo> messageCache = new Dictionary<(Type, string), MethodInfo>();
 
@@ -64,7 +62,7 @@ namespace UnityEngine
             currentSceneName = string.Empty;
             frameCount = 0;
             quitRequested = false;
-            loadPending = false;
+            pendingLoad = null;
             Time.time = 0f;
             Time.deltaTime = 0f;
             Resources.Clear();
@@ -266,11 +264,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogError(e.InnerException ?? e);
-            }
-            catch (Exception e)
-            {
-                Debug.LogError(e);
+                Debug.LogError(e.InnerException);
             }
         }
 
@@ -341,17 +335,11 @@ namespace UnityEngine
             RunCoroutines();
 
             FlushDestroyed();
-            if (loadPending)
+            if (pendingLoad != null)
             {
-                loadPending = false;
-                if (pendingName != null)
-                {
-                    LoadScene(pendingName);
-                }
-                else
-                {
-                    LoadScene(pendingIndex);
-                }
+                Action load = pendingLoad;
+                pendingLoad = null;
+                load();
                 FlushDestroyed();
             }
         }
@@ -501,42 +489,32 @@ namespace UnityEngine
 
         internal static void RequestLoad(string name)
         {
-            loadPending = true;
-            pendingName = name;
+            pendingLoad = () => LoadScene(name);
         }
 
         internal static void RequestLoad(int buildIndex)
         {
-            loadPending = true;
-            pendingName = null;
-            pendingIndex = buildIndex;
+            pendingLoad = () => LoadScene(buildIndex);
         }
 
         internal static void LoadScene(string name)
         {
-            SceneDefinition def = scenes.Find(s => s.name == name);
-            if (def == null)
-            {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-                return;
-            }
-            LoadScene(def);
+            LoadScene(scenes.Find(s => s.name == name), "Scene '" + name + "'");
         }
 
         internal static void LoadScene(int buildIndex)
         {
-            SceneDefinition def = scenes.Find(s => s.buildIndex == buildIndex);
-            if (def == null)
-            {
-                Debug.LogError("Scene with build index " + buildIndex + " couldn't be loaded because it has not been added to the build settings.");
-                return;
-            }
-            LoadScene(def);
+            LoadScene(scenes.Find(s => s.buildIndex == buildIndex), "Scene with build index " + buildIndex);
         }
 
         /// <summary>Destroys every root object that is not kept, then builds the new scene.</summary>
-        private static void LoadScene(SceneDefinition def)
+        private static void LoadScene(SceneDefinition def, string scene)
         {
+            if (def == null)
+            {
+                Debug.LogError(scene + " couldn't be loaded because it has not been added to the build settings.");
+                return;
+            }
             foreach (GameObject go in objects.ToArray())
             {
                 if (!go.destroyed && go.sceneId == currentSceneId && go.transform.parentTransform == null)

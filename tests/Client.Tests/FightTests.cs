@@ -177,8 +177,7 @@ public class FightTests : ClientHarness
     public void OfflineResultOnEnteringPaysTheRecordedMap()
     {
         string me = Enter();
-        // The AutoFight kept at the last quit, ten minutes before this login, on map 1 (the quit
-        // itself is issue 9's).
+        // The AutoFight kept at the last quit, ten minutes before this login, on map 1.
         lock (W) W.OfflineFights[HumOf(me).Data.nIdx] = new AutoFight { sChrName = me, MapCode = 1, OffLineTime = HumOf(me).Data.LoginTime.AddMinutes(-10) };
         Assert.True(Run(() => Shown("【系统】：离线挂机10分钟，战斗60次，获得经验600，金币240")));
         Hum hum = HumOf(me);

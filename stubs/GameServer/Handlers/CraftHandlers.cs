@@ -4,6 +4,7 @@
 using System;
 using Components.Entities;
 using Components.Enumerations;
+using static GameServerStandIn.MainHandlers;
 
 namespace GameServerStandIn
 {
@@ -15,11 +16,6 @@ namespace GameServerStandIn
 
         // Materials a wing or a piece of gear takes.
         const int Stones = 10;
-
-        static Hum Playing(Session session, int humIdx)
-        {
-            return session.Hum != null && session.Hum.Data.nIdx == humIdx ? session.Hum : null;
-        }
 
         // Swaps count of one bag item for one of another, if the bag holds them.
         static bool Exchange(Session session, Hum hum, int material, int count, int product)
@@ -115,7 +111,7 @@ namespace GameServerStandIn
         static void MakeXunzhang(Session session, Request request)
         {
             HumDataIndex asked = request.Payload<HumDataIndex>();
-            Hum hum = asked != null && session.Hum != null && session.Hum.Data.sChrName == asked.sChrName ? session.Hum : null;
+            Hum hum = asked == null ? null : PlayingNamed(session, asked.sChrName);
             HumItems medal = hum == null ? null : hum.Data.HumItemList.Find(x => x.StoreWhere > 0 && x.Items != null && x.Items.StdMode == 54);
             bool trained = medal != null && asked.nIdx >= 0 && asked.nIdx <= 6 && hum.Data.nIncSpell >= 100;
             if (trained)

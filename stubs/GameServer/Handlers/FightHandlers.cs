@@ -1,4 +1,4 @@
-// Part of the game server stand-in (stubs/GameServer): the fight requests (issue 7). Every fight is
+// Part of the game server stand-in (stubs/GameServer): the fight requests. Every fight is
 // simulated on the client; the server supplies the opponent before (a monster of the map or tower
 // floor, another character, a guild's members) and judges the result after, from what it gave and
 // its own monster data, paying exp and gold on a win. This file owns the maps: GetMapList and
@@ -63,12 +63,7 @@ namespace GameServerStandIn
             }
             Catalogue.MapMonster found = Catalogue.MonstersOn(session.FightMap).Find(x => x.Monster.Name == asked.MonsterName);
             session.FightMonster = found;
-            if (found == null)
-            {
-                session.Send(GameCmdResult.ReturnMonsterInfo);
-                return;
-            }
-            session.Send(GameCmdResult.ReturnMonsterInfo, found.Monster);
+            session.Send(GameCmdResult.ReturnMonsterInfo, found == null ? null : found.Monster);
         }
 
         // MonsterName is "NAME+TURNS+COUNT" (FightModule.OnWin): the monster given, fought COUNT
@@ -157,10 +152,7 @@ namespace GameServerStandIn
             List<HumData> list = new List<HumData>();
             foreach (Hum hum in session.World.Hums.Values.OrderByDescending(x => x.Data.nPKPoint).ThenByDescending(x => x.Data.ablility.Level).ThenBy(x => x.Data.nIdx).Take(10))
             {
-                HumData row = World.Copy(hum.Data);
-                row.HumItemList = null;
-                row.HumMagics = null;
-                list.Add(row);
+                list.Add(MainHandlers.Outline(hum.Data));
             }
             session.Send(GameCmdResult.ReturnTopJJCHumData, list);
         }
@@ -180,17 +172,6 @@ namespace GameServerStandIn
             data.HumMagics = InUse(other);
             session.JjcOpponent = other.Data.sChrName;
             session.Send(GameCmdResult.ReturnJJCOtherHumDataInfo, data);
-        }
-
-        [Handles(GameCmdEnums.GetJJCOtherDressInfo)]
-        static void GetJJCOtherDressInfo(Session session, Request request)
-        {
-            HumDataIndex asked = request.Payload<HumDataIndex>();
-            Hum other = asked == null ? null : session.World.FindHum(asked.nIdx);
-            if (other != null)
-            {
-                session.Send(GameCmdResult.ReturnJJCOtherHumDressInfo, Worn(other));
-            }
         }
 
         [Handles(GameCmdEnums.GetOtherMagicListInUse)]
@@ -251,12 +232,7 @@ namespace GameServerStandIn
                 return;
             }
             session.TowerFloor = Catalogue.FloorOf(Catalogue.TowerFloors, World.Cleared(session.World.TowerCleared, hum.Data.nIdx) + 1);
-            if (session.TowerFloor == null)
-            {
-                session.Send(GameCmdResult.ReturnLastTowerMonsterName);
-                return;
-            }
-            session.Send(GameCmdResult.ReturnLastTowerMonsterName, session.TowerFloor.Monster);
+            session.Send(GameCmdResult.ReturnLastTowerMonsterName, session.TowerFloor == null ? null : session.TowerFloor.Monster);
         }
 
         // MonsterName is "NAME+TURNS+1": a win over the floor given pays it and clears it.
@@ -342,31 +318,12 @@ namespace GameServerStandIn
             Catalogue.Floor floor = Catalogue.FloorOf(Catalogue.TeamTowerFloors, World.Cleared(world.TeamTowerCleared, team.Id) + 1);
             if (floor == null || team.TeamLeader != session.Hum.Info.sChrName)
             {
-                if (floor == null)
-                {
-                    session.Send(GameCmdResult.ReturnLastTeamTowerMonsterName);
-                }
-                else
-                {
-                    session.Send(GameCmdResult.ReturnLastTeamTowerMonsterName, floor.Monster);
-                }
+                session.Send(GameCmdResult.ReturnLastTeamTowerMonsterName, floor == null ? null : floor.Monster);
                 return;
             }
             world.TeamTowerEntered[team.Id] = floor;
             team.State = 1;
-            byte[] teamBytes = Operations.Serialize<Team>(world.TeamView(team));
-            foreach (Hum member in world.TeamHums(team))
-            {
-                Session playing = world.SessionPlaying(member);
-                if (playing != null)
-                {
-                    playing.SendParameters(GameCmdResult.ClientEnterTeamTower, new Dictionary<byte, object>
-                    {
-                        { (byte)GameCmdResult.ClientEnterTeamTower, Operations.Serialize<Monster>(floor.Monster) },
-                        { 90, teamBytes },
-                    });
-                }
-            }
+            PushTower(world, world.TeamHums(team), GameCmdResult.ClientEnterTeamTower, floor, 90, Operations.Serialize<Team>(world.TeamView(team)));
         }
 
         // The leader's report, MonsterName "NAME+TURNS": a win over the floor entered pays every
@@ -415,30 +372,11 @@ namespace GameServerStandIn
             Catalogue.Floor floor = Catalogue.FloorOf(Catalogue.GuildTowerFloors, World.Cleared(world.GuildTowerCleared, guild.Id) + 1);
             if (floor == null || !world.IsGuildMaster(session.Hum, guild))
             {
-                if (floor == null)
-                {
-                    session.Send(GameCmdResult.ReturnLastGuildTowerMonsterName);
-                }
-                else
-                {
-                    session.Send(GameCmdResult.ReturnLastGuildTowerMonsterName, floor.Monster);
-                }
+                session.Send(GameCmdResult.ReturnLastGuildTowerMonsterName, floor == null ? null : floor.Monster);
                 return;
             }
             world.GuildTowerEntered[guild.Id] = floor;
-            byte[] members = Operations.Serialize<List<GuildPerson>>(world.GuildMembersView(guild));
-            foreach (Hum member in world.GuildHums(guild))
-            {
-                Session playing = world.SessionPlaying(member);
-                if (playing != null)
-                {
-                    playing.SendParameters(GameCmdResult.ClientEnterGuildTower, new Dictionary<byte, object>
-                    {
-                        { (byte)GameCmdResult.ClientEnterGuildTower, Operations.Serialize<Monster>(floor.Monster) },
-                        { 75, members },
-                    });
-                }
-            }
+            PushTower(world, world.GuildHums(guild), GameCmdResult.ClientEnterGuildTower, floor, 75, Operations.Serialize<List<GuildPerson>>(world.GuildMembersView(guild)));
         }
 
         // The master's report, MonsterName "NAME+TURNS+1": a win over the floor entered pays every
@@ -552,6 +490,24 @@ namespace GameServerStandIn
         static string LevelText(Hum hum, bool levelUp)
         {
             return levelUp ? "\n恭喜" + hum.Data.sChrName + "升级到" + hum.Data.ablility.Level + "级！" : string.Empty;
+        }
+
+        // Takes each of the heroes online into the floor: its monster under the code, the group
+        // (team or guild members) under the key.
+        static void PushTower(World world, List<Hum> hums, GameCmdResult code, Catalogue.Floor floor, byte key, byte[] group)
+        {
+            foreach (Hum member in hums)
+            {
+                Session playing = world.SessionPlaying(member);
+                if (playing != null)
+                {
+                    playing.SendParameters(code, new Dictionary<byte, object>
+                    {
+                        { (byte)code, Operations.Serialize<Monster>(floor.Monster) },
+                        { key, group },
+                    });
+                }
+            }
         }
 
         // Pays the floor to each of the heroes; the message's tail.

@@ -16,12 +16,12 @@ namespace GameServerStandIn
         const int InStore = -1;
 
         // The character this connection plays, if it is the one asked about.
-        static Hum Playing(Session session, int humIdx)
+        internal static Hum Playing(Session session, int humIdx)
         {
             return session.Hum != null && session.Hum.Data.nIdx == humIdx ? session.Hum : null;
         }
 
-        static Hum PlayingNamed(Session session, string name)
+        internal static Hum PlayingNamed(Session session, string name)
         {
             return session.Hum != null && session.Hum.Data.sChrName == name ? session.Hum : null;
         }
@@ -42,7 +42,7 @@ namespace GameServerStandIn
         }
 
         // The bag and worn items, as the client's ReturnHumPackageAndDressInfo case reads them.
-        static void SendPackageAndDress(Session session, Hum hum)
+        internal static void SendPackageAndDress(Session session, Hum hum)
         {
             session.Send(GameCmdResult.ReturnHumPackageAndDressInfo, ItemsAt(hum, w => w >= 0));
         }
@@ -53,7 +53,7 @@ namespace GameServerStandIn
         }
 
         // A character's record for another screen: without its items and skills.
-        static HumData Outline(HumData data)
+        internal static HumData Outline(HumData data)
         {
             HumData copy = World.Copy(data);
             copy.HumItemList = null;
@@ -113,16 +113,7 @@ namespace GameServerStandIn
             {
                 return false;
             }
-            hum.Data.HumItemList.Add(new HumItems
-            {
-                Idx = world.NewItemIdx(),
-                HumIdx = hum.Data.nIdx,
-                ItemIdx = def.ItemID,
-                Items = def,
-                Count = count,
-                StoreWhere = 0,
-                IsNew = true,
-            });
+            world.GiveToBag(hum, def.ItemID, count);
             return true;
         }
 

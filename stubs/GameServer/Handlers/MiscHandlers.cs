@@ -8,6 +8,7 @@ using System.Text;
 using System.Text.Json;
 using Components.Entities;
 using Components.Enumerations;
+using static GameServerStandIn.MainHandlers;
 
 namespace GameServerStandIn
 {
@@ -22,28 +23,11 @@ namespace GameServerStandIn
 
         static readonly int[] DrawPool = { 200, 201, 202, 207, 211, 213 };
 
-        // The character this connection plays, if it is the one asked about.
-        static Hum Playing(Session session, int humIdx)
-        {
-            return session.Hum != null && session.Hum.Data.nIdx == humIdx ? session.Hum : null;
-        }
-
-        static Hum PlayingNamed(Session session, string name)
-        {
-            return session.Hum != null && session.Hum.Data.sChrName == name ? session.Hum : null;
-        }
-
         static Users AccountOf(World world, Hum hum)
         {
             Users account;
             world.Accounts.TryGetValue(hum.Info.nAccount, out account);
             return account;
-        }
-
-        // The bag and worn items, as the client's ReturnHumPackageAndDressInfo case reads them.
-        internal static void SendBag(Session session, Hum hum)
-        {
-            session.Send(GameCmdResult.ReturnHumPackageAndDressInfo, hum.Data.HumItemList.FindAll(x => x.StoreWhere >= 0 && x.Count > 0));
         }
 
         // The vip level GameMainControl.GetVipLevel gives for the same amount.
@@ -250,7 +234,7 @@ namespace GameServerStandIn
                 item.MCDamageRate = 5;
                 item.Luck = 1;
             }
-            SendBag(session, hum);
+            SendPackageAndDress(session, hum);
             session.Send(GameCmdResult.ReturnMoneyRewardList, ChestStates(world, hum));
         }
 

@@ -130,7 +130,7 @@ namespace GameServerStandIn
                 });
             }
             session.Send(GameCmdResult.PutInSaleResult, Page(world, new SaleType { TypeId = -1, ItemLevel = int.MaxValue }));
-            MiscHandlers.SendBag(session, hum);
+            MainHandlers.SendPackageAndDress(session, hum);
         }
 
         // No reply case: the buyer pays the price to the seller and the item goes to the buyer's bag.
@@ -157,7 +157,7 @@ namespace GameServerStandIn
             item.StoreWhere = 0;
             item.IsNew = true;
             buyer.Data.HumItemList.Add(item);
-            MiscHandlers.SendBag(session, buyer);
+            MainHandlers.SendPackageAndDress(session, buyer);
             session.Send(GameCmdResult.returnHumData, buyer.Data);
             Session sellerSession = seller == null ? null : world.SessionPlaying(seller);
             if (sellerSession != null)
@@ -181,7 +181,7 @@ namespace GameServerStandIn
             world.Sales.Remove(sale);
             sale.HumItems.StoreWhere = 0;
             hum.Data.HumItemList.Add(sale.HumItems);
-            MiscHandlers.SendBag(session, hum);
+            MainHandlers.SendPackageAndDress(session, hum);
         }
     }
 }
