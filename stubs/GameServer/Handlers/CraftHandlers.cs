@@ -61,13 +61,18 @@ namespace GameServerStandIn
         [Handles(GameCmdEnums.MakeBook)]
         static void MakeBook(Session session, Request request)
         {
+            MakeForFiftyDiamonds(session, request, Book, GameCmdResult.ReturnMakeBookResult);
+        }
+
+        static void MakeForFiftyDiamonds(Session session, Request request, int itemId, GameCmdResult result)
+        {
             Hum hum = Playing(session, request.Payload<int>());
             bool made = hum != null && World.Pay(hum, 50);
             if (made)
             {
-                session.World.GiveToBag(hum, Book, 1);
+                session.World.GiveToBag(hum, itemId, 1);
             }
-            session.Send(GameCmdResult.ReturnMakeBookResult, made);
+            session.Send(result, made);
         }
 
         // 10 fragments make a piece of armour.
@@ -82,13 +87,7 @@ namespace GameServerStandIn
         [Handles(GameCmdEnums.MakeSpecial)]
         static void MakeSpecial(Session session, Request request)
         {
-            Hum hum = Playing(session, request.Payload<int>());
-            bool made = hum != null && World.Pay(hum, 50);
-            if (made)
-            {
-                session.World.GiveToBag(hum, SpecialRing, 1);
-            }
-            session.Send(GameCmdResult.ReturnMakeSpecialResult, made);
+            MakeForFiftyDiamonds(session, request, SpecialRing, GameCmdResult.ReturnMakeSpecialResult);
         }
 
         // 50 diamonds turn a special ring in the bag into the upgraded one.
