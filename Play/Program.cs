@@ -8,7 +8,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
@@ -59,19 +58,17 @@ public static class Program
             case "toggle": go.GetComponent<Toggle>().isOn = arg == "on"; break;
             case "select": go.GetComponent<Dropdown>().value = int.Parse(arg); break;
             case "click":
-                if (!go.activeInHierarchy) return;
-                var handlers = go.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>().ToList();
-                if (handlers.Count > 0 && go.GetComponents<Button>().Length == 0)
-                    handlers.ForEach(h => h.OnPointerClick(new PointerEventData()));
-                else if (go.GetComponent<Button>().interactable)
-                    go.GetComponent<Button>().onClick.Invoke();
+                if (!EngineHost.Click(go)) Console.WriteLine("not clickable " + w[1]);
                 break;
             case "send":
                 string[] m = arg.Split(new[] { ' ' }, 2);
                 foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
                 {
-                    MethodInfo mi = b.GetType().GetMethod(m[0], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-                    if (mi != null) { mi.Invoke(b, mi.GetParameters().Length == 0 ? null : new object[] { m.Length > 1 ? m[1] : null }); return; }
+                    MethodInfo mi = b.GetType().GetMethod(m[0], BindingFlags.Public | BindingFlags.Instance);
+                    if (mi == null) continue;
+                    ParameterInfo[] ps = mi.GetParameters();
+                    mi.Invoke(b, ps.Length == 0 ? null : new[] { Convert.ChangeType(m.Length > 1 ? m[1] : null, ps[0].ParameterType) });
+                    return;
                 }
                 Console.WriteLine("no method " + m[0]);
                 break;

@@ -1871,8 +1871,7 @@ public abstract class FightPerson : MonoBehaviour
         }
         else{
 
-            // Non-skill actors check only WudiCD, not hasWudiBuff, before doing damage.
-            if (targetActor.WudiOnCD) {
+            if (targetActor.WudiOnCD && targetActor.hasWudiBuff) {
                 ShowSubFloatText(targetActor, fightData.SkillName + "<color=red>无敌</color>！");
                 fightData.Message += "<color=blue>" + attackActor.Name + "</color>" + "对<color=red>" + targetActor.Name + "(无敌)</color>" + "使用了" + fightData.SkillName + ",造成了<color=red>" + 0 + "</color>点伤害！" + "\n";
                 targetActor.WudiCD --;

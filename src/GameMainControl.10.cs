@@ -1027,7 +1027,6 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener ,IStor
     public void QuickFight()
     {
         TowerId = 1;
-        btnQuickFight.SetActive(false);
         lblSystemMessage.text = "进入个人副本.....\n";
         isFightEnd = false;
         if (panelScenes != null)
@@ -1041,6 +1040,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener ,IStor
         }
         else
         {
+            btnQuickFight.SetActive(false);
             Game.SendMessage(Operations.TowerQuickFight(new HumFightMonster()
             {
                 HumName = GameSettings.humData.sChrName

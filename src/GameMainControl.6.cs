@@ -426,6 +426,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
             GameSettings.lastMapIndex6 == 0 && GameSettings.lastMapIndex7 == 0 && GameSettings.lastMapIndex8 == 0)
         {
             SelectSecen("1");
+            return;
         }
 
         if (GameSettings.lastMapIndex != 0 && GameSettings.humData.btJob == 0)

@@ -946,9 +946,7 @@ public class GameSelCharactorControl : MonoBehaviour
         {
             HumDataIndex ho = new HumDataIndex();
             ho.sChrName = newCharName.text.Trim();
-            // The rename always targets the first character in the list, whichever one is
-            // selected.
-            ho.nIdx = GameSettings.humInfoList[0].nIndx;
+            ho.nIdx = GameSettings.humInfoList[humIdx].nIndx;
             Game.SendMessage(Operations.ChangeNewCharactorName(ho));
         }
     }

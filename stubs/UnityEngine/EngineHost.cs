@@ -48,6 +48,34 @@ namespace UnityEngine
             World.Broadcast("OnApplicationQuit", null);
         }
 
+        /// <summary>The event system's pointer click: a hidden or zero-scaled object takes none; every enabled
+        /// click handler on it is called (a button only while interactable). False when nothing took it.</summary>
+        public static bool Click(GameObject go)
+        {
+            if (!go.activeInHierarchy)
+            {
+                return false;
+            }
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                if (t.localScale.x == 0f || t.localScale.y == 0f)
+                {
+                    return false;
+                }
+            }
+            var handlers = new List<EventSystems.IPointerClickHandler>();
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                Behaviour b = c as Behaviour;
+                if (c is EventSystems.IPointerClickHandler && b.enabled && (!(c is UI.Button) || ((UI.Button)c).interactable))
+                {
+                    handlers.Add((EventSystems.IPointerClickHandler)c);
+                }
+            }
+            handlers.ForEach(h => h.OnPointerClick(new EventSystems.PointerEventData()));
+            return handlers.Count > 0;
+        }
+
         public static bool QuitRequested
         {
             get { return World.quitRequested; }

@@ -1,10 +1,11 @@
 // Stand-in for the Unity engine's uGUI components (UnityEngine.UI): Text, Image, Button,
 // InputField, Toggle, Dropdown, Slider and Scrollbar. The stand-in draws no pixels: each change of
 // a Text's text is written to standard output as "[object name] text"; the rest keep what the code
-// sets, and the host reaches Button.onClick and Dropdown.value as the player's clicks and choices.
+// sets, a Button takes the event system's pointer click, and the host sets Dropdown.value as the player's choice.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -46,11 +47,16 @@ namespace UnityEngine.UI
         public bool fillClockwise { get; set; } = true;
     }
 
-    public class Button : Behaviour
+    public class Button : Behaviour, IPointerClickHandler
     {
         public bool interactable { get; set; } = true;
 
         public UnityEvent onClick { get; } = new UnityEvent();
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            onClick.Invoke();
+        }
     }
 
     public class InputField : Behaviour

@@ -65,14 +65,17 @@ public class CharacterSelectTests : ClientHarness
         Type("newCharName", "ninechars");
         screen.ChangeName();
         Assert.Equal("角色名过长", TextOf("lblMessage"));
-        Type("newCharName", "selD2");
+        Type("newCharName", "selD1");
         screen.ChangeName();
         Assert.True(StepUntil(() => TextOf("lblMessage") == "改名失败！"));
+        // The selected character is renamed.
+        Click("btnSelect2");
         Type("newCharName", "selD3");
         screen.ChangeName();
         Assert.True(StepUntil(() => TextOf("lblMessage") == "改名成功！"));
         Assert.True(StepUntil(() => GameSettings.humInfoList.Exists(h => h.sChrName == "selD3")));
-        Assert.Null(Server.World.FindHumByName("selD1"));
+        Assert.Null(Server.World.FindHumByName("selD2"));
+        Assert.NotNull(Server.World.FindHumByName("selD1"));
     }
 
     [Fact]

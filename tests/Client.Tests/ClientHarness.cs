@@ -142,6 +142,6 @@ public abstract class ClientHarness : IDisposable
 
     protected static void Click(string name)
     {
-        Obj(name).GetComponent<Button>().onClick.Invoke();
+        Xunit.Assert.True(EngineHost.Click(Obj(name)), "not clickable " + name);
     }
 }

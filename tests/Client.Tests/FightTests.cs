@@ -163,8 +163,11 @@ public class FightTests : ClientHarness
         // The offline result on entering starts the map fight (map 1, as none was chosen before).
         Assert.True(Run(() => Shown("【系统】：没有离线挂机收益。")), "no offline result");
         Assert.True(Run(() => module.running && module.Monsters.Any(m => !m.isDead && m.HP > 0)), "no fight started");
+        Assert.False(Floated("不能频繁切换副本！"));
         Assert.Contains(module.Monsters[0].Monster.Name, new[] { "鸡", "鹿", "稻草人" });
         Assert.True(Run(() => FightLog.Contains("战斗胜利！击败1只")), FightLog);
+        // No fighter here has the invulnerability skill.
+        Assert.DoesNotContain("(无敌)", FightLog);
         Hum hum = HumOf(me);
         Assert.True(hum.Data.ablility.Exp > 0 || hum.Data.ablility.Level > 1);
         Assert.True(hum.Data.nGold > 1000);
@@ -299,6 +302,7 @@ public class FightTests : ClientHarness
         Refresh(me, () => GameSettings.humData.nGameDiamond == 5);
         Click("btnQuickFight");
         Assert.True(Floated("扫荡需要花费10钻石！"));
+        Assert.True(Obj("btnQuickFight").activeSelf);
     }
 
     [Fact]
