@@ -1355,7 +1355,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     }
 
     /// <summary>
-    /// 合成页签: shows one crafting panel, hides the others and marks its tab button
+    /// 合成页签：显示选中的合成面板，隐藏其它面板，并标记其页签按钮
     /// </summary>
     private void ShowPanelMake(GameObject panel, GameObject btn)
     {

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStoreListener
 {
-    //面板 / panels and UI roots
+    //面板
     public GameObject ConfirmFrm;
     public GameObject panelConfirmPwd;
     public GameObject packageUI;
@@ -71,7 +71,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public GameObject panelBroadCast;
     public GameObject PanelConfirmPoint;
 
-    //按钮 / buttons
+    //按钮
     public GameObject btnStartFight;
     public GameObject btnEndFight;
     public GameObject btnPlaceHolderText;
@@ -114,7 +114,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public GameObject btnRefreshShabakeCity;
     public GameObject btnFirstBuyVip;
 
-    //其它界面对象 / other UI objects: tips, figure, dress effects, level digits
+    //其它界面对象
     public GameObject placeHolderText;
     public GameObject humBg;
     public GameObject otherhumBg;
@@ -139,7 +139,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public GameObject imgVip;
     public GameObject vipNum;
 
-    //文本 / labels
+    //文本
     public Text lblCharName;
     public Text lblHumCharName;
     public Text lblHumDatafightNum;
@@ -205,7 +205,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public Text lblCanClearPoint;
     public Text lblClearNeedDiamond;
 
-    //输入框 / inputs
+    //输入框
     public InputField txtCDK;
     public InputField txtPWD;
     public InputField txtItemInSaleNum;
@@ -218,7 +218,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public InputField txtSaleItemName;
     public InputField txtGMMessage;
 
-    //按钮组件 / button components
+    //按钮组件
     public Button btnShowHumFullDesc;
     public Button btnSAdd;
     public Button btnDAdd;
@@ -236,7 +236,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public Button btnGetReward7;
     public Button btnSaleSearch;
 
-    //图片 / images
+    //图片
     public Image imgGoldIcon;
     public Image imgDiamondIcon;
     public Image imgBindDiamondIcon;
@@ -254,7 +254,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public Image ImageItemIconMask;
     public Image loadingImg;
 
-    //进度条 / sliders and scrollbar
+    //进度条
     public Slider SliderhumHp;
     public Slider SlidermonsterHp;
     public Slider SliderhumExp;
@@ -264,7 +264,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public Slider SliderTotalDiamond;
     public Scrollbar fightMessageSB;
 
-    //选项 / toggles and dropdown
+    //选项
     public Toggle checkWhite;
     public Toggle checkBlue;
     public Toggle checkYellow;
@@ -279,7 +279,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public Toggle checkcButtom;
     public Dropdown ddlSelectJob;
 
-    //图片资源 / sprites loaded in FindGameObject
+    //图片资源
     public Sprite selectTexture;
     public Sprite noSelectTexture;
     public Sprite itemGridTexture;
@@ -315,14 +315,14 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public Sprite headTexture8;
     public Sprite headTexture9;
 
-    //鼠标指针 / cursor textures
+    //鼠标指针
     public Texture2D cursorTexture;
     public Texture2D storeCursorTexture;
     public Texture2D saleCursorTexture;
     public Texture2D changeLuckCursorTexture;
     public Texture2D powerEquipCursorTexture;
 
-    //列表模板 / row prefabs loaded in Start
+    //列表模板
     public GameObject skillItemSources;
     public GameObject JJCItemSources;
     public GameObject saleItemSources;
@@ -336,7 +336,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     public GameObject teamMemberItemSources;
     public GameObject shabakeSignItemSources;
 
-    //状态 / mode flags
+    //状态
     private bool isInhumData;
     private bool isInPackage;
     private bool isInshop;
@@ -359,7 +359,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     private bool canEnterShabakeFight;
     private bool beginEnterShabekeCity;
 
-    //计数 / counters
+    //计数
     private int MapIndex;
     private int TowerId;
     private int GuildTowerId;
@@ -376,12 +376,12 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     private int totaltuijianNum;
     private int xitongbtnCount;
 
-    //时间 / times
+    //时间
     private System.DateTime lastEnterScenesTime;
     private System.DateTime lastFightTime;
     private System.DateTime lastUseItemTime;
 
-    //战斗数据 / fight numbers
+    //战斗数据
     private int humLife;
     private int HumMp;
     private ulong humExpValue;
@@ -395,18 +395,18 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     private FightModule fightModule;
     private Queue<List<FightMessage>> fightListQueque;
 
-    //发送节拍 / send throttle, as in Game
+    //发送节拍
     public int SendIntervalMs = 100;
     private int NextSendTickCount = System.Environment.TickCount;
 
-    //充值 / IAP
+    //充值
     //商品："<n>钻石" -> 钻石数（价格为其十分之一元）
     public Dictionary<string, string> ProductList = new Dictionary<string, string>
     {
         { "60钻石", "60" }, { "500钻石", "500" }, { "1180钻石", "1180" }, { "1980钻石", "1980" }, { "5180钻石", "5180" }, { "6480钻石", "6480" }
     };
     //微信支付SDK所在的Android activity
-    public AndroidJavaObject Activity = new AndroidJavaObject();
+    public AndroidJavaObject Activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
     private IStoreController m_Controller;
     private bool m_PurchaseInProgress;
     private int m_SelectedItemIndex;
@@ -416,7 +416,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     private string payloadStr;
     private string prepayidStr;
 
-    //选中对象 / selection holders
+    //选中对象
     private HumItems temHumItems;
     private Sale temSale;
     private Team teampTeam;

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's UnityEngine.AndroidJavaObject, the bridge to the app's Java side.
+// Stand-in for the Unity engine's UnityEngine.AndroidJavaObject and AndroidJavaClass, the bridge to
+// the app's Java side; the player class's current activity is the only static the code reads.
 // The only Java call the code makes is "WeiChatPayReq" to the WeChat pay SDK, a billing service
 // that is not here: the stand-in answers that the order was not paid, as the SDK's callback would,
 // by calling the named method on the named object with the SDK's failure code, on the next frame.
@@ -8,6 +9,10 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
+        internal AndroidJavaObject()
+        {
+        }
+
         /// <summary>
         /// The code the WeChat pay stand-in answers with: "-1", the SDK's failure code. Only a test's own
         /// call may set it to "0" (paid); nothing else ever sets it.
@@ -28,6 +33,12 @@ namespace UnityEngine
             string callback = (string)args[5];
             string answer = WeChatPayAnswerForTests;
             World.nextFrame.Add(() => SendToObject(objectName, callback, answer));
+        }
+
+        /// <summary>A static field of the Java class: "currentActivity" of the player class is the app's activity.</summary>
+        public FieldType GetStatic<FieldType>(string fieldName)
+        {
+            return (FieldType)(object)new AndroidJavaObject();
         }
 
         // Like the native UnitySendMessage: every behaviour of the object that has the method gets it.
@@ -60,6 +71,13 @@ namespace UnityEngine
                     World.Call(mb, m, new object[] { value });
                 }
             }
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className)
+        {
         }
     }
 }
