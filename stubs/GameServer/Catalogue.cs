@@ -90,11 +90,6 @@ namespace GameServerStandIn
             return ItemList.Find(x => x.ItemID == itemId);
         }
 
-        public static Magic MagicOf(int magicId)
-        {
-            return MagicList.Find(x => x.MagicID == magicId);
-        }
-
         // The job a HumInfo.HeadId stands for: the inverse of GameSelCharactorControl.CreateNewCharactor's
         // job-to-head choice.
         public static JobTypeEnums JobOfHead(int headId)

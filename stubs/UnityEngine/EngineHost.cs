@@ -36,12 +36,6 @@ namespace UnityEngine
             World.Step(deltaSeconds);
         }
 
-        /// <summary>Sends OnApplicationFocus (with or without the bool) to every active behaviour.</summary>
-        public static void Focus(bool hasFocus)
-        {
-            World.Broadcast("OnApplicationFocus", hasFocus);
-        }
-
         /// <summary>Sends OnApplicationQuit to every active behaviour.</summary>
         public static void Quit()
         {

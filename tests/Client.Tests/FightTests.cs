@@ -165,9 +165,10 @@ public class FightTests : ClientHarness
         Assert.True(Run(() => module.running && module.Monsters.Any(m => !m.isDead && m.HP > 0)), "no fight started");
         Assert.False(Floated("不能频繁切换副本！"));
         Assert.Contains(module.Monsters[0].Monster.Name, new[] { "鸡", "鹿", "稻草人" });
-        Assert.True(Run(() => FightLog.Contains("战斗胜利！击败1只")), FightLog);
-        // No fighter here has the invulnerability skill.
+        // No fighter here has the invulnerability skill: the first hit a hero takes does damage.
+        Assert.True(Run(() => FightLog.Contains("(无敌)") || module.Heros.Any(h => h.HP < h.MaxHP)), FightLog);
         Assert.DoesNotContain("(无敌)", FightLog);
+        Assert.True(Run(() => FightLog.Contains("战斗胜利！击败1只")), FightLog);
         Hum hum = HumOf(me);
         Assert.True(hum.Data.ablility.Exp > 0 || hum.Data.ablility.Level > 1);
         Assert.True(hum.Data.nGold > 1000);

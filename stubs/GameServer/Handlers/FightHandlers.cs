@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Components.Entities;
 using Components.Enumerations;
+using static GameServerStandIn.MainHandlers;
 
 namespace GameServerStandIn
 {
@@ -57,7 +58,7 @@ namespace GameServerStandIn
         static void FightWithMonsterIOS(Session session, Request request)
         {
             HumFightMonster asked = request.Payload<HumFightMonster>();
-            if (asked == null || Playing(session, asked.HumName) == null)
+            if (asked == null || PlayingNamed(session, asked.HumName) == null)
             {
                 return;
             }
@@ -73,7 +74,7 @@ namespace GameServerStandIn
         static void CheckFightResult(Session session, Request request)
         {
             HumFightMonster asked = request.Payload<HumFightMonster>();
-            Hum hum = asked == null ? null : Playing(session, asked.HumName);
+            Hum hum = asked == null ? null : PlayingNamed(session, asked.HumName);
             if (hum == null)
             {
                 return;
@@ -114,7 +115,7 @@ namespace GameServerStandIn
         [Handles(GameCmdEnums.GetAutoFightResult)]
         static void GetAutoFightResult(Session session, Request request)
         {
-            Hum hum = Playing(session, request.Payload<string>());
+            Hum hum = PlayingNamed(session, request.Payload<string>());
             if (hum == null)
             {
                 return;
@@ -191,7 +192,7 @@ namespace GameServerStandIn
         static void CheckJJCFightResult(Session session, Request request)
         {
             HumFightHum asked = request.Payload<HumFightHum>();
-            Hum hum = asked == null ? null : Playing(session, asked.HumName);
+            Hum hum = asked == null ? null : PlayingNamed(session, asked.HumName);
             if (hum == null)
             {
                 return;
@@ -226,7 +227,7 @@ namespace GameServerStandIn
         static void EnterTower(Session session, Request request)
         {
             Tower asked = request.Payload<Tower>();
-            Hum hum = asked == null ? null : Playing(session, asked.HumName);
+            Hum hum = asked == null ? null : PlayingNamed(session, asked.HumName);
             if (hum == null)
             {
                 return;
@@ -240,7 +241,7 @@ namespace GameServerStandIn
         static void CheckTowerFightResult(Session session, Request request)
         {
             HumFightMonster asked = request.Payload<HumFightMonster>();
-            Hum hum = asked == null ? null : Playing(session, asked.HumName);
+            Hum hum = asked == null ? null : PlayingNamed(session, asked.HumName);
             if (hum == null)
             {
                 return;
@@ -273,7 +274,7 @@ namespace GameServerStandIn
         static void QuickTowerFight(Session session, Request request)
         {
             HumFightMonster asked = request.Payload<HumFightMonster>();
-            Hum hum = asked == null ? null : Playing(session, asked.HumName);
+            Hum hum = asked == null ? null : PlayingNamed(session, asked.HumName);
             if (hum == null)
             {
                 return;
@@ -386,7 +387,7 @@ namespace GameServerStandIn
         {
             HumFightMonster asked = request.Payload<HumFightMonster>();
             World world = session.World;
-            Hum hum = asked == null ? null : Playing(session, asked.HumName);
+            Hum hum = asked == null ? null : PlayingNamed(session, asked.HumName);
             Guild guild = world.GuildOf(hum);
             if (guild == null)
             {
@@ -457,17 +458,6 @@ namespace GameServerStandIn
         }
 
         // ---- shared ----
-
-        // The character this connection plays, if the request names it (or names no one).
-        static Hum Playing(Session session, string name)
-        {
-            Hum hum = session.Hum;
-            if (hum == null || (!string.IsNullOrEmpty(name) && name != hum.Info.sChrName))
-            {
-                return null;
-            }
-            return hum;
-        }
 
         // The client's "A+B+C" packing, padded to count fields.
         static string[] Parts(string packed, int count)

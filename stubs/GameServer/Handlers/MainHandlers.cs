@@ -21,9 +21,10 @@ namespace GameServerStandIn
             return session.Hum != null && session.Hum.Data.nIdx == humIdx ? session.Hum : null;
         }
 
+        // The same, by name; a request that names no one is taken as this connection's.
         internal static Hum PlayingNamed(Session session, string name)
         {
-            return session.Hum != null && session.Hum.Data.sChrName == name ? session.Hum : null;
+            return session.Hum != null && (string.IsNullOrEmpty(name) || session.Hum.Data.sChrName == name) ? session.Hum : null;
         }
 
         static List<HumItems> ItemsAt(Hum hum, Predicate<int> storeWhere)
