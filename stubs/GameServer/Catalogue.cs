@@ -43,6 +43,8 @@ namespace GameServerStandIn
             new Items { ItemID = 30, Name = "烈火剑法", StdMode = 4, Job = 0, NeedLevel = 1, Price = 500, IsInShop = 1, Desc = "学习烈火剑法" },
             new Items { ItemID = 40, Name = "黑铁矿石", StdMode = 43, Price = 20, Desc = "锻造用的矿石" },
             new Items { ItemID = 41, Name = "装备碎片", StdMode = 55, Price = 5, Desc = "装备分解后的碎片" },
+            // 41-110: the gear the bag's item popup offers to enhance.
+            new Items { ItemID = 42, Name = "青铜戒指", StdMode = 22, Job = -1, DC = 2, AC = 1, NeedLevel = 1, Price = 300, IsInShop = 1, Desc = "可以强化的戒指" },
             // 200-299: crafting materials and results, sign-in, draw and recharge-chest rewards.
             new Items { ItemID = 200, Name = "氧气石", StdMode = 43, Job = -1, Price = 10, Desc = "10块可合成光明之翼" },
             new Items { ItemID = 201, Name = "黑魔石", StdMode = 43, Job = -1, Price = 10, Desc = "10块可合成黑暗之翼" },

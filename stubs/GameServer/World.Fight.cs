@@ -42,7 +42,7 @@ namespace GameServerStandIn
             CityDownOwner = Unoccupied,
         };
 
-        // Fills the character's fight budget on its first fight request of the day.
+        // Fills the character's fight budget on its first entering or fight request of the day.
         public void FillDailyFights(Hum hum)
         {
             DateTime day;
@@ -62,7 +62,8 @@ namespace GameServerStandIn
         }
 
         // Pays a win: exp (times the character's exp rate while it lasts) and gold; each MaxExp of
-        // exp is a level (MaxExp = 100 * level), which raises the stats and refills HP and MP.
+        // exp is a level (MaxExp = 100 * level), which raises the stats, grants 5 attribute points
+        // (Ability.LevelUpPoint) and refills HP and MP.
         // Returns the exp paid.
         public static int PayFight(Hum hum, int exp, int gold, out bool levelUp)
         {
@@ -86,6 +87,7 @@ namespace GameServerStandIn
                 ability.DC += 1;
                 ability.AC += 1;
                 ability.SC += 1;
+                ability.LevelUpPoint += 5;
                 ability.Hp = ability.MaxHp;
                 ability.Mp = ability.MaxMp;
                 if (data.NakeAblility != null)

@@ -397,7 +397,7 @@ public class MoreJobsTests : ClientHarness
     public void EnhanceAnswersTheEnhancedItemOrNone()
     {
         string me = Enter();
-        HumItems sword = Give(me, 1, 1);
+        HumItems sword = Give(me, 42, 1);
         Diamonds(me, 20);
         Pick(sword);
         Click("btnPowerWeapone");
@@ -534,12 +534,12 @@ public class MoreJobsTests : ClientHarness
     {
         string me = Enter();
         int strength = GameSettings.humData.ablility.Strength;
-        lock (W) HumOf(me).Data.ablility.LevelUpPoint = 2;
-        GameSettings.humData.ablility.LevelUpPoint = 2;
+        lock (W) ServerWorld.PayFight(HumOf(me), 100, 0, out _);
+        GameSettings.humData.ablility.LevelUpPoint = 5;
         Click("btnShowHumFullDesc");
         Assert.True(Obj("btnSAdd").GetComponent<Button>().interactable);
         Click("btnSAdd");
-        Assert.True(StepUntil(() => TextOf("lblLeftPoint") == "剩余点数:1"));
+        Assert.True(StepUntil(() => TextOf("lblLeftPoint") == "剩余点数:4"));
         Assert.Equal((strength + 1).ToString(), TextOf("lblAddStrengthPoint"));
     }
 
@@ -608,11 +608,12 @@ public class MoreJobsTests : ClientHarness
     public void AutoFightIsKeptForTheNextLoginThenTheGameQuits()
     {
         string me = Enter();
+        int given = GameSettings.humData.TotalFightCount;
+        Assert.True(given > 0);
         GameSettings.humData.TotalFightCount = 0;
         Main.AutoFight();
         Assert.True(Floated("今天战斗次数用完，请晚上12点后再离线挂机！"));
-        lock (W) HumOf(me).Data.TotalFightCount = 5;
-        GameSettings.humData.TotalFightCount = 5;
+        GameSettings.humData.TotalFightCount = given;
         Main.AutoFight();
         Assert.True(EngineHost.QuitRequested);
         // The host ends the app: the request queued before quitting still reaches the server.

@@ -78,6 +78,7 @@ namespace GameServerStandIn
             session.Hum = hum;
             hum.Data.IsOnline = true;
             hum.Data.LoginTime = DateTime.Now;
+            world.FillDailyFights(hum);
             session.Send(GameCmdResult.returnHumData, hum.Data);
         }
 
