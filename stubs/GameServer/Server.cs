@@ -49,25 +49,6 @@ namespace GameServerStandIn
             return Port;
         }
 
-        // Stops listening and closes every connection.
-        public void Stop()
-        {
-            if (heartbeat != null)
-            {
-                heartbeat.Dispose();
-                heartbeat = null;
-            }
-            if (listener != null)
-            {
-                listener.Stop();
-                listener = null;
-            }
-            foreach (Session session in SessionsNow())
-            {
-                session.Close();
-            }
-        }
-
         void AcceptLoop()
         {
             TcpListener l = listener;

@@ -25,11 +25,6 @@ namespace UnityEngine
             World.LoadScene(buildIndex);
         }
 
-        public static void LoadScene(string name)
-        {
-            World.LoadScene(name);
-        }
-
         /// <summary>Runs one frame: Start, Update, FixedUpdate, invokes, coroutines, then end-of-frame destroys and scene load.</summary>
         public static void Step(float deltaSeconds)
         {

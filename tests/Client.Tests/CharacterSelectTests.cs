@@ -1,10 +1,9 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// The character-select screen's jobs (B1-B6), against the game server stand-in.
+// The character-select screen's jobs, against the game server stand-in.
 public class CharacterSelectTests : ClientHarness
 {
     [Fact]
@@ -47,7 +46,7 @@ public class CharacterSelectTests : ClientHarness
         Assert.True(StepUntil(() => GameSettings.humInfoList.Count == 2));
         Click("btnDelete1");
         Assert.Equal("你确认删除【selC1】吗？", Obj("ConfirmTips").GetComponentInChildren<Text>().text);
-        Obj("btnConfirm").GetComponent<ItemClickCtrl>().OnPointerClick(new PointerEventData());
+        Click("btnConfirm");
         Assert.True(StepUntil(() => GameSettings.humInfoList.Count == 1));
         Assert.Equal("selC2", GameSettings.humInfoList[0].sChrName);
         Assert.Null(Server.World.FindHumByName("selC1"));

@@ -1,10 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Components.Entities;
+using Components.Enumerations;
+using ExitGames.Client.Photon;
 using UnityEngine;
 using UnityEngine.UI;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 // Runs the client as Play joins it, against one game server stand-in started in this process.
 public abstract class ClientHarness : IDisposable
@@ -20,8 +26,15 @@ public abstract class ClientHarness : IDisposable
     protected ClientHarness()
     {
         Console.SetOut(screen);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "client-tests-" + Path.GetRandomFileName()));
         AppConst.ServerAddress = "127.0.0.1:" + Port;
+        NewDevice();
+    }
+
+    // The client started anew on another device: no peer, listeners or saved settings left.
+    protected static void NewDevice()
+    {
+        if (Game.peer != null) Game.peer.Disconnect();
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "client-tests-" + Path.GetRandomFileName()));
         EngineHost.Reset();
         // A new process would start with no peer and no listeners left from an earlier run.
         Game.peer = null;
@@ -109,7 +122,20 @@ public abstract class ClientHarness : IDisposable
     {
         OpenCharacterSelect(name + "_acc");
         CreateCharacter(name, jobButton);
-        Xunit.Assert.True(StepUntil(() => TextOf("lblCharName1") == name));
+        SelectAndEnter(name);
+    }
+
+    // Logs in to the account made by EnterMainScreen and enters the main screen with its character.
+    protected static void EnterAgain(string name)
+    {
+        OpenLoginScreen();
+        LogIn(name + "_acc", "pw");
+        SelectAndEnter(name);
+    }
+
+    protected static void SelectAndEnter(string name)
+    {
+        Xunit.Assert.True(StepUntil(() => Obj("lblCharName1") != null && TextOf("lblCharName1") == name));
         Click("btnCharSelect");
         Xunit.Assert.True(StepUntil(() => EngineHost.CurrentSceneName == "GameMainPhone" && Obj("lblCharName") != null && TextOf("lblCharName") == name));
     }
@@ -123,6 +149,25 @@ public abstract class ClientHarness : IDisposable
     protected static GameServerStandIn.Hum HumOf(string name)
     {
         lock (W) return W.FindHumByName(name);
+    }
+
+    // Another player's character and its account, made on the server.
+    protected static GameServerStandIn.Hum Other()
+    {
+        lock (W)
+        {
+            string name = NewName("o");
+            int idx = W.NewHumId();
+            W.Accounts[name] = new Users { Userid = W.NewUserId(), Uemail = name, Upwd = "pw" };
+            GameServerStandIn.Hum hum = new GameServerStandIn.Hum { Info = new HumInfo { nIndx = idx, sChrName = name, nAccount = name }, Data = GameServerStandIn.Catalogue.NewHumData(W, idx, name, 0) };
+            W.Hums[idx] = hum;
+            return hum;
+        }
+    }
+
+    protected static GameMainControl Main
+    {
+        get { return UnityEngine.Object.FindObjectOfType<GameMainControl>(); }
     }
 
     protected static GameObject Obj(string name)
@@ -143,5 +188,97 @@ public abstract class ClientHarness : IDisposable
     protected static void Click(string name)
     {
         Xunit.Assert.True(EngineHost.Click(Obj(name)), "not clickable " + name);
+    }
+
+    protected static void Click(GameObject go)
+    {
+        Xunit.Assert.True(EngineHost.Click(go), "not clickable " + go.name);
+    }
+
+    // How many times the text floated up (FlotingTextPanel.Emit).
+    protected static int FloatedCount(string text)
+    {
+        return EngineHost.AllObjects().Count(o => o.transform.parent != null && o.transform.parent.GetComponent<FlotingTextPanel>() != null && o.GetComponent<Text>().text == text);
+    }
+
+    protected static bool Floated(string text)
+    {
+        return FloatedCount(text) > 0;
+    }
+
+    // The list's rows, none while the list is not there yet.
+    protected static List<GameObject> Rows(string list)
+    {
+        GameObject lv = Obj(list);
+        return lv == null ? new List<GameObject>() : lv.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
+    }
+
+    protected static GameObject Child(GameObject row, string name)
+    {
+        return row.transform.Cast<Transform>().Select(t => t.gameObject).First(o => o.name == name);
+    }
+
+    protected static string TextIn(GameObject row, string child)
+    {
+        return Child(row, child).GetComponentInChildren<Text>().text;
+    }
+
+    // The row prefab's children that the list's callback fills (the prefab is not written).
+    protected static void RowChildren(GameObject prefab, params string[] children)
+    {
+        foreach (string child in children.Where(c => !prefab.transform.Cast<Transform>().Any(t => t.name == c)))
+        {
+            new GameObject(child).transform.parent = prefab.transform;
+        }
+    }
+
+    // A second player's device: its own connection, logged in to the character's account and in the
+    // game with it, driven with the client's Operations.
+    protected sealed class Peer : IPhotonPeerListener
+    {
+        readonly PhotonPeer peer;
+        readonly List<OperationResponse> got = new List<OperationResponse>();
+        public readonly GameServerStandIn.Hum Hum;
+
+        public Peer(GameServerStandIn.Hum hum)
+        {
+            Hum = hum;
+            Users user;
+            lock (W) user = W.Accounts[hum.Info.nAccount];
+            peer = new PhotonPeer(this, ConnectionProtocol.Udp);
+            peer.Connect("127.0.0.1:" + Port, GameServerStandIn.Catalogue.AppName);
+            Xunit.Assert.True(StepUntil(() => { peer.Service(); return peer.PeerState == PeerStateValue.Connected; }));
+            Send(Operations.UserLogin(new Users { Uemail = user.Uemail, Upwd = user.Upwd }));
+            Wait<Users>(GameCmdResult.LoginTrue);
+            Dictionary<byte, object> p = new Dictionary<byte, object>();
+            p[(byte)GameCmdEnums.GetUserLoginHumData] = Operations.Serialize(new HumInfo { nIndx = hum.Info.nIndx });
+            p[(byte)ParameterKeyEnum.UserID] = user.Userid;
+            Send(new OperationRequest { OperationCode = (byte)GameCmdEnums.GetUserLoginHumData, Parameters = p });
+            Wait<HumData>(GameCmdResult.returnHumData);
+        }
+
+        public void Send(OperationRequest op)
+        {
+            peer.OpCustom(op.OperationCode, op.Parameters, true, 1, true);
+            peer.Service();
+        }
+
+        public T Wait<T>(GameCmdResult code)
+        {
+            Xunit.Assert.True(StepUntil(() => { peer.Service(); return got.Any(r => r.OperationCode == (byte)code); }), "no " + code);
+            OperationResponse response = got.First(r => r.OperationCode == (byte)code);
+            got.Remove(response);
+            return Operations.Deserialize<T>(response.Parameters[(byte)code] as byte[]);
+        }
+
+        public void Close()
+        {
+            peer.Disconnect();
+        }
+
+        public void DebugReturn(DebugLevel level, string message) { }
+        public void OnOperationResponse(OperationResponse operationResponse) { got.Add(operationResponse); }
+        public void OnStatusChanged(StatusCode statusCode) { }
+        public void OnEvent(EventData eventData) { }
     }
 }

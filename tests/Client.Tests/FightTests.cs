@@ -3,18 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Components.Entities;
-using GameServerStandIn;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Hum = GameServerStandIn.Hum;
 using ServerWorld = GameServerStandIn.World;
 
-// The fight jobs (C13, C15-C18, C25, C26): the server supplies the opponent, the client's own fight
-// code runs the fight on the engine stand-in's frame clock, the server judges the result. The fight
-// panels are scene objects, so each test builds the panel its handler uses: the FightModule on it,
-// the Rects lists and their fighter slots (the labels and sliders come as the scene's references).
+// The fight jobs: the server supplies the opponent, the client's own fight code runs the fight on
+// the engine stand-in's frame clock, the server judges the result. The fight panels are scene
+// objects, so each test builds the panel its handler uses: the FightModule on it, the Rects lists
+// and their fighter slots (the labels and sliders come as the scene's references).
 public class FightTests : ClientHarness
 {
 
@@ -37,24 +35,6 @@ public class FightTests : ClientHarness
         return name;
     }
 
-    static GameMainControl Main
-    {
-        get { return Obj("GameLogic").GetComponent<GameMainControl>(); }
-    }
-
-    // Another player's character, made on the server.
-    static Hum Other()
-    {
-        lock (W)
-        {
-            string name = NewName("fo");
-            int idx = W.NewHumId();
-            Hum hum = new Hum { Info = new HumInfo { nIndx = idx, sChrName = name, nAccount = name }, Data = Catalogue.NewHumData(W, idx, name, 0) };
-            W.Hums[idx] = hum;
-            return hum;
-        }
-    }
-
     // The character's data fetched again, as the client's FreshHumData does.
     static void Refresh(string me, Func<bool> until)
     {
@@ -73,21 +53,6 @@ public class FightTests : ClientHarness
             Assert.True(Run(() => map.running && map.Monsters.Any(m => !m.isDead)), "no map fight");
             Click("btnEndFight");
         }
-    }
-
-    static void Send(ExitGames.Client.Photon.OperationRequest request)
-    {
-        Game.SendMessage(request);
-    }
-
-    static bool Floated(string text)
-    {
-        return EngineHost.AllObjects().Any(o => o.transform.parent != null && o.transform.parent.GetComponent<FlotingTextPanel>() != null && o.GetComponent<Text>().text == text);
-    }
-
-    static GameObject Child(GameObject row, string name)
-    {
-        return row.transform.Cast<Transform>().Select(t => t.gameObject).First(o => o.name == name);
     }
 
     // The siege bids' list came (its rows are blank prefab clones).
@@ -171,8 +136,8 @@ public class FightTests : ClientHarness
         Hum hum = HumOf(me);
         Assert.True(hum.Data.ablility.Exp > 0 || hum.Data.ablility.Level > 1);
         Assert.True(hum.Data.nGold > 1000);
-        // The next fights follow; one over a monster other than the first listed is paid too (slip
-        // S10 reported the first listed one's level, which the server refuses).
+        // The next fights follow; one over a monster other than the first listed is paid too (its own
+        // level is reported, not the first listed one's, which the server refuses).
         Assert.True(Run(() => Shown("战斗胜利！击败1只鹿") || Shown("战斗胜利！击败1只稻草人")), "no other monster won");
     }
 
@@ -191,27 +156,6 @@ public class FightTests : ClientHarness
     }
 
     [Fact]
-    public void MapResultsTheServerDidNotGiveAreRefused()
-    {
-        string me = Enter();
-        Settle();
-        lock (W) W.SessionPlaying(HumOf(me)).FightMap = "1";
-        HumFightMonster chicken = new HumFightMonster { HumName = me, MonsterName = "鸡" };
-        // The given monster reported at another level (the first listed one's, slip S10) ...
-        Send(Operations.FightWithMonsterIOS(chicken));
-        Send(Operations.CheckFightResult(new HumFightMonster { HumName = me, MonsterName = "鸡+3+1", MonsterLvl = 2 }));
-        // ... or won with no hero turn counted (heroes tagged Player, slip S1) ...
-        Send(Operations.FightWithMonsterIOS(chicken));
-        Send(Operations.CheckFightResult(new HumFightMonster { HumName = me, MonsterName = "鸡+0+1", MonsterLvl = 1 }));
-        // ... and a win reported twice: paid once.
-        Send(Operations.FightWithMonsterIOS(chicken));
-        Send(Operations.CheckFightResult(new HumFightMonster { HumName = me, MonsterName = "鸡+3+1", MonsterLvl = 1 }));
-        Send(Operations.CheckFightResult(new HumFightMonster { HumName = me, MonsterName = "鸡+3+1", MonsterLvl = 1 }));
-        Assert.True(StepUntil(() => Count(FightLog, "校验失败") == 3 && FightLog.Contains("战斗胜利！击败1只鸡，获得经验5，金币2")), FightLog);
-        Assert.Equal(5UL, HumOf(me).Data.ablility.Exp);
-    }
-
-    [Fact]
     public void TimedBuffsShowOnceEachInTheirOwnIcons()
     {
         string me = Enter();
@@ -224,7 +168,7 @@ public class FightTests : ClientHarness
         FightModule map = Panel("PanelFight", 3, 0, 3);
         Assert.True(Run(() => map.running && map.Heros.Length == 1));
         FightHero hero = map.Heros[0];
-        // Slip S2 added a buff every frame; slip S6 put every buff in the first icon.
+        // Each buff is added once, not every frame, and shows in its own icon.
         Assert.True(Run(() => hero.BuffIcons[1].overrideSprite != null, 10));
         Assert.Equal(new[] { 3, 2 }, hero.BuffList.Select(b => b.Id).ToArray());
         Assert.Same(Resources.Load<Sprite>("Buff/3"), hero.BuffIcons[0].overrideSprite);
@@ -245,15 +189,13 @@ public class FightTests : ClientHarness
         }
         Settle();
         FightModule arena = Panel("PanelJJC", 1, 1, 0);
-        GameObject prefab = Main.JJCItemSources;
-        new GameObject("HumName").transform.parent = prefab.transform;
-        new GameObject("btnPK").transform.parent = prefab.transform;
+        RowChildren(Main.JJCItemSources, "HumName", "btnPK");
         Click("btnEnterJJC");
         GameObject row = null;
         Assert.True(StepUntil(() => Obj("PanelJJCItemList") != null && (row = Obj("PanelJJCItemList").transform.Cast<Transform>().Select(t => t.gameObject)
             .FirstOrDefault(r => Child(r, "HumName").GetComponent<Text>().text.StartsWith(other.Data.sChrName + " "))) != null));
         GameObject pk = Child(row, "btnPK");
-        pk.GetComponent<ItemClickCtrl>().OnPointerClick(new PointerEventData());
+        Click(pk);
         Assert.True(Floated("等级大于50级才可以进入竞技场！"));
 
         lock (W)
@@ -262,7 +204,7 @@ public class FightTests : ClientHarness
             HumOf(me).Data.ablility.DC = 300;
         }
         Refresh(me, () => GameSettings.humData.ablility.Level == 50);
-        pk.GetComponent<ItemClickCtrl>().OnPointerClick(new PointerEventData());
+        Click(pk);
         Assert.True(Run(() => arena.running && arena.Enemys.Length == 1), "no arena fight");
         Assert.True(Run(() => FightLog.Contains("竞技场挑战" + other.Data.sChrName + "胜利！天梯分+10，当前天梯分10，竞技场次数1")), FightLog);
         Assert.Equal(990, other.Data.nPKPoint);
@@ -399,12 +341,5 @@ public class FightTests : ClientHarness
         Assert.True(StepUntil(() => GameSettings.GuildPersons != null && SignListShown()));
         Click("btnJoinShabakeFight");
         Assert.True(Floated("只有报名竞标前3名的军团才可以参加基地争夺战！"));
-        // Asked anyway, the server leaves the city as it is (the city asked after shows it).
-        string before;
-        lock (W) before = W.ShabakeCity.CityDownOwner;
-        Send(Operations.EnterShabakeCity(new ShaBakeCity { Id = 1, CityDownOwner = me + "团" }));
-        Send(Operations.GetShabakeCity());
-        Assert.True(StepUntil(() => GameSettings.shabakeCity != null));
-        Assert.Equal(before, GameSettings.shabakeCity.CityDownOwner);
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The login screen's jobs (A0-A6), against the game server stand-in.
+// The login screen's jobs, against the game server stand-in.
 public class LoginTests : ClientHarness
 {
     [Fact]
@@ -12,8 +12,18 @@ public class LoginTests : ClientHarness
         OpenLoginScreen();
         Dropdown servers = Obj("ddlServerPhonePanel").GetComponent<Dropdown>();
         Assert.Single(servers.options);
-        Assert.Equal("127.0.0.1:" + Port, AppConst.ServerAddress);
         Assert.True(Obj("createUser").activeSelf);
+    }
+
+    [Fact]
+    public void BootSceneWithNoServerShowsTheNoticeAndNoLoginButton()
+    {
+        AppConst.ServerAddress = "127.0.0.1:1";
+        EngineHost.LoadScene(0);
+        StepUntil(() => false, 1.5);
+        Assert.StartsWith("1.游戏需要网络环境", TextOf("lblSystemMessage"));
+        Assert.NotNull(Obj("SocketClient(Clone)").GetComponent<Game>());
+        Assert.False(Obj("loginSubmit").activeSelf);
     }
 
     [Fact]

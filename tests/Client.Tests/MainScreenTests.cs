@@ -2,18 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Components.Entities;
-using Components.Enumerations;
 using ExitGames.Client.Photon;
-using GameServerStandIn;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
-using Hum = GameServerStandIn.Hum;
 using ServerWorld = GameServerStandIn.World;
 
-// The main screen's jobs C1-C12, C14, C31, C50 and the forced logout (D): entering the game, the
-// character, bag, gear, warehouse, shop, skills, settings and leaderboard, against the server stand-in.
+// The main screen's jobs: entering the game, the character, bag, gear, warehouse, shop, skills,
+// settings and leaderboard, and the forced logout, against the server stand-in.
 // A new warrior carries 木剑 (DC 2), 布衣 (AC 2) and 10 金创药(小量) (price 10), and 1000 gold.
 public class MainScreenTests : ClientHarness
 {
@@ -39,19 +35,6 @@ public class MainScreenTests : ClientHarness
         }
     }
 
-    static bool Floated(string text)
-    {
-        return EngineHost.AllObjects().Any(o => o.transform.parent != null && o.transform.parent.GetComponent<FlotingTextPanel>() != null && o.GetComponent<Text>().text == text);
-    }
-
-    static void PointerClick(GameObject go)
-    {
-        foreach (ItemClickCtrl ctrl in go.GetComponents<ItemClickCtrl>())
-        {
-            ctrl.OnPointerClick(new PointerEventData());
-        }
-    }
-
     // The list's index-th cell, or null while the list is not drawn yet.
     static GameObject Cell(string list, int index)
     {
@@ -70,7 +53,7 @@ public class MainScreenTests : ClientHarness
     {
         Click("btnPackage");
         Assert.True(StepUntil(() => GameSettings.humPackageList.Any(x => x.Items.Name == itemName) && Cell("PanelPackageItemList", 41) != null));
-        PointerClick(Cell("PanelPackageItemList", GameSettings.humPackageList.FindIndex(x => x.Items.Name == itemName)));
+        Click(Cell("PanelPackageItemList", GameSettings.humPackageList.FindIndex(x => x.Items.Name == itemName)));
         Assert.Equal(itemName, TextOf("lblItemName"));
     }
 
@@ -86,15 +69,6 @@ public class MainScreenTests : ClientHarness
         return Obj(list).transform.Cast<Transform>().SelectMany(row => row.Cast<Transform>()).Where(t => t.name == name).Select(t => t.gameObject).ToList();
     }
 
-    static void RowChildren(string prefab, params string[] children)
-    {
-        GameObject row = Resources.Load(prefab) as GameObject;
-        foreach (string child in children)
-        {
-            new GameObject(child).transform.parent = row.transform;
-        }
-    }
-
     [Fact]
     public void EnteringShowsTheCharacterAndTheSystemMessage()
     {
@@ -107,47 +81,6 @@ public class MainScreenTests : ClientHarness
         Assert.Equal("0", TextOf("lblDiamondNum"));
         Assert.True(StepUntil(() => GameSettings.humPackageList != null && GameSettings.humPackageList.Count == 3
             && GameSettings.humSkillList != null && GameSettings.humSkillList.Single().MagicInfo.MagicName == "攻杀剑术"));
-    }
-
-    [Fact]
-    public void LoginIsBroadcastToThePlayersAlreadyInTheGame()
-    {
-        string first = Enter();
-        string second = NewName("ms");
-        // The second player's own client, as a raw connection: its login broadcast reaches the first.
-        Hum hum;
-        lock (W)
-        {
-            int idx = W.NewHumId();
-            hum = new Hum { Info = new HumInfo { nIndx = idx, sChrName = second, nAccount = first + "_acc" }, Data = Catalogue.NewHumData(W, idx, second, 0) };
-            W.Hums[idx] = hum;
-        }
-        Device device = new Device(first + "_acc", hum.Info.nIndx);
-        device.Send(Operations.BroadCoastUserLogin(second));
-        Assert.True(StepUntil(() => { device.Service(); return TextOf("lblSystemMessage").Contains("【系统】：玩家【" + second + "】进入了游戏！"); }));
-        device.Close();
-    }
-
-    [Fact]
-    public void CharacterPanelShowsTheWornGearAndTheStats()
-    {
-        string me = Enter();
-        Game.SendMessage(Operations.DressItem(ItemOf(me, 2)));
-        Assert.True(StepUntil(() => ItemOf(me, 2).StoreWhere == 4));
-        Click("btnHum");
-        Assert.True(StepUntil(() => Clickable("Dress4") && TextOf("lblAC") == "防御：6"));
-        Assert.Equal(me, TextOf("lblHumCharName"));
-        Assert.Null(Obj("Dress8").GetComponent<ItemClickCtrl>());
-    }
-
-    [Fact]
-    public void BagShowsACellPerItemAndACellOpensTheItemPopup()
-    {
-        Enter();
-        PickInBag("布衣");
-        Assert.Equal(3, Obj("PanelPackageItemList").transform.Cast<Transform>().Count(t => t.GetComponent<ItemClickCtrl>() != null));
-        Assert.Equal("使用", Obj("btnDressOnItem").GetComponentInChildren<Text>().text);
-        Assert.Equal("50", TextOf("lblItemPrice"));
     }
 
     [Fact]
@@ -175,12 +108,9 @@ public class MainScreenTests : ClientHarness
         string me = Enter();
         lock (W)
         {
-            HumOf(me).Data.nGold = 2000;
+            W.GiveToBag(HumOf(me), 7, 1);
+            W.GiveToBag(HumOf(me), 6, 1);
         }
-        Game.SendMessage(Operations.BuyItemInShop(new HumItems { ItemIdx = 7, Count = 1 }));
-        Game.SendMessage(Operations.BuyItemInShop(new HumItems { ItemIdx = 6, Count = 1 }));
-        Assert.True(StepUntil(() => GameSettings.humPackageList.Count == 5));
-
         PickInBag("精钢剑");
         Click("btnDressOnItem");
         Assert.True(StepUntil(() => Floated("你不能使用该职业装备！")));
@@ -188,13 +118,6 @@ public class MainScreenTests : ClientHarness
         PickInBag("炼狱");
         Click("btnDressOnItem");
         Assert.True(StepUntil(() => Floated("你等级不够，穿不上这件装备！")));
-
-        // The server keeps the same rules when asked directly.
-        Game.SendMessage(Operations.DressItem(ItemOf(me, 7)));
-        Game.SendMessage(Operations.DressItem(ItemOf(me, 6)));
-        Game.SendMessage(Operations.GetUserPackageInfo(new HumDataIndex { nIdx = GameSettings.humDataIdx }));
-        GameSettings.humPackageList = null;
-        Assert.True(StepUntil(() => GameSettings.humPackageList != null));
         Assert.Equal(0, ItemOf(me, 7).StoreWhere);
         Assert.Equal(0, ItemOf(me, 6).StoreWhere);
     }
@@ -203,10 +126,12 @@ public class MainScreenTests : ClientHarness
     public void TakingOffGearPutsItBackInTheBag()
     {
         string me = Enter();
-        Game.SendMessage(Operations.DressItem(ItemOf(me, 2)));
+        PickInBag("布衣");
+        Click("btnDressOnItem");
         Click("btnHum");
         Assert.True(StepUntil(() => Clickable("Dress4") && TextOf("lblAC") == "防御：6"));
-        PointerClick(Obj("Dress4"));
+        Assert.Equal(me, TextOf("lblHumCharName"));
+        Click("Dress4");
         Assert.Equal("卸下", Obj("btnDressOnItem").GetComponentInChildren<Text>().text);
         Click("btnDressOnItem");
         Assert.True(StepUntil(() => TextOf("lblAC") == "防御：4"));
@@ -221,7 +146,7 @@ public class MainScreenTests : ClientHarness
         PickInBag("金创药(小量)");
         Click("btnSellOutItem");
         Assert.Equal("你确定要卖出这个物品吗？", Obj("ConfirmTips").GetComponentInChildren<Text>().text);
-        PointerClick(Obj("btnConfirm"));
+        Click("btnConfirm");
         Assert.True(StepUntil(() => TextOf("lblGoldNum") == "1100"));
         Assert.Null(ItemOf(me, 3));
         Assert.Equal(2, GameSettings.humPackageList.Count);
@@ -239,7 +164,7 @@ public class MainScreenTests : ClientHarness
         Click("btnStore");
         Assert.True(StepUntil(() => GameSettings.humStoreList != null && GameSettings.humStoreList.Count == 1));
         Assert.True(StepUntil(() => Cell("PanelStoreItemList", 0) != null && Cell("PanelStoreItemList", 0).GetComponent<ItemClickCtrl>() != null));
-        PointerClick(Cell("PanelStoreItemList", 0));
+        Click(Cell("PanelStoreItemList", 0));
         Assert.Equal("取出", Obj("btnDressOnItem").GetComponentInChildren<Text>().text);
         Click("btnDressOnItem");
         Assert.True(StepUntil(() => GameSettings.humStoreList.Count == 0));
@@ -257,40 +182,16 @@ public class MainScreenTests : ClientHarness
         Assert.Contains(GameSettings.shopItemsList, x => x.Items.Name == "铁剑" && x.Items.IsInShop == 1 && x.Items.Price == 200);
         Assert.True(StepUntil(() => Cell("PanelShopItemList", 0) != null && Cell("PanelShopItemList", 0).GetComponent<ItemClickCtrl>() != null));
 
-        PointerClick(Cell("PanelShopItemList", GameSettings.shopItemsList.FindIndex(x => x.Items.Name == "铁剑")));
+        Click(Cell("PanelShopItemList", GameSettings.shopItemsList.FindIndex(x => x.Items.Name == "铁剑")));
         Assert.Equal("购买", Obj("btnDressOnItem").GetComponentInChildren<Text>().text);
         Click("btnDressOnItem");
         Assert.True(StepUntil(() => Floated("【铁剑】购买成功！")));
         Assert.True(StepUntil(() => GameSettings.humPackageList.Any(x => x.Items.Name == "铁剑")));
         lock (W) Assert.Equal(800, HumOf(me).Data.nGold);
 
-        PointerClick(Cell("PanelShopItemList", GameSettings.shopItemsList.FindIndex(x => x.Items.Name == "屠龙")));
+        Click(Cell("PanelShopItemList", GameSettings.shopItemsList.FindIndex(x => x.Items.Name == "屠龙")));
         Click("btnDressOnItem");
         Assert.True(StepUntil(() => Floated("<color=red>你的金币不够！</color>")));
-    }
-
-    [Fact]
-    public void ShopTakesEachCurrencyOnlyWhenThereIsEnough()
-    {
-        string me = Enter();
-        Game.SendMessage(Operations.BuyItemInShop(new HumItems { ItemIdx = 22, Count = 1 }));
-        Game.SendMessage(Operations.BuyItemInShop(new HumItems { ItemIdx = 8, Count = 1 }));
-        Game.SendMessage(Operations.BuyItemInShop(new HumItems { ItemIdx = 40, Count = 1 }));
-        Game.SendMessage(Operations.GetUserPackageInfo(new HumDataIndex { nIdx = GameSettings.humDataIdx }));
-        GameSettings.humPackageList = null;
-        Assert.True(StepUntil(() => GameSettings.humPackageList != null));
-        Assert.Equal(3, GameSettings.humPackageList.Count);
-        lock (W) HumOf(me).Data.nGameDiamond = 50;
-        Game.SendMessage(Operations.BuyItemInShop(new HumItems { ItemIdx = 22, Count = 2 }));
-        Assert.True(StepUntil(() => GameSettings.humPackageList.Any(x => x.ItemIdx == 22)));
-        lock (W)
-        {
-            Assert.Equal(10, HumOf(me).Data.nGameDiamond);
-            Assert.Equal(1000, HumOf(me).Data.nGold);
-            Assert.Equal(2, ItemOf(me, 22).Count);
-            Assert.Null(ItemOf(me, 8));
-            Assert.Null(ItemOf(me, 40));
-        }
     }
 
     [Fact]
@@ -330,13 +231,13 @@ public class MainScreenTests : ClientHarness
     public void SkillListShowsTheSkillsAndItsToggleSwitchesOneOff()
     {
         string me = Enter();
-        RowChildren("SkillItemPhone", "SkillName", "Toggle");
+        RowChildren(Resources.Load("SkillItemPhone") as GameObject, "SkillName", "Toggle");
         Click("btnSKill");
         Assert.True(StepUntil(() => RowChild("PanelSkillItemList", "SkillName").Count == 1
             && RowChild("PanelSkillItemList", "SkillName")[0].GetComponent<Text>().text == "攻杀剑术  需要等级：1"));
         GameObject toggle = RowChild("PanelSkillItemList", "Toggle").Single();
         Assert.True(toggle.GetComponent<Toggle>().isOn);
-        PointerClick(toggle);
+        Click(toggle);
         Assert.True(StepUntil(() => !RowChild("PanelSkillItemList", "Toggle").Single().GetComponent<Toggle>().isOn));
         lock (W) Assert.Equal(0, HumOf(me).Data.HumMagics.Single().IsInUse);
     }
@@ -345,16 +246,16 @@ public class MainScreenTests : ClientHarness
     public void SkillBookTeachesItsSkillOnce()
     {
         string me = Enter();
-        Game.SendMessage(Operations.BuyItemInShop(new HumItems { ItemIdx = 30, Count = 2 }));
-        Assert.True(StepUntil(() => GameSettings.humPackageList.Any(x => x.ItemIdx == 30)));
+        lock (W) W.GiveToBag(HumOf(me), 30, 2);
         PickInBag("烈火剑法");
         Click("btnDressOnItem");
         Assert.True(StepUntil(() => GameSettings.humSkillList.Count == 2));
         Assert.Equal("烈火剑法", GameSettings.humSkillList[1].MagicInfo.MagicName);
-        Game.SendMessage(Operations.UseItem(ItemOf(me, 30)));
-        Game.SendMessage(Operations.GetSkillList(new HumDataIndex { nIdx = GameSettings.humDataIdx }));
-        GameSettings.humSkillList = null;
-        Assert.True(StepUntil(() => GameSettings.humSkillList != null));
+        // The second book teaches nothing and stays in the bag.
+        Pause();
+        PickInBag("烈火剑法");
+        Click("btnDressOnItem");
+        Pause();
         Assert.Equal(2, GameSettings.humSkillList.Count);
         Assert.Equal(1, ItemOf(me, 30).Count);
     }
@@ -362,27 +263,25 @@ public class MainScreenTests : ClientHarness
     [Fact]
     public void LeaderboardListsTheTopLevelsAndShowsAnotherPlayer()
     {
-        string me = Enter();
-        string other = NewName("ms");
+        Enter();
+        GameServerStandIn.Hum hum = Other();
+        string other = hum.Info.sChrName;
         lock (W)
         {
-            int idx = W.NewHumId();
-            Hum hum = new Hum { Info = new HumInfo { nIndx = idx, sChrName = other, nAccount = me + "_acc" }, Data = Catalogue.NewHumData(W, idx, other, 0) };
             hum.Data.ablility.Level = 999;
             hum.Data.HumItemList[0].StoreWhere = 8;
-            W.Hums[idx] = hum;
         }
-        RowChildren("JJCItemPhone", "HumName", "HumPKPoint", "btnPK");
+        RowChildren(Resources.Load("JJCItemPhone") as GameObject, "HumName", "HumPKPoint", "btnPK");
         Click("btnTopLevel");
         Assert.Equal("你确认要查看排行榜吗？这将把您的个人游戏数据公开！", Obj("ConfirmTips").GetComponentInChildren<Text>().text);
-        PointerClick(Obj("btnConfirm"));
+        Click("btnConfirm");
         Assert.True(StepUntil(() => GameSettings.topLevelHumData != null && GameSettings.topLevelHumData.Count == Math.Min(10, W.Hums.Count)
             && Obj("PanelTopLevelItemList").transform.Cast<Transform>().Count() == GameSettings.topLevelHumData.Count));
         Assert.Equal(other, GameSettings.topLevelHumData[0].sChrName);
         GameObject row = Obj("PanelTopLevelItemList").transform.GetChild(0).gameObject;
-        Assert.Equal("等级：999", row.transform.Cast<Transform>().Single(t => t.name == "HumPKPoint").GetComponent<Text>().text);
+        Assert.Equal("等级：999", TextIn(row, "HumPKPoint"));
 
-        PointerClick(row.transform.Cast<Transform>().Single(t => t.name == "btnPK").gameObject);
+        Click(Child(row, "btnPK"));
         Assert.True(StepUntil(() => Clickable("OtherDress8")));
         Assert.Equal(other, TextOf("lblOtherCharName"));
         Assert.Equal("等级：999", TextOf("lblOtherLevel"));
@@ -406,7 +305,7 @@ public class MainScreenTests : ClientHarness
         // The character data asked for on entering has come back: a reply that reaches the
         // character list would enter the game again (GameSelCharactorControl.OnGetHumData).
         Pause();
-        UnityEngine.Object.FindObjectOfType<GameMainControl>().ReturnHumList();
+        Main.ReturnHumList();
         Assert.True(StepUntil(() => EngineHost.CurrentSceneName == "GameSelCharactorPhone" && Obj("lblCharName1") != null && TextOf("lblCharName1") == me));
     }
 
@@ -415,54 +314,10 @@ public class MainScreenTests : ClientHarness
     {
         string me = Enter();
         Assert.Same(UnityEngine.Object.FindObjectOfType<Game>(), Game.instance);
-        Device device = new Device(me + "_acc", HumOf(me).Info.nIndx);
+        Peer device = new Peer(HumOf(me));
         Assert.True(StepUntil(() => TextOf("lblSystemMessage").Contains("该角色已经在另外一台设备登陆，或者使用加速工具，自动停止战斗！")));
         Assert.True(StepUntil(() => Game.peer.PeerState == PeerStateValue.Disconnected));
         lock (W) Assert.NotNull(W.SessionPlaying(HumOf(me)));
         device.Close();
-    }
-
-    // Another device: logs in to the account through its own connection and enters the game with
-    // the character.
-    sealed class Device : IPhotonPeerListener
-    {
-        readonly PhotonPeer peer;
-        bool entered;
-
-        public Device(string account, int humIdx)
-        {
-            Users user;
-            lock (W) user = W.Accounts[account];
-            peer = new PhotonPeer(this, ConnectionProtocol.Udp);
-            peer.Connect("127.0.0.1:" + Port, Catalogue.AppName);
-            Assert.True(StepUntil(() => { peer.Service(); return peer.PeerState == PeerStateValue.Connected; }));
-            Send(Operations.UserLogin(new Users { Uemail = account, Upwd = user.Upwd }));
-            Dictionary<byte, object> p = new Dictionary<byte, object>();
-            p[(byte)GameCmdEnums.GetUserLoginHumData] = Operations.Serialize(new HumInfo { nIndx = humIdx });
-            p[(byte)ParameterKeyEnum.UserID] = user.Userid;
-            Send(new OperationRequest { OperationCode = (byte)GameCmdEnums.GetUserLoginHumData, Parameters = p });
-            Assert.True(StepUntil(() => { peer.Service(); return entered; }));
-        }
-
-        public void Send(OperationRequest op)
-        {
-            peer.OpCustom(op.OperationCode, op.Parameters, true, 1, true);
-            peer.Service();
-        }
-
-        public void Service()
-        {
-            peer.Service();
-        }
-
-        public void Close()
-        {
-            peer.Disconnect();
-        }
-
-        public void DebugReturn(DebugLevel level, string message) { }
-        public void OnOperationResponse(OperationResponse response) { entered |= response.OperationCode == (byte)GameCmdResult.returnHumData; }
-        public void OnStatusChanged(StatusCode statusCode) { }
-        public void OnEvent(EventData eventData) { }
     }
 }

@@ -5,17 +5,13 @@ using System.Linq;
 using System.Reflection;
 using Components.Entities;
 using Components.Enumerations;
-using ExitGames.Client.Photon;
-using GameServerStandIn;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
-using Hum = GameServerStandIn.Hum;
 using ServerWorld = GameServerStandIn.World;
 
-// The main screen's remaining jobs (C27-C30, C32-C46, C48): the player acts through the client; a
-// second player, where a job needs one, is a raw PhotonPeer driven with the client's Operations.
+// The main screen's remaining jobs: the player acts through the client; a second player, where a
+// job needs one, is a Peer driven with the client's Operations.
 public class MoreJobsTests : ClientHarness
 {
 
@@ -26,28 +22,10 @@ public class MoreJobsTests : ClientHarness
         return name;
     }
 
-    static GameMainControl Main
-    {
-        get { return UnityEngine.Object.FindObjectOfType<GameMainControl>(); }
-    }
-
-    static bool Floated(string text)
-    {
-        return EngineHost.AllObjects().Any(o => o.transform.parent != null && o.transform.parent.GetComponent<FlotingTextPanel>() != null && o.GetComponent<Text>().text == text);
-    }
-
-    static void PointerClick(GameObject go)
-    {
-        foreach (ItemClickCtrl ctrl in go.GetComponents<ItemClickCtrl>())
-        {
-            ctrl.OnPointerClick(new PointerEventData());
-        }
-    }
-
     // The confirm dialog's OK.
     static void Confirm()
     {
-        PointerClick(Find("btnConfirm"));
+        Click(Find("btnConfirm"));
     }
 
     // Diamonds on the server and in the client's copy of the character, as a fresh data reply gives.
@@ -89,91 +67,6 @@ public class MoreJobsTests : ClientHarness
         Find(name).GetComponent<InputField>().text = text;
     }
 
-    static List<GameObject> Rows(string list)
-    {
-        return Find(list).transform.Cast<Transform>().Select(t => t.gameObject).ToList();
-    }
-
-    static GameObject Child(GameObject row, string name)
-    {
-        return row.transform.Cast<Transform>().Select(t => t.gameObject).First(o => o.name == name);
-    }
-
-    static string TextIn(GameObject row, string child)
-    {
-        return Child(row, child).GetComponentInChildren<Text>().text;
-    }
-
-    static void RowChildren(GameObject prefab, params string[] children)
-    {
-        foreach (string child in children)
-        {
-            new GameObject(child).transform.parent = prefab.transform;
-        }
-    }
-
-    // A second player: an account made on the server, logged in (and, given a character, in the
-    // game) through its own connection.
-    sealed class Peer : IPhotonPeerListener
-    {
-        readonly PhotonPeer peer;
-        readonly List<OperationResponse> got = new List<OperationResponse>();
-        public readonly Users Account;
-        public readonly Hum Hum;
-
-        public Peer(string name, bool inGame)
-        {
-            lock (W)
-            {
-                Account = new Users { Userid = W.NewUserId(), Uemail = name + "_acc", Upwd = "pw" };
-                W.Accounts[Account.Uemail] = Account;
-                if (inGame)
-                {
-                    int idx = W.NewHumId();
-                    Hum = new Hum { Info = new HumInfo { nIndx = idx, sChrName = name, nAccount = Account.Uemail }, Data = Catalogue.NewHumData(W, idx, name, 0) };
-                    W.Hums[idx] = Hum;
-                }
-            }
-            peer = new PhotonPeer(this, ConnectionProtocol.Udp);
-            peer.Connect("127.0.0.1:" + Port, Catalogue.AppName);
-            Assert.True(StepUntil(() => { peer.Service(); return peer.PeerState == PeerStateValue.Connected; }));
-            Send(Operations.UserLogin(new Users { Uemail = Account.Uemail, Upwd = "pw" }));
-            Wait<Users>(GameCmdResult.LoginTrue);
-            if (inGame)
-            {
-                Dictionary<byte, object> p = new Dictionary<byte, object>();
-                p[(byte)GameCmdEnums.GetUserLoginHumData] = Operations.Serialize(new HumInfo { nIndx = Hum.Info.nIndx });
-                p[(byte)ParameterKeyEnum.UserID] = Account.Userid;
-                Send(new OperationRequest { OperationCode = (byte)GameCmdEnums.GetUserLoginHumData, Parameters = p });
-                Wait<HumData>(GameCmdResult.returnHumData);
-            }
-        }
-
-        public void Send(OperationRequest op)
-        {
-            peer.OpCustom(op.OperationCode, op.Parameters, true, 1, true);
-            peer.Service();
-        }
-
-        public T Wait<T>(GameCmdResult code)
-        {
-            Assert.True(StepUntil(() => { peer.Service(); return got.Any(r => r.OperationCode == (byte)code); }), "no " + code);
-            OperationResponse response = got.First(r => r.OperationCode == (byte)code);
-            got.Remove(response);
-            return Operations.Deserialize<T>(response.Parameters[(byte)code] as byte[]);
-        }
-
-        public void Close()
-        {
-            peer.Disconnect();
-        }
-
-        public void DebugReturn(DebugLevel level, string message) { }
-        public void OnOperationResponse(OperationResponse operationResponse) { got.Add(operationResponse); }
-        public void OnStatusChanged(StatusCode statusCode) { }
-        public void OnEvent(EventData eventData) { }
-    }
-
     [Fact]
     public void DailySignGivesTheDaysRewardOnce()
     {
@@ -208,15 +101,20 @@ public class MoreJobsTests : ClientHarness
     {
         string me = Enter();
         string code = "SHARE" + GameSettings.User.Userid.ToString().PadLeft(4, '0');
+        // Two new players enter the code on their own devices' gift-code screens.
         foreach (string other in new[] { me + "b", me + "c" })
         {
-            Peer peer = new Peer(other, false);
-            peer.Send(Operations.CheckCDK(new CDK { cdk = code, PWD = "123456" }));
-            Assert.False(peer.Wait<bool>(GameCmdResult.ReturnCheckCDKResult));
-            peer.Send(Operations.CheckCDK(new CDK { cdk = code, PWD = "123456" }));
-            peer.Wait<bool>(GameCmdResult.ReturnCheckCDKResult);
-            peer.Close();
+            NewDevice();
+            EnterMainScreen(other);
+            for (int i = 0; i < 5; i++) Click("btnxitong");
+            Click("btnCDk");
+            Type("txtCDK", code);
+            Type("txtPwd", "123456");
+            Click("btnSubmitCDK");
+            Assert.True(StepUntil(() => TextOf("txtCKDMessage") == "礼包领取失败，请检测卡号和密码！"));
         }
+        NewDevice();
+        EnterAgain(me);
         Click("btnShareGame");
         Assert.True(StepUntil(() => TextOf("txtTuijianNum").StartsWith("已经有2个玩家通过你的推荐加入游戏")));
         Assert.Contains("【新手码】: " + code, Obj("txtTuijianDesc").GetComponent<InputField>().text);
@@ -240,7 +138,7 @@ public class MoreJobsTests : ClientHarness
         Assert.Equal(new[] { "60钻石", "500钻石", "1180钻石", "1980钻石", "5180钻石", "6480钻石" }, rows.Select(r => TextIn(r, "lblyuanbao")));
         Assert.Equal("￥50", TextIn(rows[1], "lblprice"));
         Assert.Equal("赠送25钻石", TextIn(rows[1], "lblsend"));
-        PointerClick(Child(rows[1], "btnBuyyuanbao"));
+        Click(Child(rows[1], "btnBuyyuanbao"));
         Assert.True(StepUntil(() => TextOf("txtIAPMessage") == "支付失败"));
         lock (W)
         {
@@ -437,7 +335,8 @@ public class MoreJobsTests : ClientHarness
     public void AuctionBrowsesByTypeAndNameAndBuysAnotherPlayersListing()
     {
         string me = Enter();
-        Peer seller = new Peer(me + "s", true);
+        Peer seller = new Peer(Other());
+        string name = seller.Hum.Info.sChrName;
         HumItems sword = seller.Hum.Data.HumItemList.First(x => x.ItemIdx == 1);
         HumItems potions = seller.Hum.Data.HumItemList.First(x => x.ItemIdx == 3);
         lock (W) seller.Hum.Data.nGameDiamond = 2;
@@ -447,7 +346,7 @@ public class MoreJobsTests : ClientHarness
         seller.Wait<List<Sale>>(GameCmdResult.PutInSaleResult);
 
         RowChildren(Main.saleItemSources, "ItemName", "ItemPrice", "ItemSaler", "ItemIcon", "btnBuy");
-        Func<List<string>> mine = () => Rows("PanelSaleItemList").Where(r => TextIn(r, "ItemSaler") == "卖家：" + me + "s").Select(r => TextIn(r, "ItemName")).ToList();
+        Func<List<string>> mine = () => Rows("PanelSaleItemList").Where(r => TextIn(r, "ItemSaler") == "卖家：" + name).Select(r => TextIn(r, "ItemName")).ToList();
         Click("btnPaimai");
         Assert.True(StepUntil(() => mine().SequenceEqual(new[] { "金创药(小量) 数量：4", "木剑 数量：1" })));
         Click("btnWeaponType");
@@ -456,14 +355,14 @@ public class MoreJobsTests : ClientHarness
         Click("btnSaleSearch");
         Assert.True(StepUntil(() => mine().SequenceEqual(new[] { "金创药(小量) 数量：4" })));
 
-        GameObject row = Rows("PanelSaleItemList").First(r => TextIn(r, "ItemSaler") == "卖家：" + me + "s");
+        GameObject row = Rows("PanelSaleItemList").First(r => TextIn(r, "ItemSaler") == "卖家：" + name);
         Assert.Equal("拍下", TextIn(row, "btnBuy"));
         Diamonds(me, 5);
-        PointerClick(Child(row, "btnBuy"));
+        Click(Child(row, "btnBuy"));
         Confirm();
         Assert.True(StepUntil(() => Floated("你的钻石不足！")));
         Diamonds(me, 10);
-        PointerClick(Child(row, "btnBuy"));
+        Click(Child(row, "btnBuy"));
         Confirm();
         Assert.True(StepUntil(() => Bag(me, 3) == 14));
         lock (W)
@@ -471,7 +370,7 @@ public class MoreJobsTests : ClientHarness
             Assert.Equal(2, HumOf(me).Data.nGameDiamond);
             Assert.Equal(8, seller.Hum.Data.nGameDiamond);
             Assert.Equal(6, ServerWorld.BagCount(seller.Hum, 3));
-            Assert.DoesNotContain(W.Sales, x => x.Saler == me + "s" && x.HumItems.ItemIdx == 3);
+            Assert.DoesNotContain(W.Sales, x => x.Saler == name && x.HumItems.ItemIdx == 3);
         }
         seller.Close();
     }
@@ -503,7 +402,7 @@ public class MoreJobsTests : ClientHarness
         }
         Click("btnPaimai");
         Assert.True(StepUntil(() => Rows("PanelSaleItemList").Any(r => TextIn(r, "ItemSaler") == "卖家：" + me && TextIn(r, "btnBuy") == "取回")));
-        PointerClick(Child(Rows("PanelSaleItemList").First(r => TextIn(r, "ItemSaler") == "卖家：" + me), "btnBuy"));
+        Click(Child(Rows("PanelSaleItemList").First(r => TextIn(r, "ItemSaler") == "卖家：" + me), "btnBuy"));
         Assert.True(StepUntil(() => Bag(me, 3) == 10));
         lock (W) Assert.DoesNotContain(W.Sales, x => x.Saler == me);
     }
@@ -594,7 +493,7 @@ public class MoreJobsTests : ClientHarness
     public void ChatReachesEveryPlayerInTheGame()
     {
         string me = Enter();
-        Peer other = new Peer(me + "t", true);
+        Peer other = new Peer(Other());
         Click("btnShowPanelMessage");
         Click("btnShowTalkMessage");
         Type("txtTalkMessage", "大家好");

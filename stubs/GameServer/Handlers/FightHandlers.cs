@@ -14,7 +14,7 @@ namespace GameServerStandIn
 {
     static class FightHandlers
     {
-        // ---- maps and monsters (C13) ----
+        // ---- maps and monsters ----
 
         [Handles(GameCmdEnums.GetMapList)]
         static void GetMapList(Session session, Request request)
@@ -143,7 +143,7 @@ namespace GameServerStandIn
             session.Send(GameCmdResult.ReturnAutoFightResult, "离线挂机" + (int)away.TotalMinutes + "分钟，战斗" + fights + "次，获得经验" + exp + "，金币" + gold + LevelText(hum, levelUp));
         }
 
-        // ---- the arena (C15) ----
+        // ---- the arena ----
 
         // The ten best by PK points (then level).
         [Handles(GameCmdEnums.GetTopJJCHumData)]
@@ -218,7 +218,7 @@ namespace GameServerStandIn
             session.Send(GameCmdResult.ReturnCheckJJCFightResult, result);
         }
 
-        // ---- the personal tower and its sweep (C16, C17) ----
+        // ---- the personal tower and its sweep ----
 
         // The floor after the last one cleared (the server's record, not the client's count); past
         // the top floor there is no monster.
@@ -301,7 +301,7 @@ namespace GameServerStandIn
             session.Send(GameCmdResult.ReturnCheckQuickTowerFightResult, result);
         }
 
-        // ---- the team tower (C18) ----
+        // ---- the team tower ----
 
         // The floor after the team's last one cleared. The leader takes the whole team in: each
         // member online gets ClientEnterTeamTower with the team under key 90; a member asking
@@ -355,7 +355,7 @@ namespace GameServerStandIn
             session.Send(GameCmdResult.ReturnCheckTeamFightResult, result);
         }
 
-        // ---- the guild tower (C25) ----
+        // ---- the guild tower ----
 
         // The floor after the guild's last one cleared. The master takes the guild in: each member
         // online gets ClientEnterGuildTower with the members under key 75; a member asking alone
@@ -409,7 +409,7 @@ namespace GameServerStandIn
             session.Send(GameCmdResult.ReturnCheckGuildTowerFightResult, result);
         }
 
-        // ---- the siege (C26) ----
+        // ---- the siege ----
 
         [Handles(GameCmdEnums.GetShabakeCity)]
         static void GetShabakeCity(Session session, Request request)
