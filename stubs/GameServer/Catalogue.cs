@@ -25,15 +25,13 @@ namespace GameServerStandIn
             new Items { ItemID = 1, Name = "木剑", StdMode = 5, DC = 2, Price = 50, Desc = "新手武器" },
             new Items { ItemID = 2, Name = "布衣", StdMode = 10, AC = 2, Price = 50, Desc = "新手衣服" },
             new Items { ItemID = 3, Name = "金创药(小量)", StdMode = 0, Vitality = 20, Price = 10, Desc = "恢复20点生命" },
-            new Items { ItemID = 4, Name = "魔法药(小量)", StdMode = 0, Energy = 20, Price = 10, Desc = "恢复20点魔法" },
             // Main screen (ids 5-99): weapons (StdMode 5), armour (10, 19, 22, 24), potions (0), a skill
-            // book (4, teaching the Catalogue.BookMagicList skill of its name), materials (43, 55).
+            // book (4, teaching the Catalogue.BookMagicList skill of its name).
             // IsInShop 1 sells for Price gold, 2 for Stock diamonds (Price is what the client deducts).
             new Items { ItemID = 5, Name = "铁剑", StdMode = 5, Job = 0, DC = 5, NeedLevel = 1, Price = 200, IsInShop = 1, Desc = "战士的铁剑" },
             new Items { ItemID = 6, Name = "炼狱", StdMode = 5, Job = 0, DC = 20, Hit = 5, NeedLevel = 30, Price = 800, IsInShop = 1, Desc = "沉重的战斧" },
             new Items { ItemID = 7, Name = "精钢剑", StdMode = 5, Job = 4, DC = 8, NeedLevel = 1, Price = 300, IsInShop = 1, Desc = "剑士的长剑" },
             new Items { ItemID = 8, Name = "屠龙", StdMode = 5, Job = 0, DC = 40, Hit = 10, NeedLevel = 40, Price = 5000, IsInShop = 1, Desc = "传说中的屠龙宝刀" },
-            new Items { ItemID = 10, Name = "重盔甲", StdMode = 11, Job = -1, AC = 8, NeedLevel = 10, Price = 600, Desc = "厚重的盔甲" },
             new Items { ItemID = 11, Name = "铁手套", StdMode = 24, Job = -1, AC = 2, NeedLevel = 1, Price = 150, IsInShop = 1, Desc = "铁制手套" },
             new Items { ItemID = 12, Name = "金项链", StdMode = 19, Job = -1, Hit = 2, NeedLevel = 1, Price = 250, IsInShop = 1, Desc = "提高命中" },
             new Items { ItemID = 13, Name = "铁戒指", StdMode = 22, Job = -1, DC = 1, AC = 1, NeedLevel = 1, Price = 100, IsInShop = 1, Desc = "普通的戒指" },
@@ -41,8 +39,6 @@ namespace GameServerStandIn
             new Items { ItemID = 21, Name = "魔法药(中量)", StdMode = 0, Energy = 50, Price = 30, IsInShop = 1, Desc = "恢复50点魔法" },
             new Items { ItemID = 22, Name = "强效金创药", StdMode = 0, Vitality = 200, Price = 20, Stock = 20, IsInShop = 2, Desc = "恢复200点生命" },
             new Items { ItemID = 30, Name = "烈火剑法", StdMode = 4, Job = 0, NeedLevel = 1, Price = 500, IsInShop = 1, Desc = "学习烈火剑法" },
-            new Items { ItemID = 40, Name = "黑铁矿石", StdMode = 43, Price = 20, Desc = "锻造用的矿石" },
-            new Items { ItemID = 41, Name = "装备碎片", StdMode = 55, Price = 5, Desc = "装备分解后的碎片" },
             // 41-110: the gear the bag's item popup offers to enhance.
             new Items { ItemID = 42, Name = "青铜戒指", StdMode = 22, Job = -1, DC = 2, AC = 1, NeedLevel = 1, Price = 300, IsInShop = 1, Desc = "可以强化的戒指" },
             // 200-299: crafting materials and results, sign-in, draw and recharge-chest rewards.

@@ -130,9 +130,11 @@ namespace ExitGames.Client.Photon
                     Frame f = frame;
                     lock (sync)
                     {
+                        // After Disconnect() the replies are read and dropped until the server closes
+                        // its side, so that closing this socket leaves nothing unread to reset the link.
                         if (myLink != link)
                         {
-                            break;
+                            continue;
                         }
                         switch (f.Kind)
                         {

@@ -23,6 +23,15 @@ public abstract class ClientHarness : IDisposable
     readonly StringWriter screen = new StringWriter();
     readonly TextWriter console = Console.Out;
 
+    // The client closes the siege bids on Sundays from 19:30 by the local clock (DateTime.Now): the
+    // run takes a zone where that is hours away, so the bid takes one path whatever the day.
+    static ClientHarness()
+    {
+        DateTime utc = DateTime.UtcNow;
+        Environment.SetEnvironmentVariable("TZ", utc.DayOfWeek == DayOfWeek.Sunday && utc.Hour >= 16 ? "Etc/GMT+12" : "Etc/UTC");
+        TimeZoneInfo.ClearCachedData();
+    }
+
     protected ClientHarness()
     {
         Console.SetOut(screen);

@@ -204,20 +204,7 @@ public class GuildTeamTests : ClientHarness
         Assert.Equal(0, GuildOf(me).GuildRes);
     }
 
-    // The client closes the bidding on Sundays from 19:30 by the machine's clock (the sign button's
-    // start state and DotationShabakeSignRes read DateTime.Now), so the bid runs only while it is open.
-    sealed class BiddingOpenFact : FactAttribute
-    {
-        public BiddingOpenFact()
-        {
-            if (DateTime.Now.DayOfWeek == DayOfWeek.Sunday && DateTime.Now.TimeOfDay >= new TimeSpan(19, 30, 0))
-            {
-                Skip = "竞标时间已过！";
-            }
-        }
-    }
-
-    [BiddingOpenFact]
+    [Fact]
     public void MasterBidsGuildResourcesForTheSiegeAndTheSignListShowsIt()
     {
         string me = Enter();
