@@ -295,15 +295,15 @@ public class MoreJobsTests : ClientHarness
     public void EnhanceAnswersTheEnhancedItemOrNone()
     {
         string me = Enter();
-        HumItems sword = Give(me, 42, 1);
+        HumItems ring = Give(me, 42, 1);
         Diamonds(me, 20);
-        Pick(sword);
+        Pick(ring);
         Click("btnPowerWeapone");
         Assert.True(StepUntil(() => Floated("<color=yellow>强化装备成功！</color>")));
-        lock (W) Assert.Equal(1, sword.PowerDC);
+        lock (W) Assert.Equal(1, ring.PowerDC);
         Click("btnPowerWeapone");
         Assert.True(StepUntil(() => Floated("<color=red>强化装备失败！</color>")));
-        lock (W) Assert.Equal(1, sword.PowerDC);
+        lock (W) Assert.Equal(1, ring.PowerDC);
     }
 
     [Fact]
@@ -312,7 +312,7 @@ public class MoreJobsTests : ClientHarness
         string me = Enter();
         HumItems sword = Give(me, 1, 1);
         lock (W) sword.AddHP = 7;
-        Pick(sword);
+        Pick(ring);
         Diamonds(me, 19);
         Click("btnClearItem");
         Assert.Equal("你的钻石不够！", TextOf("lblClearItemAlertMessage"));
