@@ -312,7 +312,7 @@ public class MoreJobsTests : ClientHarness
         string me = Enter();
         HumItems sword = Give(me, 1, 1);
         lock (W) sword.AddHP = 7;
-        Pick(ring);
+        Pick(sword);
         Diamonds(me, 19);
         Click("btnClearItem");
         Assert.Equal("你的钻石不够！", TextOf("lblClearItemAlertMessage"));
