@@ -53,12 +53,12 @@ namespace UnityEngine
                 }
             }
             var handlers = new List<EventSystems.IPointerClickHandler>();
-            foreach (Component c in go.GetComponents<Component>())
+            foreach (Behaviour b in go.GetComponents<Behaviour>())
             {
-                Behaviour b = c as Behaviour;
-                if (c is EventSystems.IPointerClickHandler && b.enabled && (!(c is UI.Button) || ((UI.Button)c).interactable))
+                UI.Button button = b as UI.Button;
+                if (b is EventSystems.IPointerClickHandler && b.enabled && (button == null || button.interactable))
                 {
-                    handlers.Add((EventSystems.IPointerClickHandler)c);
+                    handlers.Add((EventSystems.IPointerClickHandler)b);
                 }
             }
             handlers.ForEach(h => h.OnPointerClick(new EventSystems.PointerEventData()));
