@@ -451,7 +451,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
         // appear.
         GuildPerson guildMaster = gs.Find(x => x.Title == "团长");
         bool isMaster = false;
-        if (guildMaster.PersonName == GameSettings.sCharName)
+        if (guildMaster != null && guildMaster.PersonName == GameSettings.sCharName)
         {
             isMaster = true;
         }

@@ -151,6 +151,11 @@ public class GuildTeamTests : ClientHarness
         Assert.True(StepUntil(() => RowWith("PanelGuildPersonItemList", "PersonName", me) != null));
         Assert.False(Child(RowWith("PanelGuildPersonItemList", "PersonName", "<color=grey>" + third.Info.sChrName + " </color>"), "btnPersonOperation").activeSelf);
 
+        // The master deletes its character: the list comes again without a master.
+        lock (W) W.Hums.Remove(master.Info.nIndx);
+        Click("btnGuildListByPersonName");
+        Assert.True(StepUntil(() => Rows("PanelGuildPersonItemList").Count == 2));
+
         GameObject leave = Child(RowWith("PanelGuildPersonItemList", "PersonName", me), "btnPersonOperation");
         Assert.Equal("退会", leave.GetComponentInChildren<Text>().text);
         Click(leave);
