@@ -719,12 +719,12 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
         panelSign.SetActive(true);
          GameObject imgVIPItem1 = GameObject.Find("imgVIPItem1"); //6转
          GameObject imgVIPItem2 = GameObject.Find("imgVIPItem2");//幸运
-         GameObject imgVIPItem3 = GameObject.Find("imgVIPItem3");//特戒
-         GameObject imgVIPItem4 = GameObject.Find("imgVIPItem4");//中阶瓶
+         if (imgVIPItem3 == null) imgVIPItem3 = GameObject.Find("imgVIPItem3");//特戒
+         if (imgVIPItem4 == null) imgVIPItem4 = GameObject.Find("imgVIPItem4");//中阶瓶
          GameObject txtVipItemNum1 = GameObject.Find("txtVipItemNum1");
          GameObject txtVipItemNum2 = GameObject.Find("txtVipItemNum2");
-        GameObject txtVipItemNum3 = GameObject.Find("txtVipItemNum3");
-        GameObject txtVipItemNum4 = GameObject.Find("txtVipItemNum4");
+        if (txtVipItemNum3 == null) txtVipItemNum3 = GameObject.Find("txtVipItemNum3");
+        if (txtVipItemNum4 == null) txtVipItemNum4 = GameObject.Find("txtVipItemNum4");
         // The VIP level is worked out from nBindGold. Every reward below depends on it, or on the
         // character level.
         int vipLevel = GetVipLevel(GameSettings.humData.nBindGold);

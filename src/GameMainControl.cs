@@ -424,6 +424,12 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
     private System.Type itemClickCtrl;
     private ChatClient chatClient;
 
+    //签到界面中低于VIP5时隐藏的奖励（隐藏后按名字找不到，首次打开时记下）
+    private GameObject imgVIPItem3;
+    private GameObject imgVIPItem4;
+    private GameObject txtVipItemNum3;
+    private GameObject txtVipItemNum4;
+
     /// <summary>
     /// Order matters: FindGameObject must run first because the panels and btnEndFight hidden below
     /// are fields it is expected to fill; calling SetActive on them earlier would throw on null
