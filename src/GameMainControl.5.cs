@@ -884,6 +884,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
                     else if (operationType == 7 || operationType == 9 || operationType == 11)
                     {
                         RectTransform rect = GameObject.Find("ImgConfirmItem").GetComponent<RectTransform>();
+                        rect.sizeDelta = new Vector2(0, 0);
                         btnConfirm.GetComponentInChildren<Text>().text = string.Empty;
                     }
                     else if (operationType == 10)
@@ -902,9 +903,9 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
                         btnConfirm.GetComponentInChildren<Text>().text = string.Empty;
                     }
                 }
-                // AddComponent runs on every call. The handler is then attached through
-                // GetComponent, which returns the first ItemClickCtrl on the button.
-                btnConfirm.AddComponent(itemClickCtrl);
+                // The button gets its ItemClickCtrl on the first call only; the handler is then
+                // attached through GetComponent, which returns that ItemClickCtrl.
+                if (btnConfirm.GetComponent<ItemClickCtrl>() == null) btnConfirm.AddComponent(itemClickCtrl);
                 ItemClickCtrl itemClickScript = btnConfirm.GetComponent<ItemClickCtrl>();
                 if (itemClickScript != null)
                 {
