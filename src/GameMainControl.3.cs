@@ -329,8 +329,8 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
 		if (txtItemLevel != null)
 		{
 			string itemLevelStr = txtItemLevel.GetComponent<InputField>().text;
-			// If the text does not parse, the stored sell level is kept, but itemLevel stays 0 for
-			// the request built below.
+			// If the text does not parse, the stored sell level is kept, and the request built
+			// below sends that stored level.
 			if (int.TryParse(itemLevelStr, out itemLevel))
 			{
 				GameSettings.sellLevel = itemLevel;
@@ -368,7 +368,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
 			// Each ticked quality adds its code, and the level is always appended. For example,
 			// white and blue at level 5 give "0,1,LV5". Book (4) is written before bottom (3), so
 			// the codes are not in numeric order.
-			classType += "LV" + itemLevel + ",";
+			classType += "LV" + GameSettings.sellLevel + ",";
 			classType = classType.TrimEnd(',');
 			if (classType.Length == 0)
 			{
@@ -381,7 +381,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
 		else
 		{
 			// With no quality ticked, only the level part is sent, as in "LV5".
-			AutoSellItem("LV" + itemLevel);
+			AutoSellItem("LV" + GameSettings.sellLevel);
 		}
 
 
