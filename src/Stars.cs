@@ -52,7 +52,7 @@ public class Stars : MonoBehaviour
             }
         }
         //这里开始显示
-        if (this.Sprites.Count > 0)
+        if (this.Sprites.Count > 1)
         {
             // Only active Images are returned, so the first number entries are the visible stars.
             var tmpsArr = this.GetComponentsInChildren<Image>();
