@@ -983,7 +983,10 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
             PanelGuildHelp.SetActive(false);
         }
 
-        // PanelGuildList is not hidden in this method, so it stays visible if it was open before.
+        if (PanelGuildList != null)
+        {
+            PanelGuildList.SetActive(false);
+        }
         if (PanelGuildApplyList != null)
         {
             PanelGuildApplyList.SetActive(true);
