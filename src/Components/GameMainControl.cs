@@ -81,9 +81,8 @@ using UnityEngine.Purchasing;
             }
 
             // The lock mark is hidden by scaling it to zero rather than by deactivating it, which
-            // keeps it findable by name on the next bind. The lock is always looked up under
-            // "DressLock", even when isOther is true.
-            GameObject dressLock = GameObject.Find("DressLock" + dressIndex);
+            // keeps it findable by name on the next bind.
+            GameObject dressLock = GameObject.Find((isOther ? "OtherDressLock" : "DressLock") + dressIndex);
             if (dressLock != null)
             {
                 RectTransform rectLock = dressLock.GetComponent<RectTransform>();
