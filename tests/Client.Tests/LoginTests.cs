@@ -52,6 +52,13 @@ public class LoginTests : ClientHarness
         LogIn("reg_ok", "secret");
         Assert.True(StepUntil(() => EngineHost.CurrentSceneName == "GameSelCharactorPhone"));
         Assert.Equal("reg_ok", GameSettings.User.Uemail);
+        // The boot scene loaded once more keeps the connection made the first time; once the link
+        // drops and is made again, the login button shows and logs in.
+        EngineHost.LoadScene(0);
+        Game.peer.Disconnect();
+        Assert.True(StepUntil(() => Obj("loginSubmit").activeSelf), "login button never shown");
+        LogIn("reg_ok", "secret");
+        Assert.True(StepUntil(() => EngineHost.CurrentSceneName == "GameSelCharactorPhone"));
     }
 
     [Fact]

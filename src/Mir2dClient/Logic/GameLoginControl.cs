@@ -242,8 +242,8 @@ namespace Mir2dClient.Logic
 				clone = Instantiate(SocketClient, this.transform.position, this.transform.rotation) as GameObject;
 				clone.AddComponent<Game>();
 				IsCreateGame = true;
+				DontDestroyOnLoad(clone);
 			}
-			DontDestroyOnLoad(clone);
 			GameSettings.ReadXMLSettings();
 			userName.text = GameSettings.uemail;
 			if (GameSettings.pwd != null)
