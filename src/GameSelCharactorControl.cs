@@ -895,10 +895,9 @@ public class GameSelCharactorControl : MonoBehaviour
         if (btnSelect != null) {
             btnSelect.GetComponent<RectTransform>().localScale = new Vector3(1.2f, 1.2f, 1f);
         }
-        humIdx = idx;
-        // The check only asks whether the list is non-empty, so idx must also be below Count;
-        // clicking an empty slot past the end throws.
-        if (GameSettings.humInfoList.Count >= 1) {
+        // An empty slot (no list yet, or idx past its end) keeps the character selected before.
+        if (GameSettings.humInfoList != null && idx < GameSettings.humInfoList.Count) {
+            humIdx = idx;
             lblCharName1.text = GameSettings.humInfoList[idx].sChrName;
             btnDelete.SetActive(true);
             btnDelete.GetComponent<Image>().enabled = true;
@@ -913,12 +912,6 @@ public class GameSelCharactorControl : MonoBehaviour
 
     public void SelectHumData()
     {
-        // The spinner and hidden button stay that way even when nothing is sent, because a banned
-        // character sends no request.
-        ShowLoading();
-        if (btnCharSelect != null) {
-            btnCharSelect.SetActive(false);
-        }
         if (GameSettings.humInfoList.Count >= 1)
         {
             // Only the index and name are copied into a new HumInfo, so the request carries just
@@ -926,9 +919,14 @@ public class GameSelCharactorControl : MonoBehaviour
             HumInfo thishum = new HumInfo();
             thishum.nIndx = GameSettings.humInfoList[humIdx].nIndx;
             thishum.sChrName = GameSettings.humInfoList[humIdx].sChrName;
-            // A banned character (boGMDeleted) never sends a login request.
+            // A banned character (boGMDeleted) never sends a login request, so the spinner stays
+            // hidden and the button stays shown.
             if (!GameSettings.humInfoList[humIdx].boGMDeleted)
             {
+                ShowLoading();
+                if (btnCharSelect != null) {
+                    btnCharSelect.SetActive(false);
+                }
                 Game.SendMessage(Operations.GetUserLoginHumData(thishum));
                 GameSettings.sCharName = thishum.sChrName;
             }

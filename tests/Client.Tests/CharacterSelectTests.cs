@@ -24,11 +24,14 @@ public class CharacterSelectTests : ClientHarness
     public void PickedSlotEntersTheGame()
     {
         OpenCharacterSelect("sel_enter");
+        // Empty slots, before and after a character is made, keep the one selected.
+        Click("btnSelect4");
         CreateCharacter("selB1", "btnWarr");
         Assert.True(StepUntil(() => GameSettings.humInfoList != null && GameSettings.humInfoList.Count == 1));
         CreateCharacter("selB2", "btnWizard");
         Assert.True(StepUntil(() => GameSettings.humInfoList.Count == 2));
         Click("btnSelect2");
+        Click("btnSelect3");
         Assert.Equal("selB2", TextOf("lblCharName1"));
         Click("btnCharSelect");
         Assert.True(StepUntil(() => EngineHost.CurrentSceneName == "GameMainPhone" && GameSettings.humData != null));
@@ -93,6 +96,7 @@ public class CharacterSelectTests : ClientHarness
         Click("btnCharSelect");
         StepUntil(() => false, 1);
         Assert.Equal("GameSelCharactorPhone", EngineHost.CurrentSceneName);
+        Assert.False(Obj("loading").GetComponent<Image>().enabled);
     }
 
     static Components.Entities.HumInfo HumInfoOf(string name)
