@@ -79,18 +79,19 @@ public static class Operations  {
         asymmetricKey.IV = iv;
 
         // The output buffer is sized to the ciphertext, not the plaintext. Padding makes plaintext
-        // shorter, so trailing bytes stay zero. Example: 32 ciphertext bytes holding 20 plaintext
-        // bytes return 20 data bytes followed by 12 zeros. Callers must know the real length or
-        // tolerate trailing zeros.
+        // shorter, so the buffer is cut to the bytes actually decrypted. Example: 32 ciphertext
+        // bytes holding 20 plaintext bytes return those 20 bytes.
         byte[] burferTemp = new byte[inputdata.Length];
 
         using (var msDecrypt = new MemoryStream(inputdata))
         {
             using (var csDecrypt = new CryptoStream(msDecrypt, asymmetricKey.CreateDecryptor(), CryptoStreamMode.Read))
             {
-                // Only this one Read call fills the buffer. The return value, the count of bytes
-                // actually decrypted, is not kept, so the result carries no length.
-                csDecrypt.Read(burferTemp, 0, burferTemp.Length);
+                // A Read may return fewer bytes than asked, so reading goes on until it returns 0.
+                int count = 0, read;
+                while ((read = csDecrypt.Read(burferTemp, count, burferTemp.Length - count)) > 0)
+                    count += read;
+                Array.Resize(ref burferTemp, count);
 
                 csDecrypt.Close();
 
