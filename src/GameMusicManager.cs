@@ -44,8 +44,8 @@ public class GameMusicManager : MonoBehaviour
         {
             if (Musics[i] == null)
             {
-                // A destroyed entry ends the walk, so later tracks stay paused.
-                return;
+                // A destroyed entry is skipped, as in PauseAll.
+                continue;
             }
             Musics[i].GetComponent<AudioSource>().UnPause();
             if (Musics[i].GetComponent<AudioSource>().isPlaying)
