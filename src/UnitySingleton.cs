@@ -33,6 +33,6 @@ public class UnitySingleton<T> : MonoBehaviour where T : Component
         // A second copy destroys its own GameObject, including any other components on it.
         if (_instance == null)
             _instance = this as T;
-        else Destroy(this.gameObject);
+        else if (_instance != this) Destroy(this.gameObject);
     }
 }
