@@ -106,10 +106,9 @@ public class Game : MonoBehaviour, IPhotonPeerListener
     {
         // Update throttles on Environment.TickCount rather than frame time: Service() and the
         // dispatcher tick run at most once per SendIntervalMs (100 ms, about 10 times a second)
-        // even at 40 fps. TickCount is a signed int that wraps after about 24.8 days of uptime;
-        // past the wrap a plain ">" comparison can stall or fire every frame until the next value
-        // is set.
-        if (Environment.TickCount > NextSendTickCount)
+        // even at 40 fps. TickCount is a signed int that wraps after about 24.8 days of uptime, so
+        // the deadline is compared through the difference, which stays right across the wrap.
+        if (unchecked(Environment.TickCount - NextSendTickCount) > 0)
         {
             if (Game.peer != null)
             {
@@ -126,7 +125,7 @@ public class Game : MonoBehaviour, IPhotonPeerListener
 
         // Reconnect checks run on their own slower clock (ConnectIntervalMs, 2000 ms), so a
         // dropped link is retried at most once every two seconds rather than every frame.
-        if (Environment.TickCount > NextConnectTickCount && Game.peer != null)
+        if (unchecked(Environment.TickCount - NextConnectTickCount) > 0 && Game.peer != null)
         {
             // Retries are capped at 100 per session and the counter is never reset in this class,
             // so after 100 automatic reconnects this loop stops trying for good. Focus changes and
@@ -396,9 +395,9 @@ public class Game : MonoBehaviour, IPhotonPeerListener
 
                 break;
             case GameCmdResult.ReturnMonsterInMapList:
-                GameSettings.monsterList = Operations.Deserialize<List<MonsterInMap>>(message);
-                // Unlike the other list cases, this one has no null guard, so an empty payload
-                // throws on Count. Listeners are notified only when at least one monster is
+                GameSettings.monsterList = Operations.Deserialize<List<MonsterInMap>>(message) ?? new List<MonsterInMap>();
+                // An empty list travels as an empty payload, which deserializes to null, so it is
+                // kept as an empty list. Listeners are notified only when at least one monster is
                 // present.
                 UnityEngine.Debug.Log("获取地图上的怪物数量:" + GameSettings.monsterList.Count);
 

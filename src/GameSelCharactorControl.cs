@@ -952,8 +952,8 @@ public class GameSelCharactorControl : MonoBehaviour
     void Update() {
         CheckLeftTime();
         // Dispatcher ticks are limited to about one every SendIntervalMs (100 ms) whatever the
-        // frame rate. TickCount wraps after about 24.9 days, which would break the comparison.
-        if (Environment.TickCount > this.NextSendTickCount)
+        // frame rate. TickCount wraps after about 24.9 days, so the difference is compared.
+        if (unchecked(Environment.TickCount - this.NextSendTickCount) > 0)
         {
             EventDispatcher.Instance().OnTick();
             this.NextSendTickCount = Environment.TickCount + this.SendIntervalMs;

@@ -16,8 +16,10 @@ namespace Components
         public static int GetRandomSeed()
         {
             byte[] bytes = new byte[4];
-            System.Security.Cryptography.RNGCryptoServiceProvider rng = new System.Security.Cryptography.RNGCryptoServiceProvider();
-            rng.GetBytes(bytes);
+            using (System.Security.Cryptography.RNGCryptoServiceProvider rng = new System.Security.Cryptography.RNGCryptoServiceProvider())
+            {
+                rng.GetBytes(bytes);
+            }
             // Four random bytes can form any int, including negative values.
             return BitConverter.ToInt32(bytes, 0);
         }
@@ -29,14 +31,13 @@ namespace Components
         {
             if (value.GetType() == typeof(Double))
             {
-                // The cast truncates: 2.3 becomes 2.8, rounds to 2.8 and casts to 2, while 2.5
-                // becomes 3.0 and casts to 3.
-                return (int)Math.Round(Convert.ToDouble(value) + 0.5, 1, MidpointRounding.AwayFromZero);
+                // Halves round away from zero: 2.3 and 2.46 give 2, 2.5 gives 3.
+                return (int)Math.Round(Convert.ToDouble(value), MidpointRounding.AwayFromZero);
             }
             else
             {
-                // Rounding to one decimal before the cast truncates: 2.76 becomes 2.8, then 2.
-                return (int)Math.Round(Convert.ToDecimal(value), 1, MidpointRounding.AwayFromZero);
+                // Same rounding for the other types: 2.76 gives 3.
+                return (int)Math.Round(Convert.ToDecimal(value), MidpointRounding.AwayFromZero);
             }
         }
 
