@@ -241,6 +241,8 @@ public class FightModule : MonoBehaviour
                 if (this.EnemyHP <= 0 && this.EnemyHP < this.WeHP)
                 {
                     guildCheck = true;
+                    // After the rival guild's last member the battle is over: no next pairing.
+                    bool next = GameSettings.sencendGuildPersonIdx < GameSettings.OtherGuildPersons.Count - 1;
 
                     OnWin();
                     weWin = true;
@@ -248,18 +250,22 @@ public class FightModule : MonoBehaviour
                     // winner keeps what it had left.
                     lastWeHp = this.WeHP;
                     lastWeMp = this.WeMP;
-                    StartCoroutine(FinishGuildPersonFight());
+                    if (next)
+                        StartCoroutine(FinishGuildPersonFight());
                 }
 
                 //战斗失败
                 if (this.WeHP <= 0 && this.EnemyHP > this.WeHP)
                 {
                     guildCheck = true;
+                    // After our guild's last member the battle is over: no next pairing.
+                    bool next = GameSettings.firstGuildPersonIdx < GameSettings.GuildPersons.Count - 1;
                     OnLose(); 
                     weWin = false;                
                     lastEnemyHp = this.EnemyHP;
                     lastEnemyMp = this.EnemyMP;
-                    StartCoroutine(FinishGuildPersonFight());
+                    if (next)
+                        StartCoroutine(FinishGuildPersonFight());
                 }
             }
         }
