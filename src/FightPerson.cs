@@ -251,7 +251,7 @@ public abstract class FightPerson : MonoBehaviour
     {
         get
         {
-            if ((DateTime.Now - LastCallStart).Minutes >= 10)
+            if ((DateTime.Now - LastCallStart).TotalMinutes >= 10)
             {
                 return false;
             }
@@ -1330,7 +1330,7 @@ public abstract class FightPerson : MonoBehaviour
                   //检查魔法是否足够
                   if (attackActor.MP >= lpMana)
                   {
-                      fightData.Message += "<color=blue>" + attackActor.Name + "</color>" + "对<color=red>" + targetActor.name + "</color>" + "使用了<color=yellow>" + fightData.SkillName + "</color>,";
+                      fightData.Message += "<color=blue>" + attackActor.Name + "</color>" + "对<color=red>" + targetActor.Name + "</color>" + "使用了<color=yellow>" + fightData.SkillName + "</color>,";
                       attackActor.PoisonCD = 6;
                       attackActor.DamageSpell(lpMana);
 
@@ -1391,7 +1391,7 @@ public abstract class FightPerson : MonoBehaviour
                       if (_data.AddAC >= nDamage)
                       {
                           _data.AddAC -= nDamage;
-                          magicIndex.Num = _data.AddAC - nDamage;
+                          magicIndex.Num = _data.AddAC;
                       }
                       else
                       {
@@ -1435,7 +1435,7 @@ public abstract class FightPerson : MonoBehaviour
                                            "使用了<color=yellow>" + fightData.SkillName + "</color>,使对方减速！\n";
 
                       targetActor.hasReduceSpeedBuff = true;
-                      targetActor.DamageSpell(lpMana);
+                      attackActor.DamageSpell(lpMana);
 
                   }
               }
@@ -1811,7 +1811,7 @@ public abstract class FightPerson : MonoBehaviour
                   if (attackActor.MP >= lpMana && GameData.r.Next(-1, 4) == 0)
                   {
                       attackActor.DamageSpell(lpMana);
-                      attackActor.MaBiCD = 6;
+                      attackActor.MaBiCD = 4;
                       targetActor.hasMabiDebuff = true;
 
                       if (manMagicMabi.MagicInfo.MagicID == 39)
@@ -1861,9 +1861,9 @@ public abstract class FightPerson : MonoBehaviour
             fightData.AttackerName = attackActor.Name;
             fightData.AttackerLife = attackActor.HP;
             fightData.AttackerMp = attackActor.MP;
-            fightData.DefenserLife = attackActor.HP;
+            fightData.DefenserLife = targetActor.HP;
             fightData.DefenserName = "<color=blue>" + targetActor.Name + "</color>";
-            fightData.DefenserMp = attackActor.MP;
+            fightData.DefenserMp = targetActor.MP;
             fightData.AttackDemage = 0;
             fightData.SkillName = string.Empty;
             ShowAddFloatText("受到<color=yellow>冻结/昏睡效果</color>被停止攻击一回合!");
@@ -1880,7 +1880,7 @@ public abstract class FightPerson : MonoBehaviour
                 fightData.SkillName = "<color=yellow>物理攻击</color>";
                 ShowSubFloatText(targetActor, fightData.SkillName + "-<color= red>" + fightData.AttackDemage + " </color>");
                 fightData.DefenserName = "<color=blue>" + targetActor.Name + "</color>";
-                fightData.DefenserMp = attackActor.MP;
+                fightData.DefenserMp = targetActor.MP;
                 targetActor.HP -= fightData.AttackDemage;
                 fightData.Message += "<color=red>" + attackActor.Name + "</color>" + "对" + fightData.DefenserName + "使用了" + fightData.SkillName + ",造成了<color=red>" + fightData.AttackDemage + "</color>点伤害!" + "\n";
             }
@@ -1968,9 +1968,11 @@ public abstract class FightPerson : MonoBehaviour
             }
         }
 
-        if (actor.WudiOnCD && actor.WudiCD < 0)
+        // Once its three hits are absorbed the invulnerability ends, so it can be cast again.
+        if (!actor.WudiOnCD)
         {
             actor.WudiCD = 3;
+            actor.hasWudiBuff = false;
         }
 
         if (actor.hasPoisonDebuff)
@@ -2493,7 +2495,7 @@ public abstract class FightPerson : MonoBehaviour
             if (Target.MP > num)
             {
 
-                Target.Ability.Mp -= num;
+                Target.MP -= num;
                 // The shield stays up only when it absorbs the whole hit. A partial absorb lets
                 // the remainder through and turns the shield off.
                 if (num >= nDamage)
@@ -2512,7 +2514,7 @@ public abstract class FightPerson : MonoBehaviour
                 //只要蓝量大于0就可以扣血，减去减免后的伤害
                 if (Target.MP > 0)
                 {
-                    nDamage -= Target.MP;
+                    nDamage -= Math.Min(nDamage, Target.MP);
                 }
                 Target.hasMagicShieldOn = false;
             }
