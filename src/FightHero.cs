@@ -218,6 +218,10 @@ public class FightHero : FightPerson
         {
             this.BuffList.Add(new Buff { Id = 2, EndTime = HumData.ACTime });
         }
+        if (HumData.StrengthTime > DateTime.Now && !hasStrength)
+        {
+            this.BuffList.Add(new Buff { Id = 4, EndTime = HumData.StrengthTime });
+        }
         if (HumData.EnergyTime > DateTime.Now && !hasEngery)
         {
             this.BuffList.Add(new Buff { Id = 7, EndTime = HumData.EnergyTime });
