@@ -204,22 +204,22 @@ public class FightDebuff : MonoBehaviour
             case 3:
                 Person.HitOdds += (int)(Person.Ability.Hit * buff.Value);
                 break;
+            //暴击
             case 4:
+                Person.CritOdds += (int)(Person.Ability.DC * buff.Value);
                 break;
             case 5:
                 break;
             //生命--扣除生命上限百分比
             case 6:
                 int maxHpLoss = (int)(Person.Ability.Hp * buff.Value);
-                Person.MaxHP -= maxHpLoss;
-                Person.HP -= maxHpLoss;
-                ShowFloting(maxHpLoss);
+                Person.MaxHP += maxHpLoss;
+                Person.HP += maxHpLoss;
+                ShowFloting(-maxHpLoss);
                 break;
             //生命--扣血百分比
             case 7:
-                int hpLoss = (int)(Person.Ability.Hp * buff.Value);
-                Person.HP -= hpLoss;
-                ShowFloting(hpLoss);
+                // A one-off loss: nothing to give back.
                 break;
             default:
                 Debug.LogError("错误的Debuff类型：" + buff.Type);
