@@ -161,7 +161,7 @@ namespace Components.Actors
             else
             {
                 power = nBasePower + GameData.r.Next(nPower + 1);
-                if (this.dBodyLuck < 0f && GameData.r.Next(0, 11 - Math.Max(0, -(int)this.dBodyLuck)) == 0)
+                if (this.dBodyLuck < 0f && GameData.r.Next(0, 11 - Math.Min(10, -(int)this.dBodyLuck)) == 0)
                 {
                     power = nBasePower;
                 }
@@ -379,7 +379,7 @@ namespace Components.Actors
                 {
                     if (Target.Ability.Mp > 0)
                     {
-                        nDamage -= Target.Ability.Mp;
+                        nDamage -= Math.Min(nDamage, Target.Ability.Mp);
                     }
                     Target.hasMagicShieldOn = false;
 
