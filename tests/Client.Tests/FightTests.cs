@@ -120,6 +120,12 @@ public class FightTests : ClientHarness
         get { return TextOf("lblFightMessage"); }
     }
 
+    // A skill in use, as the server keeps it for a character (its cost is Spell).
+    static HumMagic Skill(int id, string name, int spell)
+    {
+        return new HumMagic { MagicID = id, Level = 1, IsInUse = 1, MagicInfo = new Magic { MagicID = id, MagicName = name, Spell = spell, NeedL1 = 1 } };
+    }
+
     [Fact]
     public void MapFightIsJudgedByTheServerAndTheNextFollows()
     {
@@ -187,15 +193,25 @@ public class FightTests : ClientHarness
             other.Data.ablility.Level = 50;
             other.Data.ablility.MaxHp = other.Data.ablility.Hp = 30;
             other.Data.nPKPoint = 1000;
+            // A quick rival with a magic shield and the reflect-and-slow skill: it acts first.
+            other.Data.ablility.Speed = 200;
+            other.Data.ablility.SC = 200;
+            other.Data.ablility.MaxMp = other.Data.ablility.Mp = 100;
+            other.Data.HumMagics.Add(Skill(16, "魔法盾", 10));
+            other.Data.HumMagics.Add(Skill(96, "反伤减速", 5));
         }
         Settle();
         FightModule arena = Panel("PanelJJC", 1, 1, 0);
         RowChildren(Main.JJCItemSources, "HumName", "btnPK");
-        Click("btnEnterJJC");
-        GameObject row = null;
-        Assert.True(StepUntil(() => Obj("PanelJJCItemList") != null && (row = Obj("PanelJJCItemList").transform.Cast<Transform>().Select(t => t.gameObject)
-            .FirstOrDefault(r => Child(r, "HumName").GetComponent<Text>().text.StartsWith(other.Data.sChrName + " "))) != null));
-        GameObject pk = Child(row, "btnPK");
+        Func<GameObject> pkButton = () =>
+        {
+            Click("btnEnterJJC");
+            GameObject row = null;
+            Assert.True(StepUntil(() => Obj("PanelJJCItemList") != null && (row = Obj("PanelJJCItemList").transform.Cast<Transform>().Select(t => t.gameObject)
+                .FirstOrDefault(r => Child(r, "HumName").GetComponent<Text>().text.StartsWith(other.Data.sChrName + " "))) != null));
+            return Child(row, "btnPK");
+        };
+        GameObject pk = pkButton();
         Click(pk);
         Assert.True(Floated("等级大于50级才可以进入竞技场！"));
 
@@ -209,6 +225,24 @@ public class FightTests : ClientHarness
         Assert.True(Run(() => arena.running && arena.Enemys.Length == 1), "no arena fight");
         Assert.True(Run(() => FightLog.Contains("竞技场挑战" + other.Data.sChrName + "胜利！天梯分+10，当前天梯分10，竞技场次数1")), FightLog);
         Assert.Equal(990, other.Data.nPKPoint);
+        // The rival paid its slow spell itself, and its shield took its current MP, not its record.
+        Assert.Contains("使对方减速", FightLog);
+        Assert.Equal(arena.Heros[0].MaxMP, arena.Heros[0].MP);
+        Assert.Equal(100, GameSettings.Enemys[0].ablility.Mp);
+
+        // A second fight, the rival now hard to kill and with a freeze and invulnerability that
+        // cost nothing: a landed freeze puts its control on cooldown, and invulnerability is cast
+        // again once its three hits are absorbed.
+        lock (W)
+        {
+            other.Data.ablility.MaxHp = other.Data.ablility.Hp = 100000;
+            other.Data.HumMagics.Add(Skill(22, "冰冻术", 0));
+            other.Data.HumMagics.Add(Skill(44, "无敌术", 0));
+        }
+        Click(pkButton());
+        Assert.True(Run(() => FightLog.Contains("产生了冻结效果")), FightLog);
+        Assert.True(arena.Enemys[0].MaBiIsOnCD);
+        Assert.True(Run(() => Count(FightLog, "产生无敌效果") >= 2), FightLog);
     }
 
     [Fact]
@@ -324,6 +358,8 @@ public class FightTests : ClientHarness
         Assert.True(Run(() => arena.running && arena.FightType == 5 && arena.Enemys.Length == 1), "no siege fight");
         Assert.True(Run(() => TextOf("lblhuanggong") == "皇宫[" + mine + "]"), TextOf("lblhuanggong"));
         Assert.Equal(mine, W.ShabakeCity.CityCenterOwner);
+        // That was the rival guild's only member: the battle is over, no next pairing follows.
+        Assert.False(Run(() => Floated("开始进行下一组对战......"), 10));
     }
 
     [Fact]
