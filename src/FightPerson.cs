@@ -501,7 +501,7 @@ public abstract class FightPerson : MonoBehaviour
     public void Update()
     {
 		// The bars and icons refresh at most once per SendIntervalMs, not every frame.
-		if (System.Environment.TickCount > NextSendTickCount)
+		if (unchecked(System.Environment.TickCount - NextSendTickCount) > 0)
 		{
             if (Ability == null)
 			    return;

@@ -558,7 +558,7 @@ public partial class GameMainControl : MonoBehaviour, IChatClientListener, IStor
 
 		// The rest runs at most once per SendIntervalMs. TickCount wraps to a negative value after
 		// about 24.9 days of uptime, and the comparison must still hold then.
-		if (Environment.TickCount - this.NextSendTickCount > 0)
+		if (unchecked(Environment.TickCount - this.NextSendTickCount) > 0)
 		{
 			EventDispatcher.Instance().OnTick();
 			if (ServerStopFight)
