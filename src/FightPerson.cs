@@ -1700,11 +1700,11 @@ public abstract class FightPerson : MonoBehaviour
                           if (te.hasFanShangBuff)
                           {
 
-                              // Reflect takes 1/400 of the damage from the attacker, never below
+                              // Reflect takes half the damage from the attacker, never below
                               // zero HP.
-                              if (attackActor.HP >= fightData.AttackDemage / 400)
+                              if (attackActor.HP >= fightData.AttackDemage / 2)
                               {
-                                  attackActor.HP -= fightData.AttackDemage / 400;
+                                  attackActor.HP -= fightData.AttackDemage / 2;
                               }
                               else
                               {
