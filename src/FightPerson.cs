@@ -2236,11 +2236,11 @@ public abstract class FightPerson : MonoBehaviour
             }else{
 
                 nAttackPower = nBasePower + GameData.r.Next(nPower + 1);
-                // Negative luck first rolls normally, then with chance 1 in (21 + luck) drops the
-                // random bonus; for example luck -3 gives 1 in 18.
+                // Negative luck first rolls normally, then with chance 1 in (21 - min(10, -luck))
+                // drops the random bonus; for example luck -3 gives 1 in 18.
                 if ((-dBodyLuck) > 0)
                 {
-                    if (GameData.r.Next(0, 21 - Math.Max(0, -dBodyLuck)) == 0)
+                    if (GameData.r.Next(0, 21 - Math.Min(10, -dBodyLuck)) == 0)
                     {
                         nAttackPower = nBasePower;//物理无攻击
                     }
